@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.ComponentModel;
+using System.IO;
+using System.Text.Json;
 using MySql.Data.MySqlClient;
 
 namespace MeltaTor
@@ -23,8 +25,23 @@ namespace MeltaTor
             // previews use the local database.
             if (LicenseManager.UsageMode == LicenseUsageMode.Designtime)
                 return cadenaDiseno; // 🔹 Diseñador de VS → base local
-            else
-                return cadenaRemota; // 🔹 Ejecución real → servidor remoto
+
+            ConfigDB config = LeerConfigDB();
+            if (config != null) // 🔹 configdb.json junto al ejecutable
+                return $"Server={config.Servidor};Database={config.NombreBD};User Id={config.UsuarioBD};Password={config.ContrasenaBD};Allow Zero Datetime=True;Convert Zero Datetime=True;";
+
+            return cadenaRemota; // 🔹 Ejecución real → servidor remoto
+        }
+
+        /// <summary>
+        /// Lee configdb.json de la carpeta del ejecutable; null si no existe.
+        /// </summary>
+        public static ConfigDB LeerConfigDB()
+        {
+            string ruta = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "configdb.json");
+            if (!File.Exists(ruta))
+                return null;
+            return JsonSerializer.Deserialize<ConfigDB>(File.ReadAllText(ruta));
         }
 
         /// <summary>

@@ -134,7 +134,7 @@ namespace MeltaTor
             SELECT DATE(e.fecha) AS dia, SUM(e.cantidad) AS total
             FROM entradas e
             INNER JOIN almacenes a ON e.id_almacen = a.id_almacen
-            WHERE e.fecha >= DATE_SUB(CURDATE(), INTERVAL 7 DAY)
+            WHERE e.fecha >= DATE_SUB(CURDATE(), INTERVAL 6 DAY)
             " + filtroAlmacen + @"
             GROUP BY DATE(e.fecha)
             ORDER BY dia;
@@ -201,7 +201,7 @@ namespace MeltaTor
             SELECT DATE(s.fecha) AS dia, SUM(s.cantidad) AS total
             FROM salidas s
             INNER JOIN almacenes a ON s.id_almacen = a.id_almacen
-            WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 7 DAY)
+            WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 6 DAY)
             " + filtroAlmacen + @"
             GROUP BY DATE(s.fecha)
             ORDER BY dia;
@@ -430,6 +430,8 @@ namespace MeltaTor
             // Each label shows the count and its share of this total. Counts 3, 5, 2 and 10 give a
             // total of 20 and the red label "3 (15.0%)".
             int total = rojo + amarillo + azul + verde;
+            // Sin lotes fechados cada etiqueta queda en "0 (0.0%)" en lugar de NaN%.
+            if (total == 0) total = 1;
 
             // Añadir puntos con valor + porcentaje
             serie.Points.Add(new DataPoint(0, rojo)
