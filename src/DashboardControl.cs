@@ -134,7 +134,7 @@ namespace MeltaTor
             SELECT DATE(e.fecha) AS dia, SUM(e.cantidad) AS total
             FROM entradas e
             INNER JOIN almacenes a ON e.id_almacen = a.id_almacen
-            WHERE e.fecha >= DATE_SUB(CURDATE(), INTERVAL 6 DAY)
+            WHERE e.fecha >= DATE_SUB(CURDATE(), INTERVAL 7 DAY)
             " + filtroAlmacen + @"
             GROUP BY DATE(e.fecha)
             ORDER BY dia;
@@ -201,7 +201,7 @@ namespace MeltaTor
             SELECT DATE(s.fecha) AS dia, SUM(s.cantidad) AS total
             FROM salidas s
             INNER JOIN almacenes a ON s.id_almacen = a.id_almacen
-            WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 6 DAY)
+            WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 7 DAY)
             " + filtroAlmacen + @"
             GROUP BY DATE(s.fecha)
             ORDER BY dia;

@@ -67,8 +67,8 @@ namespace MeltaTor.Tests
 
         /// <summary>
         /// Corre la acción cerrando cada ventana modal que se abra (MessageBox o un formulario
-        /// con ShowDialog) y devuelve los textos que mostraron. Con responder se puede contestar
-        /// a un formulario antes de cerrarlo.
+        /// con ShowDialog) y devuelve los textos que mostraron. responder trabaja una vez en cada
+        /// formulario antes de que se cierre; si devuelve true, el formulario queda abierto.
         /// </summary>
         public static List<string> ConDialogos(Action accion, Func<Form, bool> responder = null)
         {
@@ -80,6 +80,7 @@ namespace MeltaTor.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (abiertas.Contains(f) || !f.Modal) continue;
+                    abiertas.Add(f); // los diálogos anidados vuelven a disparar el timer
                     textos.Add(f.Text + "|" + TextoDe(f));
                     if (responder == null || !responder(f))
                         f.Close();
