@@ -498,7 +498,8 @@ WHERE id_usuario = @idUsuario";
         {
             try
             {
-                var p = JsonSerializer.Deserialize<PrivilegiosUsuario>(json);
+                // Sin distinguir mayúsculas: lee también las claves PascalCase de la pestaña de creación
+                var p = JsonSerializer.Deserialize<PrivilegiosUsuario>(json, new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
                 if (p == null) return;
 
                 chkVerProductosEditar.Checked = p.VerProductos;
@@ -510,7 +511,7 @@ WHERE id_usuario = @idUsuario";
                 chkCrearEntradasEditar.Checked = p.CrearEntradas;
                 chkEditarEntradasEditar.Checked = p.EditarEntradas;
                 chkEliminarEntradasEditar.Checked = p.EliminarEntradas;
-                chkGenerarCodigoEditar.Checked = p.chkGenerarCodigo;
+                chkGenerarCodigoEditar.Checked = p.chkGenerarCodigo || p.GenerarCodigo;
 
                 chkVerSalidasEditar.Checked = p.VerSalidas;
                 chkCrearSalidasEditar.Checked = p.CrearSalidas;
@@ -521,7 +522,7 @@ WHERE id_usuario = @idUsuario";
                 chkVerHistorialEditar.Checked = p.VerHistorial;
                 chkGenerarReportesEditar.Checked = p.AccesoReportes;
                 chkGestionUsuariosEditar.Checked = p.GestionUsuarios;
-                chkCrearRespaldosEditar.Checked = p.CrearRespaldo;
+                chkCrearRespaldosEditar.Checked = p.CrearRespaldo || p.AccesoBackup;
 
                 System.Diagnostics.Debug.WriteLine("✔ Privilegios restaurados correctamente desde DB");
             }

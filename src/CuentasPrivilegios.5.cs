@@ -40,8 +40,8 @@ namespace MeltaTor
             [JsonPropertyName("eliminarEntradas")]
             public bool EliminarEntradas { get; set; }
             /// <summary>
-            /// This key keeps the "chk" prefix, unlike the other keys. Any JSON read or written
-            /// elsewhere must use exactly this spelling.
+            /// This key keeps the "chk" prefix, unlike the other keys. The create tab writes this
+            /// right as "GenerarCodigo", which GenerarCodigo below reads.
             /// </summary>
             [JsonPropertyName("chkGenerarCodigo")]
             public bool chkGenerarCodigo { get; set; }
@@ -70,6 +70,12 @@ namespace MeltaTor
             /// </summary>
             [JsonPropertyName("crearRespaldos")]
             public bool CrearRespaldo { get; set; }
+
+            // Grafía de la pestaña de creación para estos dos derechos: solo se lee (false no se escribe)
+            [JsonPropertyName("GenerarCodigo"), JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingDefault)]
+            public bool GenerarCodigo { get; set; }
+            [JsonPropertyName("AccesoBackup"), JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingDefault)]
+            public bool AccesoBackup { get; set; }
         }
 
         // Clase modelo para almacenar los datos en el ComboBox

@@ -187,12 +187,6 @@ namespace MeltaTor
                     cmbRolEditar.SelectedIndexChanged += cmbRolEditar_SelectedIndexChanged;
                 }
 
-                // Evento para botón Actualizar
-                if (btnActualizarUsuario != null)
-                {
-                    btnActualizarUsuario.Click += btnActualizarUsuario_Click;
-                }
-
                 // Cargar usuarios AL INICIAR (esto se ejecutará cuando el formulario se muestre)
                 CargarUsuariosParaEdicion();
             }

@@ -60,17 +60,18 @@ namespace MeltaTor
         private void ConfigurarDataGridView()
         {
             dgvHistorial.Columns.Clear();
+            dgvHistorial.AutoGenerateColumns = false; // solo estas columnas, enlazadas por DataPropertyName
 
             DataGridViewColumn[] columns = new DataGridViewColumn[]
             {
-                new DataGridViewTextBoxColumn { Name = "FechaEnvio", HeaderText = "📅 Fecha Envío", Width = 150, DefaultCellStyle = new DataGridViewCellStyle { Format = "dd/MM/yyyy HH:mm" } },
-                new DataGridViewTextBoxColumn { Name = "CorreoDestino", HeaderText = "📧 Correo Destino", Width = 250 },
-                new DataGridViewTextBoxColumn { Name = "Asunto", HeaderText = "📋 Asunto", Width = 200 },
-                new DataGridViewTextBoxColumn { Name = "TipoAlerta", HeaderText = "🎯 Tipo Alerta", Width = 120 },
-                new DataGridViewTextBoxColumn { Name = "ProductosIncluidos", HeaderText = "📦 Productos", Width = 80, DefaultCellStyle = new DataGridViewCellStyle { Alignment = DataGridViewContentAlignment.MiddleCenter } },
-                new DataGridViewTextBoxColumn { Name = "Estado", HeaderText = "✅ Estado", Width = 100 },
-                new DataGridViewTextBoxColumn { Name = "Detalles", HeaderText = "📝 Detalles", Width = 150 },
-                new DataGridViewTextBoxColumn { Name = "Usuario", HeaderText = "👤 Usuario", Width = 120 }
+                new DataGridViewTextBoxColumn { Name = "FechaEnvio", DataPropertyName = "fecha_envio", HeaderText = "📅 Fecha Envío", Width = 150, DefaultCellStyle = new DataGridViewCellStyle { Format = "dd/MM/yyyy HH:mm" } },
+                new DataGridViewTextBoxColumn { Name = "CorreoDestino", DataPropertyName = "correo_destino", HeaderText = "📧 Correo Destino", Width = 250 },
+                new DataGridViewTextBoxColumn { Name = "Asunto", DataPropertyName = "asunto", HeaderText = "📋 Asunto", Width = 200 },
+                new DataGridViewTextBoxColumn { Name = "TipoAlerta", DataPropertyName = "tipo_alerta", HeaderText = "🎯 Tipo Alerta", Width = 120 },
+                new DataGridViewTextBoxColumn { Name = "ProductosIncluidos", DataPropertyName = "productos_incluidos", HeaderText = "📦 Productos", Width = 80, DefaultCellStyle = new DataGridViewCellStyle { Alignment = DataGridViewContentAlignment.MiddleCenter } },
+                new DataGridViewTextBoxColumn { Name = "Estado", DataPropertyName = "estado", HeaderText = "✅ Estado", Width = 100 },
+                new DataGridViewTextBoxColumn { Name = "Detalles", DataPropertyName = "detalles", HeaderText = "📝 Detalles", Width = 150 },
+                new DataGridViewTextBoxColumn { Name = "Usuario", DataPropertyName = "usuario", HeaderText = "👤 Usuario", Width = 120 }
             };
 
             dgvHistorial.Columns.AddRange(columns);
@@ -245,6 +246,9 @@ namespace MeltaTor
                         {
                             DataTable dt = new DataTable();
                             adapter.Fill(dt);
+                            // Las fechas por defecto del constructor ejecutan esta carga antes que Load: también define las columnas
+                            if (dgvHistorial.Columns.Count == 0)
+                                ConfigurarDataGridView();
                             dgvHistorial.DataSource = dt;
                             AplicarFormatoFilas();
                             ActualizarContadorRegistros(dt.Rows.Count);

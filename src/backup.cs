@@ -215,7 +215,7 @@ namespace MeltaTor
                 throw new Exception("mysqldump no encontrado");
 
             // dump estructura + datos de la tabla, aplicando WHERE
-            string args = $"--host={cs.Server} --user={cs.UserID} --password={cs.Password} {cs.Database} {tabla} --where=\"{where}\" --skip-lock-tables --single-transaction";
+            string args = $"--host={cs.Server} --port={cs.Port} --user={cs.UserID} --password={cs.Password} {cs.Database} {tabla} --where=\"{where}\" --skip-lock-tables --single-transaction";
 
             var psi = new ProcessStartInfo
             {
@@ -252,7 +252,7 @@ namespace MeltaTor
                 btnRespaldoSeleccionado.Enabled = false;
                 MostrarProgreso(true);
 
-                await Task.Run(() => CrearRespaldoSecciones());
+                if (!await Task.Run(() => CrearRespaldoSecciones())) return; // cancelado
 
                 MostrarMensaje("✅ Respaldo por secciones creado exitosamente");
             }
@@ -369,10 +369,10 @@ namespace MeltaTor
                 ActualizarProgreso(30, "Ejecutando mysqldump...");
 
                 // COMANDO MYSQLDUMP PARA RESPALDO COMPLETO
-                string argumentos = $"--host={servidor} " +
+                string argumentos = $"--host={servidor} --port={builder.Port} " +
                                   $"--user={usuario} " +
                                   $"--password={contrasena} " +
-                                  $"--databases {nombreBaseDatos} " +
+                                  $"--databases {builder.Database} " +
                                   $"--result-file=\"{rutaArchivo}\" " +
                                   $"--skip-lock-tables " +
                                   $"--single-transaction " +
@@ -387,7 +387,7 @@ namespace MeltaTor
                 throw new Exception($"Error en respaldo completo: {ex.Message}");
             }
         }
-        private void CrearRespaldoSecciones()
+        private bool CrearRespaldoSecciones()
         {
             try
             {
@@ -408,7 +408,7 @@ namespace MeltaTor
                 {
                     using (var frm = new SeleccionarAlmacenForm())
                     {
-                        if (frm.ShowDialog() != DialogResult.OK) return;
+                        if (frm.ShowDialog() != DialogResult.OK) return false;
                         idAlmacenFiltro = frm.IdAlmacenSeleccionado;
                     }
                 }
@@ -442,6 +442,7 @@ namespace MeltaTor
                 }
 
                 ActualizarProgreso(100, "Respaldo por secciones finalizado");
+                return true;
             }
             catch (Exception ex)
             {
@@ -457,7 +458,7 @@ namespace MeltaTor
                 throw new Exception("mysqldump no encontrado");
 
             // Construir argumentos con opción --where si existe
-            string args = $"--host={cs.Server} --user={cs.UserID} --password={cs.Password} {cs.Database} {tabla} --skip-lock-tables --single-transaction ";
+            string args = $"--host={cs.Server} --port={cs.Port} --user={cs.UserID} --password={cs.Password} {cs.Database} {tabla} --skip-lock-tables --single-transaction ";
             if (!string.IsNullOrEmpty(where))
                 args += $"--where=\"{where}\" ";
 
@@ -490,7 +491,7 @@ namespace MeltaTor
         private bool TablaTieneIdAlmacen(string tabla)
         {
             // Tablas que tienen id_almacen
-            string[] tablasConAlmacen = { "productos", "lotes", "entradas", "salidas", "control_alertas", "historial_alertas", "usuarios" };
+            string[] tablasConAlmacen = { "productos", "lotes", "entradas", "salidas", "control_alertas", "historial_alertas", "usuarios", "configuracion_smtp" };
             return tablasConAlmacen.Contains(tabla.ToLower());
         }
 
@@ -625,6 +626,13 @@ namespace MeltaTor
             catch
             {
                 // Ignorar errores de búsqueda en PATH
+            }
+
+            // Linux: mysqldump (mariadb-client) en alguna carpeta del PATH
+            foreach (string carpeta in (Environment.GetEnvironmentVariable("PATH") ?? "").Split(Path.PathSeparator))
+            {
+                if (carpeta.Length > 0 && File.Exists(Path.Combine(carpeta, "mysqldump")))
+                    return Path.Combine(carpeta, "mysqldump");
             }
 
             return null;
@@ -911,47 +919,8 @@ namespace MeltaTor
                                                  string rutaArchivo, int idAlmacen)
         {
             EjecutarComandoIndividual(conn, transaction, "SET FOREIGN_KEY_CHECKS = 0;");
-            string contenidoCompleto = File.ReadAllText(rutaArchivo);
-            string[] comandosSQL = contenidoCompleto.Split(';');
-
-            // Ejecutar solo comandos que mencionen id_almacen
-            int totalComandos = comandosSQL.Length;
-            int comandosEjecutados = 0;
-
-            foreach (string comando in comandosSQL)
-            {
-                string comandoTrimmed = comando.Trim();
-                if (string.IsNullOrWhiteSpace(comandoTrimmed))
-                {
-                    continue;
-                }
-
-                // Saltar comandos de sistema
-                if (comandoTrimmed.StartsWith("--") || comandoTrimmed.StartsWith("/*"))
-                {
-                    continue;
-                }
-
-                // SOLO EJECUTAR COMANDOS QUE MENCIONAN id_almacen
-                if (comandoTrimmed.Contains("id_almacen"))
-                {
-                    if (!comandoTrimmed.EndsWith(";")) comandoTrimmed += ";";
-
-                    try
-                    {
-                        EjecutarComandoIndividual(conn, transaction, comandoTrimmed);
-                        comandosEjecutados++;
-                    }
-                    catch
-                    {
-                        // Continuar con siguiente comando si hay un error
-                    }
-                }
-
-                int progreso = 40 + ((comandosEjecutados * 50) / totalComandos);
-                ActualizarProgresoRestaurar(progreso, $"Restaurando almacén {idAlmacen}...");
-            }
-
+            // Cada tabla que trae el archivo, sólo con las filas de ese almacén
+            RestaurarTablasDesdeArchivoSQLPorAlmacen(conn, transaction, rutaArchivo, mapeoTablas.Values.SelectMany(t => t).ToList(), idAlmacen);
             EjecutarComandoIndividual(conn, transaction, "SET FOREIGN_KEY_CHECKS = 1;");
         }
 
@@ -1069,7 +1038,7 @@ namespace MeltaTor
                     throw new Exception("No se pudo encontrar mysqldump.exe para crear respaldo de seguridad");
                 }
 
-                string args = $"--host={servidor} --user={usuario} --password={contrasena} " +
+                string args = $"--host={servidor} --port={builder.Port} --user={usuario} --password={contrasena} " +
                              $"--databases {baseDatos} --result-file=\"{rutaTemp}\" " +
                              $"--skip-lock-tables --single-transaction --routines --events";
 
@@ -1179,38 +1148,32 @@ namespace MeltaTor
         private void RestaurarTablasDesdeArchivoSQLPorAlmacen(MySqlConnection conn, MySqlTransaction transaction,
                                                            string rutaArchivo, List<string> tablas, int idAlmacen)
         {
-            string contenidoCompleto = File.ReadAllText(rutaArchivo);
+            string contenidoCompleto = File.ReadAllText(rutaArchivo).Replace("\r\n", "\n");
 
             foreach (string tabla in tablas)
             {
                 ActualizarProgresoRestaurar(60, $"Restaurando {tabla} (almacén {idAlmacen})...");
 
-                string createTable = ExtraerCreateTable(contenidoCompleto, tabla);
-                if (!string.IsNullOrEmpty(createTable))
-                {
-                    // recrear la tabla
-                    EjecutarComandoIndividual(conn, transaction, $"DROP TABLE IF EXISTS `{tabla}`;");
-                    EjecutarComandoIndividual(conn, transaction, createTable);
-                }
+                // Una tabla que el archivo no trae se deja como está
+                if (string.IsNullOrEmpty(ExtraerCreateTable(contenidoCompleto, tabla)))
+                    continue;
 
                 // Extraer inserts
                 List<string> inserts = ExtraerInsertsParaTabla(contenidoCompleto, tabla);
 
-                // Si la tabla tiene id_almacen, filtramos por filas que correspondan a ese almacén
+                // Si la tabla tiene id_almacen, se reemplazan sólo las filas de ese almacén
                 if (TablaTieneIdAlmacen(tabla))
                 {
-                    // Primero borrar todo de la tabla
-                    EjecutarComandoIndividual(conn, transaction, $"TRUNCATE TABLE `{tabla}`;");
-
-                    // Reinsertar sólo los INSERT que contienen el valor del almacén
+                    // Las filas del archivo van primero a una tabla temporal
+                    EjecutarComandoIndividual(conn, transaction, $"DROP TEMPORARY TABLE IF EXISTS `tmp_{tabla}`; CREATE TEMPORARY TABLE `tmp_{tabla}` LIKE `{tabla}`;");
                     foreach (var insert in inserts)
+                        EjecutarComandoIndividual(conn, transaction, $"INSERT INTO `tmp_{tabla}`" + insert.Substring(insert.IndexOf(tabla) + tabla.Length).TrimStart('`'));
+
+                    // Borrar las filas actuales del almacén y copiar las suyas del archivo
+                    using (MySqlCommand cmd = new MySqlCommand($"DELETE FROM `{tabla}` WHERE id_almacen = @id; INSERT INTO `{tabla}` SELECT * FROM `tmp_{tabla}` WHERE id_almacen = @id; DROP TEMPORARY TABLE `tmp_{tabla}`;", conn, transaction))
                     {
-                        if (insert.Contains($"id_almacen = {idAlmacen}") // caso UPDATE-like
-                            || insert.Contains($",{idAlmacen},") // caso INSERT con valores
-                            || insert.Contains($"({idAlmacen},") )
-                        {
-                            try { EjecutarComandoIndividual(conn, transaction, insert); } catch { }
-                        }
+                        cmd.Parameters.AddWithValue("@id", idAlmacen);
+                        cmd.ExecuteNonQuery();
                     }
                 }
                 else
@@ -1278,7 +1241,7 @@ namespace MeltaTor
         {
             try
             {
-                string contenidoCompleto = File.ReadAllText(rutaArchivo);
+                string contenidoCompleto = File.ReadAllText(rutaArchivo).Replace("\r\n", "\n");
 
                 System.Diagnostics.Debug.WriteLine($"📁 Archivo leído: {contenidoCompleto.Length} caracteres");
 
@@ -1414,8 +1377,8 @@ namespace MeltaTor
                         }
                     }
 
-                    // Encontrar el final del comando INSERT (buscar el primer ';')
-                    int finComando = contenidoCompleto.IndexOf(';', indiceInsert);
+                    // Encontrar el final del comando INSERT (el primer ';' al final de una línea: el volcado escapa los saltos de línea de los textos)
+                    int finComando = contenidoCompleto.IndexOf(";\n", indiceInsert);
                     if (finComando == -1)
                     {
                         break;
@@ -1447,7 +1410,7 @@ namespace MeltaTor
                             break;
                         }
 
-                        int finComando = contenidoCompleto.IndexOf(';', indiceInsert);
+                        int finComando = contenidoCompleto.IndexOf(";\n", indiceInsert);
                         if (finComando == -1)
                         {
                             break;
@@ -1536,7 +1499,7 @@ namespace MeltaTor
                 // Construir lista de tablas para el respaldo de seguridad
                 string tablasStr = string.Join(" ", tablas.Select(t => $"`{t}`"));
 
-                string args = $"--host={servidor} --user={usuario} --password={contrasena} " +
+                string args = $"--host={servidor} --port={builder.Port} --user={usuario} --password={contrasena} " +
                              $"{baseDatos} {tablasStr} --result-file=\"{rutaTemp}\" " +
                              $"--skip-lock-tables --single-transaction --no-create-db";
 

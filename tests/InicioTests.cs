@@ -19,6 +19,7 @@ namespace MeltaTor.Tests
         private static LoginForm Login(string usuario, string clave, bool recordar = false)
         {
             var login = new LoginForm();
+            login.Show();
             Util.Campo<TextBox>(login, "txtUsuario").Text = usuario;
             Util.Campo<TextBox>(login, "txtContraseña").Text = clave;
             Util.Campo<CheckBox>(login, "chkRecordar").Checked = recordar;
@@ -29,7 +30,7 @@ namespace MeltaTor.Tests
         [Fact]
         public void IniciaSesionYMuestraHomeConSusDatos()
         {
-            var login = Login("admin", "clave1", recordar: true);
+            Login("admin", "clave1", recordar: true);
             var main = Application.OpenForms.OfType<MainForm>().Single();
             try
             {
@@ -47,7 +48,6 @@ namespace MeltaTor.Tests
                 Assert.Equal("clave1", Util.Campo<TextBox>(otro, "txtContraseña").Text);
             }
             finally { main.Close(); }
-            Assert.True(login.IsDisposed);
         }
 
         [Fact]

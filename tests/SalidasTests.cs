@@ -24,6 +24,7 @@ namespace MeltaTor.Tests
         {
             using (var main = new MainForm("ana", "ADMINISTRADOR", "SUCURSAL NORTE"))
             {
+                main.Show();
                 return Util.ConDialogos(() => Util.Campo<Button>(main, "btnSalidas").PerformClick(),
                     f => { if (f is DatosDeSalidas d) accion(d); return false; });
             }

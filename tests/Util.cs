@@ -80,10 +80,14 @@ namespace MeltaTor.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (abiertas.Contains(f) || !f.Modal) continue;
-                    abiertas.Add(f); // los diálogos anidados vuelven a disparar el timer
+                    abiertas.Add(f);
                     textos.Add(f.Text + "|" + TextoDe(f));
-                    if (responder == null || !responder(f))
-                        f.Close();
+                    // Fuera del Tick, para que el timer siga cerrando los diálogos anidados.
+                    f.BeginInvoke(new Action(() =>
+                    {
+                        if (responder == null || !responder(f))
+                            f.Close();
+                    }));
                 }
             };
             timer.Start();

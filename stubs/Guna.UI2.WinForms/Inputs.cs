@@ -33,6 +33,9 @@ public class Guna2TextBox : TextBox {
 // Draws its own items when DrawMode is owner-draw (GetItemText, ForeColor/BackColor, selection highlighted),
 // then raises DrawItem as usual.
 public class Guna2ComboBox : ComboBox {
+    // The designer files give these combos a transparent BackColor, which a WinForms combo
+    // (and its edit box) refuses: it keeps its own colour instead.
+    public override Color BackColor { get => base.BackColor; set { if (value.A == 255) base.BackColor = value; } }
     public Color FillColor { get => BackColor; set => BackColor = value; }
     public Color FocusedColor { get; set; }
     public Color BorderColor { get; set; }
