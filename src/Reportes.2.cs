@@ -189,9 +189,9 @@ namespace MeltaTor
                                 worksheet.Cell(filaActual, columnaActual).Style.Font.Bold = true;
                                 // The colour comes from parsing the text just written: zero
                                 // outflows show in light grey, any positive count in dark grey.
-                                // Text that is not a whole number throws here and ends the whole
-                                // export through the catch below.
-                                worksheet.Cell(filaActual, columnaActual).Style.Font.FontColor = (Convert.ToInt32(salidas) > 0) ? XLColor.DarkGray : XLColor.LightGray;
+                                // Text that is not a number throws here and ends the whole export
+                                // through the catch below.
+                                worksheet.Cell(filaActual, columnaActual).Style.Font.FontColor = (Convert.ToDecimal(salidas) > 0) ? XLColor.DarkGray : XLColor.LightGray;
                                 worksheet.Cell(filaActual, columnaActual).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                                 worksheet.Cell(filaActual, columnaActual).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                                 worksheet.Cell(filaActual, columnaActual).Style.Fill.BackgroundColor = colorFondo;

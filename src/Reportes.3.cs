@@ -413,5 +413,203 @@ namespace MeltaTor
                 throw;
             }
         }
+
+        /// <summary>
+        /// Libro de almacén para el correo. Sirve para las dos consultas de almacén: las columnas
+        /// que no vienen en datos (por lote o consolidado de Stock Bajo) no se escriben. Sin filas
+        /// deja solo el título y un aviso.
+        /// </summary>
+        private void GenerarExcelAlmacenPersonalizado(DataTable datos, string rutaArchivo)
+        {
+            try
+            {
+                using (var workbook = new XLWorkbook())
+                {
+                    var worksheet = workbook.Worksheets.Add("Almacén");
+
+                    // Encabezado del reporte
+                    worksheet.Cell("A1").Value = "REPORTE DE ALMACÉN - CORREO";
+                    worksheet.Cell("A1").Style.Font.Bold = true;
+                    worksheet.Cell("A1").Style.Font.FontSize = 14;
+                    worksheet.Cell("A1").Style.Font.FontColor = XLColor.DarkGray;
+                    worksheet.Cell("A1").Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+
+                    worksheet.Cell("A2").Value = $"Generado el {DateTime.Now:dd/MM/yyyy HH:mm}";
+                    worksheet.Cell("A2").Style.Font.FontSize = 10;
+                    worksheet.Cell("A2").Style.Font.FontColor = XLColor.Gray;
+                    worksheet.Cell("A2").Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+
+                    if (datos != null && datos.Rows.Count > 0)
+                    {
+                        // === COLUMNAS PARA VISTA DE CORREO === (solo las que trae la consulta)
+                        var posibles = new List<(string nombreColumna, string encabezado, bool negrita, bool centrado)>
+                        {
+                            ("clave_sai", "CLAVE SAI", true, true),
+                            ("clase", "CLASE", false, false),
+                            ("nombre", "PRODUCTO", false, false),
+                            ("numero_lote", "LOTE", false, true),
+                            ("stock_actual", "STOCK", true, true),
+                            ("stock_minimo", "STOCK MIN", false, true),
+                            ("diferencia_stock", "DIFERENCIA", true, true),
+                            ("fecha_caducidad", "CADUCIDAD", false, true),
+                            ("fecha_caducidad_mas_proxima", "CAD. PRÓXIMA", false, true),
+                            ("dias_restantes", "DÍAS", false, true),
+                            ("dias_restantes_minimos", "DÍAS", false, true),
+                            ("tipo_alerta", "ESTADO", true, true)
+                        };
+                        var mapeoColumnas = posibles.Where(m => datos.Columns.Contains(m.nombreColumna)).ToList();
+                        int totalColumnas = mapeoColumnas.Count;
+
+                        if (totalColumnas > 0)
+                        {
+                            worksheet.Range(1, 1, 1, totalColumnas).Merge();
+                            worksheet.Range(2, 1, 2, totalColumnas).Merge();
+                        }
+
+                        // === ANCHOS === PRODUCTO lleva más espacio, el resto 14 caracteres
+                        for (int i = 0; i < totalColumnas; i++)
+                            worksheet.Column(i + 1).Width = mapeoColumnas[i].encabezado == "PRODUCTO" ? 35 : 14;
+
+                        // Encabezados de columnas en la fila 4
+                        int filaActual = 4;
+                        var coloresCabecera = XLColor.FromArgb(0, 150, 136);
+                        for (int i = 0; i < totalColumnas; i++)
+                        {
+                            worksheet.Cell(filaActual, i + 1).Value = mapeoColumnas[i].encabezado;
+                            worksheet.Cell(filaActual, i + 1).Style.Fill.BackgroundColor = coloresCabecera;
+                            worksheet.Cell(filaActual, i + 1).Style.Font.FontColor = XLColor.White;
+                            worksheet.Cell(filaActual, i + 1).Style.Font.Bold = true;
+                            worksheet.Cell(filaActual, i + 1).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                            worksheet.Cell(filaActual, i + 1).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
+                            worksheet.Cell(filaActual, i + 1).Style.Font.FontSize = 9;
+                        }
+                        filaActual++;
+
+                        // Datos
+                        int contador = 0;
+                        var colorFilaPar = XLColor.FromArgb(245, 245, 245);
+                        var colorFilaImpar = XLColor.White;
+
+                        foreach (DataRow row in datos.Rows)
+                        {
+                            var colorFila = (contador % 2 == 0) ? colorFilaImpar : colorFilaPar;
+
+                            int columnaCorreo = 1;
+                            foreach (var mapeo in mapeoColumnas)
+                            {
+                                string valor = "N/A";
+                                if (row[mapeo.nombreColumna] != DBNull.Value)
+                                {
+                                    valor = row[mapeo.nombreColumna].ToString();
+
+                                    if (mapeo.nombreColumna.StartsWith("fecha_") && DateTime.TryParse(valor, out DateTime fecha))
+                                        valor = fecha.ToString("dd/MM/yyyy");
+                                    else if (mapeo.nombreColumna == "nombre" && valor.Length > 30)
+                                        valor = valor.Substring(0, 30) + "...";
+                                    else if (mapeo.nombreColumna == "clase" && valor.Length > 25)
+                                        valor = valor.Substring(0, 25) + "...";
+                                }
+
+                                worksheet.Cell(filaActual, columnaCorreo).Value = valor;
+
+                                if (mapeo.negrita)
+                                {
+                                    worksheet.Cell(filaActual, columnaCorreo).Style.Font.Bold = true;
+                                    worksheet.Cell(filaActual, columnaCorreo).Style.Font.FontColor = XLColor.DarkGray;
+                                }
+
+                                worksheet.Cell(filaActual, columnaCorreo).Style.Alignment.Horizontal =
+                                    mapeo.centrado ? XLAlignmentHorizontalValues.Center : XLAlignmentHorizontalValues.Left;
+                                worksheet.Cell(filaActual, columnaCorreo).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
+                                worksheet.Cell(filaActual, columnaCorreo).Style.Fill.BackgroundColor = colorFila;
+
+                                columnaCorreo++;
+                            }
+
+                            worksheet.Row(filaActual).Height = 20;
+                            filaActual++;
+                            contador++;
+                        }
+
+                        // Bordes
+                        if (totalColumnas > 0)
+                        {
+                            var rangoDatos = worksheet.Range(4, 1, filaActual - 1, totalColumnas);
+                            rangoDatos.Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                            rangoDatos.Style.Border.InsideBorder = XLBorderStyleValues.Thin;
+                            rangoDatos.Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
+                        }
+                        worksheet.Row(4).Height = 20;
+
+                        // ===== RESUMEN =====
+                        int filaResumen = filaActual + 2;
+                        worksheet.Cell(filaResumen, 1).Value = "RESUMEN GENERAL";
+                        worksheet.Cell(filaResumen, 1).Style.Font.Bold = true;
+                        worksheet.Cell(filaResumen, 1).Style.Font.FontColor = XLColor.White;
+                        worksheet.Cell(filaResumen, 1).Style.Fill.BackgroundColor = coloresCabecera;
+                        worksheet.Cell(filaResumen, 1).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                        worksheet.Range(filaResumen, 1, filaResumen, Math.Min(4, Math.Max(1, totalColumnas))).Merge();
+
+                        // Mismas bandas que el resto de reportes de almacén: ≤90, 91-180, 181-365, >365 días
+                        string columnaDias = datos.Columns.Contains("dias_restantes") ? "dias_restantes"
+                            : datos.Columns.Contains("dias_restantes_minimos") ? "dias_restantes_minimos" : null;
+                        int totalRegistros = datos.Rows.Count;
+                        decimal stockTotal = 0;
+                        int urgentes = 0, alertas = 0, ok = 0, buenos = 0;
+
+                        foreach (DataRow row in datos.Rows)
+                        {
+                            if (datos.Columns.Contains("stock_actual") && row["stock_actual"] != DBNull.Value)
+                                stockTotal += Convert.ToDecimal(row["stock_actual"]);
+
+                            if (columnaDias != null && row[columnaDias] != DBNull.Value)
+                            {
+                                int dias = Convert.ToInt32(row[columnaDias]);
+                                if (dias <= 90) urgentes++;
+                                else if (dias <= 180) alertas++;
+                                else if (dias <= 365) ok++;
+                                else buenos++;
+                            }
+                        }
+
+                        filaResumen++;
+                        AddCellResumenExcel(worksheet, filaResumen, 1, "📦 Total Productos", totalRegistros.ToString(), XLColor.LightGray);
+                        AddCellResumenExcel(worksheet, filaResumen, 3, "📊 Stock Total", stockTotal.ToString("#,##0"), XLColor.FromArgb(173, 216, 230));
+
+                        filaResumen++;
+                        AddCellResumenExcel(worksheet, filaResumen, 1, "🔴 Urgentes", urgentes.ToString(), XLColor.FromArgb(255, 182, 193));
+                        AddCellResumenExcel(worksheet, filaResumen, 3, "🟡 Alertas", alertas.ToString(), XLColor.FromArgb(255, 245, 157));
+
+                        filaResumen++;
+                        AddCellResumenExcel(worksheet, filaResumen, 1, "🟢 OK", ok.ToString(), XLColor.FromArgb(200, 230, 201));
+                        AddCellResumenExcel(worksheet, filaResumen, 3, "🔵 Buenos", buenos.ToString(), XLColor.FromArgb(173, 216, 230));
+
+                        // Pie informativo
+                        int filaInfo = filaResumen + 2;
+                        worksheet.Cell(filaInfo, 1).Value = $"Enviado por correo el {DateTime.Now:dd/MM/yyyy HH:mm} • {totalRegistros} productos";
+                        worksheet.Cell(filaInfo, 1).Style.Font.Italic = true;
+                        worksheet.Cell(filaInfo, 1).Style.Font.FontColor = XLColor.Gray;
+                        worksheet.Cell(filaInfo, 1).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                        if (totalColumnas > 0)
+                            worksheet.Range(filaInfo, 1, filaInfo, totalColumnas).Merge();
+                    }
+                    else
+                    {
+                        worksheet.Cell("A4").Value = "No hay datos de almacén para mostrar";
+                        worksheet.Cell("A4").Style.Font.Bold = true;
+                        worksheet.Cell("A4").Style.Font.FontColor = XLColor.Gray;
+                        worksheet.Cell("A4").Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                        worksheet.Range("A4:H4").Merge();
+                    }
+
+                    workbook.SaveAs(rutaArchivo);
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine($"Error generando Excel almacén: {ex.Message}");
+                throw;
+            }
+        }
     }
 }

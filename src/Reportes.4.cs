@@ -253,13 +253,14 @@ SELECT
     p.nombre,
     p.unidad_medida,
     p.stock_minimo,
+    p.ruta_imagen,
     a.almacen,
     SUM(s.cantidad) AS numero_salidas
 FROM salidas s
 JOIN lotes l ON s.id_lote = l.id_lote
 JOIN productos p ON l.id_producto = p.id_producto
 JOIN almacenes a ON a.id_almacen = l.id_almacen
-" + filtroBase + @"
+" + filtroBase + filtroFecha.Replace("WHERE", "AND") + @"
 GROUP BY p.id_producto, a.almacen
 ORDER BY numero_salidas " + orden;
             }
@@ -307,7 +308,7 @@ SELECT
     p.nombre AS nombre_producto,
     e.cantidad,
     p.ruta_imagen,
-    e.fecha,
+    e.fecha AS fecha_entrada,
     l.fecha_caducidad
 FROM entradas e
 JOIN lotes l ON e.id_lote = l.id_lote
@@ -441,6 +442,7 @@ SELECT
     p.stock_minimo,
     (SUM(l.stock_actual) - p.stock_minimo) AS diferencia_stock,
     MIN(DATEDIFF(l.fecha_caducidad, CURDATE())) AS dias_restantes_minimos,
+    CASE WHEN MIN(DATEDIFF(l.fecha_caducidad, CURDATE())) <= 90 THEN 'Roja' WHEN MIN(DATEDIFF(l.fecha_caducidad, CURDATE())) <= 180 THEN 'Amarilla' WHEN MIN(DATEDIFF(l.fecha_caducidad, CURDATE())) <= 365 THEN 'Verde' ELSE 'Azul' END AS tipo_alerta,
     COUNT(l.id_lote) AS total_lotes
 FROM lotes l
 JOIN productos p ON l.id_producto = p.id_producto
@@ -535,7 +537,7 @@ ORDER BY l.fecha_caducidad ASC";
 
                         // Título
                         Paragraph titulo = new Paragraph("REPORTE COMPLETO DE PRODUCTOS",
-                            FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, BaseColor.DARK_GRAY))
+                            FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, BaseColor.DarkGray))
                         { Alignment = Element.ALIGN_CENTER, SpacingAfter = 5f };
                         doc.Add(titulo);
 
@@ -547,7 +549,7 @@ ORDER BY l.fecha_caducidad ASC";
                             periodo = " - " + (guna2ComboBoxMenosVendidos.SelectedItem?.ToString() ?? "Siempre");
 
                         Paragraph subtitulo = new Paragraph($"{tipoVenta}{periodo}",
-                            FontFactory.GetFont("Arial", 10, iTextSharp.text.Font.NORMAL, BaseColor.GRAY))
+                            FontFactory.GetFont("Arial", 10, iTextSharp.text.Font.NORMAL, BaseColor.Gray))
                         { Alignment = Element.ALIGN_CENTER, SpacingAfter = 12f };
                         doc.Add(subtitulo);
 
@@ -570,7 +572,7 @@ ORDER BY l.fecha_caducidad ASC";
                         tablaPDF.SetWidths(widths.ToArray());
 
                         BaseColor headerBg = new BaseColor(0, 150, 136);
-                        BaseColor headerFont = BaseColor.WHITE;
+                        BaseColor headerFont = BaseColor.White;
 
                         List<string> headers = new List<string>();
                         if (incluirImagenes) headers.Add("IMG");
@@ -598,7 +600,7 @@ ORDER BY l.fecha_caducidad ASC";
                         }
 
                         BaseColor rowBg1 = new BaseColor(245, 245, 245);
-                        BaseColor rowBg2 = BaseColor.WHITE;
+                        BaseColor rowBg2 = BaseColor.White;
                         int contador = 0;
 
                         foreach (DataRow row in tabla.Rows)
@@ -691,7 +693,7 @@ ORDER BY l.fecha_caducidad ASC";
                         // Fecha de generación
                         Paragraph fechaRep = new Paragraph(
                             $"Generado el {DateTime.Now:dd/MM/yyyy HH:mm}",
-                            FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.ITALIC, BaseColor.GRAY)
+                            FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.ITALIC, BaseColor.Gray)
                         )
                         { Alignment = Element.ALIGN_CENTER, SpacingBefore = 12f };
                         doc.Add(fechaRep);
@@ -719,7 +721,7 @@ ORDER BY l.fecha_caducidad ASC";
         {
             // All data cells share a 7 pt black font and 0.3 border; only the background and
             // alignment vary.
-            PdfPCell cell = new PdfPCell(new Phrase(texto, FontFactory.GetFont("Arial", 7f, iTextSharp.text.Font.NORMAL, BaseColor.BLACK)))
+            PdfPCell cell = new PdfPCell(new Phrase(texto, FontFactory.GetFont("Arial", 7f, iTextSharp.text.Font.NORMAL, BaseColor.Black)))
             {
                 BackgroundColor = fondo,
                 HorizontalAlignment = align,
@@ -734,7 +736,7 @@ ORDER BY l.fecha_caducidad ASC";
         private void AddCellResumenCompacto(PdfPTable tabla, string titulo, string valor, BaseColor color)
         {
             // Celda título
-            PdfPCell cellTitulo = new PdfPCell(new Phrase(titulo, FontFactory.GetFont("Arial", 8f, iTextSharp.text.Font.BOLD, BaseColor.BLACK)))
+            PdfPCell cellTitulo = new PdfPCell(new Phrase(titulo, FontFactory.GetFont("Arial", 8f, iTextSharp.text.Font.BOLD, BaseColor.Black)))
             {
                 BackgroundColor = color,
                 HorizontalAlignment = Element.ALIGN_LEFT,
@@ -745,9 +747,9 @@ ORDER BY l.fecha_caducidad ASC";
             tabla.AddCell(cellTitulo);
 
             // Celda valor
-            PdfPCell cellValor = new PdfPCell(new Phrase(valor, FontFactory.GetFont("Arial", 8f, iTextSharp.text.Font.BOLD, BaseColor.DARK_GRAY)))
+            PdfPCell cellValor = new PdfPCell(new Phrase(valor, FontFactory.GetFont("Arial", 8f, iTextSharp.text.Font.BOLD, BaseColor.DarkGray)))
             {
-                BackgroundColor = BaseColor.WHITE,
+                BackgroundColor = BaseColor.White,
                 HorizontalAlignment = Element.ALIGN_CENTER,
                 VerticalAlignment = Element.ALIGN_MIDDLE,
                 Padding = 4,

@@ -468,6 +468,7 @@ namespace MeltaTor
                 // Nothing reaches the printer until the user chooses to print from the preview;
                 // the preview itself drives the PrintPage calls.
                 PrintPreviewDialog preview = new PrintPreviewDialog { Document = pd, Width = 1000, Height = 700 };
+                ConectarBotonImprimir(preview);
                 preview.ShowDialog();
             }
             catch (Exception ex)

@@ -289,6 +289,7 @@ namespace MeltaTor
                     Height = 700,
                     Text = "Vista Previa - Reporte de Entradas"
                 };
+                ConectarBotonImprimir(ppd);
                 ppd.ShowDialog();
             }
             catch (Exception ex)
@@ -586,13 +587,13 @@ namespace MeltaTor
                         // --- TÍTULO PRINCIPAL ---
                         var title = new iTextSharp.text.Paragraph(
                             "REPORTE COMPLETO DE SALIDAS",
-                            iTextSharp.text.FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.DARK_GRAY))
+                            iTextSharp.text.FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.DarkGray))
                         { Alignment = iTextSharp.text.Element.ALIGN_CENTER };
                         doc.Add(title);
 
                         var subtitle = new iTextSharp.text.Paragraph(
                             $"{opcionFiltro}",
-                            iTextSharp.text.FontFactory.GetFont("Arial", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.GRAY))
+                            iTextSharp.text.FontFactory.GetFont("Arial", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Gray))
                         { Alignment = iTextSharp.text.Element.ALIGN_CENTER };
                         subtitle.SpacingAfter = 12;
                         doc.Add(subtitle);
@@ -626,7 +627,7 @@ namespace MeltaTor
                         {
                             var cell = new iTextSharp.text.pdf.PdfPCell(
                                 new iTextSharp.text.Phrase(h,
-                                    iTextSharp.text.FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.WHITE)))
+                                    iTextSharp.text.FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.White)))
                             {
                                 BackgroundColor = new iTextSharp.text.BaseColor(0, 150, 136),
                                 HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER,
@@ -637,7 +638,7 @@ namespace MeltaTor
 
                         // --- FILAS ALTERNAS ---
                         var colorFilaAlterna = new iTextSharp.text.BaseColor(245, 245, 245);
-                        var colorBlanco = iTextSharp.text.BaseColor.WHITE;
+                        var colorBlanco = iTextSharp.text.BaseColor.White;
                         int contador = 0;
 
                         foreach (DataRow row in dt.Rows)
@@ -690,7 +691,7 @@ namespace MeltaTor
             // PRODUCTO does not left-align them the way the printed report does.
             var cell = new iTextSharp.text.pdf.PdfPCell(
                 new iTextSharp.text.Phrase(texto,
-                    iTextSharp.text.FontFactory.GetFont("Arial", 7, negrita ? iTextSharp.text.Font.BOLD : iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK)))
+                    iTextSharp.text.FontFactory.GetFont("Arial", 7, negrita ? iTextSharp.text.Font.BOLD : iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black)))
             {
                 BackgroundColor = colorFondo,
                 HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER,
@@ -698,6 +699,14 @@ namespace MeltaTor
                 Padding = 3,
                 BorderWidth = 0.3f
             };
+            return cell;
+        }
+
+        // Variante usada por el PDF de almacén: centrado elige entre centro e izquierda
+        private iTextSharp.text.pdf.PdfPCell CrearCeldaCompacta(string texto, iTextSharp.text.BaseColor colorFondo, bool negrita = false, bool centrado = false)
+        {
+            var cell = CrearCeldaCompacta(texto, colorFondo, negrita);
+            cell.HorizontalAlignment = centrado ? iTextSharp.text.Element.ALIGN_CENTER : iTextSharp.text.Element.ALIGN_LEFT;
             return cell;
         }
     }

@@ -725,6 +725,7 @@ namespace MeltaTor
                     Width = 1000,
                     Height = 700
                 };
+                ConectarBotonImprimir(preview);
                 preview.ShowDialog();
             }
             catch (Exception ex)

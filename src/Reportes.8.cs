@@ -253,7 +253,7 @@ namespace MeltaTor
 
                         // Título del documento
                         iTextSharp.text.Paragraph titulo = new iTextSharp.text.Paragraph("REPORTE COMPLETO DE ALMACÉN",
-                            FontFactory.GetFont("Arial", 14, Font.BOLD, BaseColor.DARK_GRAY))
+                            FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, BaseColor.DarkGray))
                         {
                             Alignment = Element.ALIGN_CENTER,
                             SpacingAfter = 4f
@@ -265,7 +265,7 @@ namespace MeltaTor
                         // In Alertas mode the subtitle lists the levels actually used, including
                         // all four when none were ticked.
                         iTextSharp.text.Paragraph subtitulo = new iTextSharp.text.Paragraph(filtroInfo,
-                            FontFactory.GetFont("Arial", 10, Font.NORMAL, BaseColor.GRAY))
+                            FontFactory.GetFont("Arial", 10, iTextSharp.text.Font.NORMAL, BaseColor.Gray))
                         {
                             Alignment = Element.ALIGN_CENTER,
                             SpacingAfter = 10f
@@ -304,7 +304,7 @@ namespace MeltaTor
                         foreach (string encabezado in encabezados)
                         {
                             tabla.AddCell(new PdfPCell(new Phrase(encabezado,
-                                FontFactory.GetFont("Arial", 7, Font.BOLD, BaseColor.WHITE)))
+                                FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.BOLD, BaseColor.White)))
                             {
                                 HorizontalAlignment = Element.ALIGN_CENTER,
                                 BackgroundColor = headerColor,
@@ -321,7 +321,7 @@ namespace MeltaTor
                         foreach (DataRow row in dt.Rows)
                         {
                             // Rows alternate starting with white, so odd-numbered rows are gray.
-                            BaseColor bg = (rowIndex++ % 2 == 0) ? BaseColor.WHITE : rowGray;
+                            BaseColor bg = (rowIndex++ % 2 == 0) ? BaseColor.White : rowGray;
 
                             if (incluirImagenes)
                             {
@@ -357,9 +357,9 @@ namespace MeltaTor
 
                                 // Estado para stock bajo
                                 string estado = diasRestantes <= 90 ? "CRÍTICO" : "BAJO";
-                                BaseColor colorEstado = diasRestantes <= 90 ? BaseColor.RED : BaseColor.ORANGE;
+                                BaseColor colorEstado = diasRestantes <= 90 ? BaseColor.Red : BaseColor.Orange;
                                 tabla.AddCell(new PdfPCell(new Phrase(estado,
-                                    FontFactory.GetFont("Arial", 7, Font.BOLD, BaseColor.WHITE)))
+                                    FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.BOLD, BaseColor.White)))
                                 {
                                     HorizontalAlignment = Element.ALIGN_CENTER,
                                     BackgroundColor = colorEstado
@@ -396,13 +396,13 @@ namespace MeltaTor
                                 // 181 to 365 is OK, and 366 or more is BUENO. Each row raises
                                 // exactly one counter, so in this mode the four counts add up to
                                 // the row count.
-                                if (diasCad <= 90) { estadoAlmacen = "URGENTE"; colorEstadoAlmacen = BaseColor.RED; urgentes++; }
-                                else if (diasCad <= 180) { estadoAlmacen = "ALERTA"; colorEstadoAlmacen = BaseColor.ORANGE; alertas++; }
-                                else if (diasCad <= 365) { estadoAlmacen = "OK"; colorEstadoAlmacen = BaseColor.GREEN; ok++; }
+                                if (diasCad <= 90) { estadoAlmacen = "URGENTE"; colorEstadoAlmacen = BaseColor.Red; urgentes++; }
+                                else if (diasCad <= 180) { estadoAlmacen = "ALERTA"; colorEstadoAlmacen = BaseColor.Orange; alertas++; }
+                                else if (diasCad <= 365) { estadoAlmacen = "OK"; colorEstadoAlmacen = BaseColor.Green; ok++; }
                                 else { estadoAlmacen = "BUENO"; colorEstadoAlmacen = new BaseColor(30, 144, 255); buenos++; }
 
                                 tabla.AddCell(new PdfPCell(new Phrase(estadoAlmacen,
-                                    FontFactory.GetFont("Arial", 7, Font.BOLD, BaseColor.WHITE)))
+                                    FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.BOLD, BaseColor.White)))
                                 { HorizontalAlignment = Element.ALIGN_CENTER, BackgroundColor = colorEstadoAlmacen });
                             }
                         }
@@ -414,16 +414,16 @@ namespace MeltaTor
                         tablaResumen.SpacingBefore = 12f;
 
                         PdfPCell headerResumen = new PdfPCell(new Phrase("RESUMEN GENERAL",
-                            FontFactory.GetFont("Arial", 9, Font.BOLD, BaseColor.WHITE)))
+                            FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, BaseColor.White)))
                         { BackgroundColor = headerColor, Colspan = 4, HorizontalAlignment = Element.ALIGN_CENTER, Padding = 5 };
                         tablaResumen.AddCell(headerResumen);
 
                         int totalProductos = dt.Rows.Count;
-                        AddCellResumenCompacto(tablaResumen, "📦 Total", totalProductos.ToString(), BaseColor.LIGHT_GRAY);
+                        AddCellResumenCompacto(tablaResumen, "📦 Total", totalProductos.ToString(), BaseColor.LightGray);
                         AddCellResumenCompacto(tablaResumen, "📊 Stock", sumaStockTotal.ToString("#,##0"), new BaseColor(173, 216, 230));
-                        AddCellResumenCompacto(tablaResumen, "🔴 Urgentes", urgentes.ToString(), BaseColor.RED);
-                        AddCellResumenCompacto(tablaResumen, "🟡 Alertas", alertas.ToString(), BaseColor.ORANGE);
-                        AddCellResumenCompacto(tablaResumen, "🟢 OK", ok.ToString(), BaseColor.GREEN);
+                        AddCellResumenCompacto(tablaResumen, "🔴 Urgentes", urgentes.ToString(), BaseColor.Red);
+                        AddCellResumenCompacto(tablaResumen, "🟡 Alertas", alertas.ToString(), BaseColor.Orange);
+                        AddCellResumenCompacto(tablaResumen, "🟢 OK", ok.ToString(), BaseColor.Green);
                         AddCellResumenCompacto(tablaResumen, "🔵 Buenos", buenos.ToString(), new BaseColor(30, 144, 255));
                         // totalProductos is at least 1 because an empty table returns before the
                         // dialog. For example, 3 urgent rows out of 8 prints 37.5%.
@@ -431,7 +431,7 @@ namespace MeltaTor
 
                         doc.Add(tablaResumen);
                         doc.Add(new iTextSharp.text.Paragraph($"Generado el {DateTime.Now:dd/MM/yyyy HH:mm}",
-                            FontFactory.GetFont("Arial", 7, Font.ITALIC, BaseColor.GRAY))
+                            FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.ITALIC, BaseColor.Gray))
                         { Alignment = Element.ALIGN_CENTER, SpacingBefore = 8f });
 
                         doc.Close();

@@ -380,6 +380,9 @@ namespace MeltaTor
                         // across page breaks.
                         Color fondo = currentRow % 2 == 0 ? Color.White : Color.FromArgb(245, 245, 245);
 
+                        // Cada celda avanza x y col, así que se dibujan en el orden de los encabezados.
+                        void DibujarCelda(string texto, bool centrado) => fo(texto, ref x, y, anchoCol, altoFila, e, ref col, fondo, fDat, centrado);
+
                         if (conImagenes) DibujarCelda("-", true);
                         if (esAdminGeneral) DibujarCelda(dtRow["almacen"]?.ToString() ?? "", true);
 
@@ -429,6 +432,7 @@ namespace MeltaTor
                 };
                 // Printing happens from inside this modal preview. Exceptions raised while
                 // rendering pages are not caught by the surrounding try.
+                ConectarBotonImprimir(preview);
                 preview.ShowDialog();
             }
             catch (Exception ex)

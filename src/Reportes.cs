@@ -204,6 +204,201 @@ namespace MeltaTor
             ConfigurarBotones();
         }
 
+        /// <summary>
+        /// Carga las opciones de los filtros; los textos deben ser los mismos que comparan los
+        /// manejadores SelectedIndexChanged de Reportes.4.cs. Los subfiltros se llenan antes que
+        /// el combo de productos porque su manejador los lee.
+        /// </summary>
+        private void ReportesForm_Load(object sender, EventArgs e)
+        {
+            string[] periodos = { "Siempre", "Últimos 30 días", "Últimos 365 días", "Por Fecha" };
+            guna2ComboBoxMasVendidos.Items.AddRange(periodos);
+            guna2ComboBoxMenosVendidos.Items.AddRange(periodos);
+            guna2ComboBoxMasVendidos.SelectedIndex = 0;
+            guna2ComboBoxMenosVendidos.SelectedIndex = 0;
+
+            guna2ComboBoxProductos.Items.AddRange(new object[] { "Todos los Productos", "Productos más vendidos", "Productos menos vendidos" });
+            guna2ComboBoxProductos.SelectedIndex = 0;
+
+            guna2ComboBoxEntradas.Items.AddRange(new object[] { "Entradas de Hoy", "Entradas del Mes", "Entradas por Fecha" });
+            guna2ComboBoxEntradas.SelectedIndex = 0;
+
+            guna2ComboBoxSalidas.Items.AddRange(new object[] { "Salidas de Hoy", "Salidas del Mes", "Salidas por Fecha" });
+            guna2ComboBoxSalidas.SelectedIndex = 0;
+
+            guna2ComboBoxAlmacen.Items.AddRange(new object[] { "Alertas", "Stock Bajo" });
+            guna2ComboBoxAlmacen.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// Pinta cada pestaña con su ícono (guardado en TabPage.Tag) y su texto; la seleccionada
+        /// va en verde azulado y las demás en el color oscuro del menú.
+        /// </summary>
+        private void TabControl1_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            TabPage pagina = tabControl1.TabPages[e.Index];
+            System.Drawing.Rectangle area = tabControl1.GetTabRect(e.Index);
+            bool seleccionada = e.Index == tabControl1.SelectedIndex;
+
+            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            using (SolidBrush fondo = new SolidBrush(seleccionada ? Color.FromArgb(0, 150, 136) : Color.FromArgb(51, 51, 76)))
+            {
+                e.Graphics.FillRectangle(fondo, area);
+            }
+
+            int tamIcono = 24;
+            int xTexto = area.X + 10;
+            if (pagina.Tag is System.Drawing.Image icono)
+            {
+                e.Graphics.DrawImage(icono, area.X + 10, area.Y + (area.Height - tamIcono) / 2, tamIcono, tamIcono);
+                xTexto += tamIcono + 8;
+            }
+
+            using (System.Drawing.Font fuente = new System.Drawing.Font("Segoe UI Semibold", 10))
+            {
+                TextRenderer.DrawText(e.Graphics, pagina.Text, fuente,
+                    new System.Drawing.Rectangle(xTexto, area.Y, area.Right - xTexto - 4, area.Height),
+                    seleccionada ? Color.White : Color.FromArgb(200, 200, 200),
+                    TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            }
+        }
+
+        /// <summary>
+        /// Al cambiar de pestaña, el panel blanco de transición pasa a la nueva pestaña y se
+        /// desvanece con el timer.
+        /// </summary>
+        private void TabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // El panel se crea en Shown; antes de eso no hay transición.
+            if (panelTransicion == null || tabControl1.SelectedTab == null) return;
+
+            tabControl1.SelectedTab.Controls.Add(panelTransicion);
+            opacidadActual = 1f;
+            panelTransicion.BackColor = Color.White;
+            panelTransicion.Visible = true;
+            panelTransicion.BringToFront();
+            timerTransicion.Start();
+        }
+
+        private void TimerTransicion_Tick(object sender, EventArgs e)
+        {
+            opacidadActual -= velocidad;
+
+            if (opacidadActual <= 0f)
+            {
+                timerTransicion.Stop();
+                opacidadActual = 0f;
+                panelTransicion.Visible = false;
+                return;
+            }
+
+            panelTransicion.BackColor = Color.FromArgb((int)(opacidadActual * 255), Color.White);
+        }
+
+        // Estilo de los paneles donde se muestran los gráficos y el envío de correo
+        private void AplicarEstiloPanel(Guna2Panel panel)
+        {
+            panel.FillColor = Color.White;
+            panel.BorderColor = Color.FromArgb(0, 150, 136);
+            panel.BorderRadius = 12;
+            panel.BorderThickness = 2;
+        }
+
+        // Estilo de los botones de las cuatro pestañas (los Click se asignan en el constructor)
+        private void ConfigurarBotones()
+        {
+            Button[] botones =
+            {
+                btnRPPDF, btnRPExcel, btnRPImprimir, btnRPCSV, btnRPImagen, btnRPEnviarCorreo,
+                btnREPDF, btnREExcel, btnREImprimir, btnRECSV, btnREImagen, btnREEnviarCorreo,
+                btnRSPDF, btnRSExcel, btnRSImprimir, btnRSCSV, btnRSImagen, btnRSEnviarCorreo,
+                btnRAPDF, btnRAExcel, btnRAImprimir, btnRACSV, btnRAImagen, btnRAEnviarCorreo
+            };
+
+            foreach (Button btn in botones)
+            {
+                btn.FlatStyle = FlatStyle.Flat;
+                btn.FlatAppearance.BorderSize = 2;
+                btn.FlatAppearance.BorderColor = Color.FromArgb(0, 150, 136);
+                btn.FlatAppearance.MouseOverBackColor = Color.FromArgb(245, 255, 250);
+                btn.FlatAppearance.MouseDownBackColor = Color.FromArgb(220, 240, 235);
+                btn.BackColor = Color.White;
+                btn.ForeColor = Color.FromArgb(51, 51, 76);
+                btn.Font = new System.Drawing.Font("Segoe UI", 11, FontStyle.Bold);
+                btn.Cursor = Cursors.Hand;
+            }
+        }
+
+        /// <summary>
+        /// La vista previa de Mono trae el botón Imprimir sin implementar (su barra es un ToolBar;
+        /// en .NET es un ToolStrip y aquí no se encuentra nada). Se conecta para imprimir en la
+        /// impresora predeterminada. Las hojas se dibujan primero en imágenes y se imprimen como
+        /// imágenes, porque al imprimir directo libgdiplus pierde el texto dibujado en un rectángulo.
+        /// </summary>
+        private static void ConectarBotonImprimir(PrintPreviewDialog preview)
+        {
+            ToolBar barra = preview.Controls.OfType<ToolBar>().FirstOrDefault();
+            if (barra == null || barra.Buttons.Count == 0) return;
+
+            ToolBarButton botonImprimir = barra.Buttons[0];
+            barra.ButtonClick += (s, e) =>
+            {
+                if (e.Button != botonImprimir) return;
+                try
+                {
+                    PrintDocument documento = preview.Document;
+                    PrintController anterior = documento.PrintController;
+                    var hojas = new HojasEnImagen();
+                    documento.PrintController = hojas;
+                    documento.Print();
+                    documento.PrintController = anterior;
+
+                    int i = 0;
+                    using (var impresion = new PrintDocument { DocumentName = documento.DocumentName, DefaultPageSettings = documento.DefaultPageSettings })
+                    {
+                        impresion.PrintController = new StandardPrintController();
+                        impresion.PrintPage += (s2, e2) =>
+                        {
+                            Size hoja = HojasEnImagen.TamanoHoja(e2.PageSettings);
+                            e2.Graphics.DrawImage(hojas.Imagenes[i], 0, 0, hoja.Width, hoja.Height);
+                            e2.HasMorePages = ++i < hojas.Imagenes.Count;
+                        };
+                        impresion.Print();
+                    }
+                    hojas.Imagenes.ForEach(imagen => imagen.Dispose());
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("Error al imprimir: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            };
+        }
+
+        // Dibuja cada hoja en una imagen de su tamaño (con su orientación) a 200 puntos por pulgada.
+        private class HojasEnImagen : PrintController
+        {
+            public readonly List<Bitmap> Imagenes = new List<Bitmap>();
+
+            public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                Size hoja = TamanoHoja(e.PageSettings);
+                var imagen = new Bitmap(hoja.Width * 2, hoja.Height * 2);
+                imagen.SetResolution(100, 100);
+                Imagenes.Add(imagen);
+                Graphics g = Graphics.FromImage(imagen);
+                g.Clear(Color.White);
+                g.ScaleTransform(2, 2);
+                return g;
+            }
+
+            public override void OnEndPage(PrintDocument document, PrintPageEventArgs e) => e.Graphics.Dispose();
+
+            // Hoja completa en centésimas de pulgada, girada si es horizontal.
+            public static Size TamanoHoja(PageSettings hoja) => hoja.Landscape
+                ? new Size(hoja.PaperSize.Height, hoja.PaperSize.Width)
+                : new Size(hoja.PaperSize.Width, hoja.PaperSize.Height);
+        }
+
         private void InicializarControlCorreo()
         {
             try
@@ -231,16 +426,17 @@ namespace MeltaTor
         }
 
         /// <summary>
-        /// Null, DBNull and any text that does not parse as a whole number become 0. For example,
-        /// "3.5" and "12 u" both give 0. Parsing uses the current culture.
+        /// Null, DBNull and any text that does not parse as a number become 0. A decimal keeps its
+        /// whole part, so "50.00" (DECIMAL columns) gives 50 and "12 u" gives 0. Parsing uses the
+        /// current culture.
         /// </summary>
         private int ToIntSeguro(object valor)
         {
             if (valor == null || valor == DBNull.Value)
                 return 0;
 
-            return int.TryParse(valor.ToString(), out int resultado)
-                ? resultado
+            return decimal.TryParse(valor.ToString(), out decimal resultado)
+                ? (int)resultado
                 : 0;
         }
 

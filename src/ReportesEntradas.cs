@@ -258,10 +258,10 @@ namespace MeltaTor
                     PdfWriter.GetInstance(pdfDoc, new FileStream(sfd.FileName, FileMode.Create));
                     pdfDoc.Open();
 
-                    Paragraph titulo = new Paragraph("REPORTE COMPLETO DE ENTRADAS", FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, BaseColor.DARK_GRAY))
+                    Paragraph titulo = new Paragraph("REPORTE COMPLETO DE ENTRADAS", FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, BaseColor.DarkGray))
                     { Alignment = Element.ALIGN_CENTER };
                     pdfDoc.Add(titulo);
-                    pdfDoc.Add(new Paragraph(seleccion, FontFactory.GetFont("Arial", 10, iTextSharp.text.Font.NORMAL, BaseColor.GRAY)) { Alignment = Element.ALIGN_CENTER, SpacingAfter = 10f });
+                    pdfDoc.Add(new Paragraph(seleccion, FontFactory.GetFont("Arial", 10, iTextSharp.text.Font.NORMAL, BaseColor.Gray)) { Alignment = Element.ALIGN_CENTER, SpacingAfter = 10f });
 
                     // Seven fixed columns, plus IMG and ALMACÉN when they apply. An admin with
                     // images gets 9. This count must match the headers and the cells added per
@@ -290,7 +290,7 @@ namespace MeltaTor
                     {
                         // The post-increment makes the first data row white, and the rows then
                         // alternate with light grey.
-                        BaseColor rowColor = (rowCount++ % 2 == 0) ? BaseColor.WHITE : new BaseColor(245, 245, 245);
+                        BaseColor rowColor = (rowCount++ % 2 == 0) ? BaseColor.White : new BaseColor(245, 245, 245);
 
                         if (incluirImagenes)
                         {
@@ -331,7 +331,7 @@ namespace MeltaTor
                     }
 
                     pdfDoc.Add(tabla);
-                    pdfDoc.Add(new Paragraph($"Generado el {DateTime.Now:dd/MM/yyyy HH:mm}", FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.ITALIC, BaseColor.GRAY))
+                    pdfDoc.Add(new Paragraph($"Generado el {DateTime.Now:dd/MM/yyyy HH:mm}", FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.ITALIC, BaseColor.Gray))
                     { Alignment = Element.ALIGN_CENTER, SpacingBefore = 10f });
 
 
@@ -353,7 +353,7 @@ namespace MeltaTor
         /// </summary>
         private void AddHeader(PdfPTable t, string text, BaseColor bg)
         {
-            PdfPCell c = new PdfPCell(new Phrase(text, FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.BOLD, BaseColor.WHITE))) { BackgroundColor = bg, HorizontalAlignment = Element.ALIGN_CENTER, Padding = 4 };
+            PdfPCell c = new PdfPCell(new Phrase(text, FontFactory.GetFont("Arial", 7, iTextSharp.text.Font.BOLD, BaseColor.White))) { BackgroundColor = bg, HorizontalAlignment = Element.ALIGN_CENTER, Padding = 4 };
             t.AddCell(c);
         }
         /// <summary>

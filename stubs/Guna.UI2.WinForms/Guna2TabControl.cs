@@ -18,8 +18,10 @@ public class Guna2TabControl : TabControl {
     // Width x height of one tab button; for tabs on the left or right WinForms expects ItemSize turned.
     public Size TabButtonSize {
         get => buttonSize;
-        set { buttonSize = value; ItemSize = Alignment == TabAlignment.Left || Alignment == TabAlignment.Right ? new Size(value.Height, value.Width) : value; }
+        set { buttonSize = value; base.ItemSize = Alignment == TabAlignment.Left || Alignment == TabAlignment.Right ? new Size(value.Height, value.Width) : value; }
     }
+    // The callers set ItemSize as the button's width x height too.
+    public new Size ItemSize { get => base.ItemSize; set => TabButtonSize = value; }
     protected override void OnDrawItem(DrawItemEventArgs e) {
         if (e.Index >= 0 && e.Index < TabCount) {
             var st = e.Index == SelectedIndex ? TabButtonSelectedState : TabButtonIdleState;
