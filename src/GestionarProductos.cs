@@ -112,8 +112,10 @@ namespace MeltaTor
             RedondearBordesDataGridView(dgvProductos, 12);
 
          
-            // Initial load: all products visible to the user, with no search text.
-            CargarProductos("Todos", "");
+            // Initial load: all products visible to the user, with no search text. It runs on
+            // Load, once the grid can bind; bound earlier, the columns are generated later and
+            // the hiding and ordering below are lost.
+            this.Load += (s, e) => CargarProductos("Todos", "");
         }
 
         private void InicializarControles()

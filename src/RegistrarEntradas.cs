@@ -165,7 +165,7 @@ namespace MeltaTor
                         // = @almacen" to the WHERE. Both checks must change together, or the query
                         // runs with an unbound parameter.
                         if (!Sesion.UsuarioActual.EsAdminGeneral)
-                            adapter.SelectCommand.Parameters.AddWithValue("@almacen", Sesion.UsuarioActual.Almacen);
+                            adapter.SelectCommand.Parameters.AddWithValue("@almacen", Sesion.UsuarioActual.IdAlmacen);
 
                         DataTable dt = new DataTable();
                         adapter.Fill(dt);
@@ -263,6 +263,10 @@ namespace MeltaTor
                 dgvEntradas.Columns.Add(colEliminar);
                 colEliminar.DisplayIndex = dgvEntradas.Columns.Count - 1;
             }
+
+            // Cada recarga regenera las columnas de datos detrás de estas: se devuelven al final.
+            dgvEntradas.Columns["Editar"].DisplayIndex = dgvEntradas.Columns.Count - 2;
+            dgvEntradas.Columns["Eliminar"].DisplayIndex = dgvEntradas.Columns.Count - 1;
         }
 
         private void dgvEntradas_SelectionChanged(object sender, EventArgs e)
@@ -861,9 +865,9 @@ namespace MeltaTor
             // OBTENER VALORES
             var prod = (DatosDeEntrada.ProductoModelo)frm.ProductoCombo.SelectedItem;
             int idProducto = prod.Id;
-            // Manual entries always go to the session user's warehouse. This form has no warehouse
-            // picker.
-            int idAlmacen = Sesion.UsuarioActual.IdAlmacen; // el almacén donde se registra
+            // Manual entries go to the session user's warehouse; the general administrator's
+            // (IdAlmacen 0, all warehouses) go to the product's warehouse.
+            int idAlmacen = Sesion.UsuarioActual.EsAdminGeneral ? prod.IdAlmacen : Sesion.UsuarioActual.IdAlmacen; // el almacén donde se registra
             string lote = frm.LoteText.Text.Trim();
             // Only the date part is kept, so the stored expiry has no time of day.
             DateTime fechaCaducidad = frm.FechaCaducidad.Value.Date;
@@ -1394,6 +1398,9 @@ namespace MeltaTor
         // ------ CARGAR COMBO - BUSQUEDA Y INICIALIZAR DATOS ------
         private void EntradasForm_Load(object sender, EventArgs e)
         {
+            // Se recarga ya con la tabla en pantalla: cargada en el constructor, sus columnas se
+            // generan después y pierden lo que ConfigurarColumnasDataGridView ocultó y ordenó.
+            CargarEntradas();
             cboFiltro.Items.Clear();
             cboFiltro.Items.AddRange(new string[]
             {
