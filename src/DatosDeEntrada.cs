@@ -177,21 +177,9 @@ namespace MeltaTor
 
         private void btnClose_Click(object sender, EventArgs e) => this.Close();
 
-        public class ProductoModelo
+        // Mismos datos y el mismo texto (con el almacén para el administrador general) que en salidas.
+        public class ProductoModelo : DatosDeSalidas.ProductoModeloSalida
         {
-            public int Id { get; set; }
-            public string Nombre { get; set; }
-            public string Almacen { get; set; }
-            public string RutaImagen { get; set; }
-            public int IdAlmacen { get; set; }
-            public override string ToString()
-            {
-                // El administrador general ve los productos de todos los almacenes: el nombre
-                // del almacén distingue productos con el mismo nombre.
-                return Sesion.UsuarioActual.EsAdminGeneral && !string.IsNullOrEmpty(Almacen)
-                    ? $"{Nombre} - {Almacen}"
-                    : Nombre;
-            }
         }
     }
 }
