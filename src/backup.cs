@@ -1497,7 +1497,7 @@ namespace MeltaTor
                 string baseDatos = builder.Database;
 
                 // Construir lista de tablas para el respaldo de seguridad
-                string tablasStr = string.Join(" ", tablas.Select(t => $"`{t}`"));
+                string tablasStr = string.Join(" ", tablas);
 
                 string args = $"--host={servidor} --port={builder.Port} --user={usuario} --password={contrasena} " +
                              $"{baseDatos} {tablasStr} --result-file=\"{rutaTemp}\" " +
