@@ -271,7 +271,7 @@ namespace MeltaTor
         }
 
         #endregion
-        private Label lblTitulo;
+        protected Label lblTitulo;
         private Label lblClaveSAI;
         public Guna.UI2.WinForms.Guna2TextBox txtClaveSAI;
         private Label lblClase;
@@ -282,7 +282,7 @@ namespace MeltaTor
         public Guna.UI2.WinForms.Guna2ComboBox cbUnidadMedida;
         private Label lblStockMinimo;
         public Guna.UI2.WinForms.Guna2TextBox txtStockMinimo;
-        private Guna.UI2.WinForms.Guna2Button btnRegistrar;
+        protected Guna.UI2.WinForms.Guna2Button btnRegistrar;
         private Guna.UI2.WinForms.Guna2Button btnCancelar;
         private PictureBox btnClose;
     }

@@ -54,6 +54,14 @@ namespace MeltaTor
                 return;
             }
 
+            Guardar(claveSai, stockMinimo);
+        }
+
+        /// <summary>
+        /// Inserta el producto nuevo; EditarProductoForm lo reemplaza por la actualización.
+        /// </summary>
+        protected virtual void Guardar(int claveSai, double stockMinimo)
+        {
             // === IDENTIFICAR ALMACÉN ===
             int idAlmacen;
             if (Sesion.UsuarioActual.EsAdminGeneral)

@@ -1,37 +1,26 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
-using MeltaTor.Properties;
 
 namespace MeltaTor
 {
     /// <summary>
-    /// Edita un producto. El anfitrión asigna IdProducto y ConexionString después de crearlo, así
-    /// que el producto se lee en Load; al guardar, el formulario se cierra con DialogResult.OK.
+    /// Edita un producto con los mismos campos y validaciones que su registro (DatosDeProducto).
+    /// El anfitrión asigna IdProducto y ConexionString después de crearlo, así que el producto se
+    /// lee en Load; al guardar, el formulario se cierra con DialogResult.OK.
     /// </summary>
-    public partial class EditarProductoForm : BaseForm
+    public class EditarProductoForm : DatosDeProducto
     {
         public int IdProducto { get; set; }
-        public string ConexionString { get; set; }
 
-        public EditarProductoForm()
+        public EditarProductoForm() : base(null)
         {
-            InitializeComponent();
-            this.BackColor = Color.FromArgb(39, 39, 58);
+            this.Text = lblTitulo.Text = "Editar Producto";
+            btnRegistrar.Text = "Guardar Cambios";
             this.StartPosition = FormStartPosition.CenterParent;
-            EstilosUI.AplicarEstiloTextBox(txtClaveSAI);
-            EstilosUI.AplicarEstiloTextBox(txtClase);
-            EstilosUI.AplicarEstiloTextBox(txtNombre);
-            EstilosUI.AplicarEstiloTextBox(txtStockMinimo);
-            EstilosUI.AplicarEstiloComboBox(cbUnidadMedida);
-            EstilosUI.AplicarEstiloButtonConImagen(btnGuardar, Resources.verifiqued);
-            EstilosUI.AplicarEstiloButtonConImagen(btnCancelar, Resources.cancelar);
             // Las mismas unidades que ofrece el registro de productos.
             cbUnidadMedida.Items.AddRange(new object[] { "Pza", "Kg", "Lt" });
             this.Load += EditarProductoForm_Load;
-            this.btnGuardar.Click += btnGuardar_Click;
-            this.btnCancelar.Click += (s, e) => { this.DialogResult = DialogResult.Cancel; this.Close(); };
         }
 
         private void EditarProductoForm_Load(object sender, EventArgs e)
@@ -77,25 +66,8 @@ namespace MeltaTor
             }
         }
 
-        private void btnGuardar_Click(object sender, EventArgs e)
+        protected override void Guardar(int claveSai, double stockMinimo)
         {
-            // VALIDACIONES
-            if (string.IsNullOrWhiteSpace(txtNombre.Text))
-            {
-                MessageBox.Show("Ingresa el nombre del producto.");
-                return;
-            }
-            if (!int.TryParse(txtClaveSAI.Text.Trim(), out int claveSai))
-            {
-                MessageBox.Show("Clave SAI inválida.");
-                return;
-            }
-            if (!double.TryParse(txtStockMinimo.Text, out double stockMinimo) || stockMinimo < 0)
-            {
-                MessageBox.Show("Stock mínimo inválido.");
-                return;
-            }
-
             try
             {
                 using (MySqlConnection conn = new MySqlConnection(ConexionString))
@@ -131,19 +103,5 @@ namespace MeltaTor
                 MessageBox.Show("❌ Error: " + ex.Message);
             }
         }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-
-            using (var pen = new Pen(Color.FromArgb(0, 150, 136), 4f))
-            {
-                var rect = new Rectangle(2, 2, this.Width - 5, this.Height - 5);
-                e.Graphics.DrawRectangle(pen, rect);
-            }
-        }
-
-        private void btnClose_Click(object sender, EventArgs e) => this.Close();
     }
 }

@@ -42,7 +42,7 @@ namespace MeltaTor.Tests
                     {
                         cargado = Util.Campo<Guna2TextBox>(ed, "txtNombre").Text;
                         Util.Campo<Guna2TextBox>(ed, "txtNombre").Text = "Paracetamol 750mg";
-                        Util.Campo<Guna2Button>(ed, "btnGuardar").PerformClick();
+                        Util.Campo<Guna2Button>(ed, "btnRegistrar").PerformClick();
                     }));
                 Assert.Equal("Paracetamol 500mg", cargado);
                 Assert.Equal("Paracetamol 750mg", Util.Escalar("SELECT nombre FROM productos WHERE clave_sai = 1001"));
