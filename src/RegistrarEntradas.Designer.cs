@@ -181,7 +181,7 @@ namespace MeltaTor
             this.dgvEntradas.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvEntradas.Size = new System.Drawing.Size(1024, 804);
             this.dgvEntradas.TabIndex = 0;
-            this.dgvEntradas.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvEntradas_CellClick);
+            this.dgvEntradas.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvEntradas_CellClick);
             // 
             // pnlTop
             // 

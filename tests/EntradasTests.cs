@@ -67,6 +67,38 @@ namespace MeltaTor.Tests
         }
 
         [Fact]
+        public void EditarYEliminarDesdeLosIconosDelGrid()
+        {
+            Util.LimpiarBD();
+            Util.Ejecutar(@"INSERT INTO productos (id_producto, clave_sai, clase, nombre, unidad_medida, stock_minimo, id_almacen)
+                            VALUES (1, 1001, '10', 'Paracetamol', 'Pza', 5, 1);
+                            INSERT INTO lotes (id_lote, id_producto, numero_lote, fecha_caducidad, stock_actual, id_almacen) VALUES (1, 1, 'L-1', '2027-01-31', 8, 1);
+                            INSERT INTO entradas (id_lote, id_almacen, fecha, cantidad) VALUES (1, 1, NOW(), 10);
+                            INSERT INTO salidas (id_lote, id_almacen, fecha, cantidad) VALUES (1, 1, NOW(), 2);");
+            Util.Sesion("ADMINISTRADOR_GENERAL", 0, "GLOBAL", "VerEntradas", "EditarEntradas", "EliminarEntradas");
+            using (var main = Pantalla.Abrir())
+            {
+                var dgv = Util.Campo<DataGridView>(Pantalla.Cargar<RegistrarEntradas>(main, "btnEntradas"), "dgvEntradas");
+
+                // El lápiz abre la entrada; la nueva cantidad mueve el stock del lote con la diferencia.
+                string cargado = null;
+                Util.ConDialogos(() => Pantalla.ClicCelda(dgv, "Editar", 0), Pantalla.UnaVez<EditarEntradaForm>(ed =>
+                {
+                    cargado = Util.Campo<Guna2TextBox>(ed, "txtLote").Text + "|" + Util.Campo<Guna2TextBox>(ed, "txtCantidad").Text;
+                    Util.Campo<Guna2TextBox>(ed, "txtCantidad").Text = "15";
+                    Util.Campo<Guna2Button>(ed, "btnGuardar").PerformClick();
+                }));
+                Assert.Equal("L-1|10", cargado);
+                Assert.Equal("15.00|13.00", Util.Escalar("SELECT CONCAT(e.cantidad, '|', l.stock_actual) FROM entradas e JOIN lotes l ON l.id_lote = e.id_lote"));
+
+                // La papelera pide confirmación y quita la entrada con su lote y sus salidas.
+                Util.ConDialogos(() => Pantalla.ClicCelda(dgv, "Eliminar", 0), f => f.Text == "Confirmar eliminación total" && Pantalla.Pulsar(f, "Yes"));
+                Assert.Equal(0L, Convert.ToInt64(Util.Escalar("SELECT (SELECT COUNT(*) FROM entradas) + (SELECT COUNT(*) FROM lotes) + (SELECT COUNT(*) FROM salidas)")));
+                Assert.Equal(0, dgv.Rows.Count);
+            }
+        }
+
+        [Fact]
         public void GenerarCodigos_PngCodigoEnElLoteYPdfDeEtiquetas_YReimpresion()
         {
             Util.LimpiarBD();

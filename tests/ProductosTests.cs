@@ -37,7 +37,7 @@ namespace MeltaTor.Tests
 
                 // Editar desde la columna Editar: el formulario carga el producto y lo guarda.
                 string cargado = null;
-                Util.ConDialogos(() => Pantalla.ClicCelda(gp, dgv, "dgvProductos_CellClick", "Editar", 0),
+                Util.ConDialogos(() => Pantalla.ClicCelda(dgv, "Editar", 0),
                     Pantalla.UnaVez<EditarProductoForm>(ed =>
                     {
                         cargado = Util.Campo<Guna2TextBox>(ed, "txtNombre").Text;
@@ -48,7 +48,7 @@ namespace MeltaTor.Tests
                 Assert.Equal("Paracetamol 750mg", Util.Escalar("SELECT nombre FROM productos WHERE clave_sai = 1001"));
 
                 // Eliminar, confirmando con Sí.
-                Util.ConDialogos(() => Pantalla.ClicCelda(gp, dgv, "dgvProductos_CellClick", "Eliminar", 0),
+                Util.ConDialogos(() => Pantalla.ClicCelda(dgv, "Eliminar", 0),
                     f => f.Text == "Confirmar eliminación" && Pantalla.Pulsar(f, "Yes"));
                 Assert.Equal(0L, Convert.ToInt64(Util.Escalar("SELECT COUNT(*) FROM productos")));
                 Assert.Equal(0, dgv.Rows.Count);
@@ -109,8 +109,14 @@ namespace MeltaTor.Tests
             return Util.Campo<Panel>(main, "pnlContenido").Controls.OfType<T>().Single();
         }
 
-        public static void ClicCelda(Control control, DataGridView dgv, string manejador, string columna, int fila) =>
-            Util.Llamar(control, manejador, dgv, new DataGridViewCellEventArgs(dgv.Columns[columna].Index, fila));
+        /// <summary>Un clic del ratón en el centro de la celda, por los eventos del propio grid.</summary>
+        public static void ClicCelda(DataGridView dgv, string columna, int fila)
+        {
+            var r = dgv.GetCellDisplayRectangle(dgv.Columns[columna].Index, fila, false);
+            var raton = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            Util.Llamar(dgv, "OnMouseDown", raton);
+            Util.Llamar(dgv, "OnMouseUp", raton);
+        }
 
         public static bool ElegirAlmacen(Form f, string almacen)
         {
