@@ -182,7 +182,7 @@ namespace MeltaTor
 
                 MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(cadenaConexion);
 
-                string[] tablasConId = { "lotes", "productos", "entradas", "salidas", "control_alertas", "historial_alertas", "usuarios" };
+                string[] tablasConId = { "lotes", "productos", "entradas", "salidas", "control_alertas", "historial_alertas", "usuarios", "configuracion_smtp" };
 
                 // iterar tablas
                 File.WriteAllText(rutaArchivo, $"-- Respaldo almacén {idAlmacen}\n\n");

@@ -82,6 +82,8 @@ namespace MeltaTor.Tests
             string sql = File.ReadAllText(archivo);
             Assert.Contains("Paracetamol; 500mg", sql);
             Assert.DoesNotContain("N-1", sql); // solo el almacén 1
+            Assert.Contains("a@matriz.test", sql);
+            Assert.DoesNotContain("a@norte.test", sql);
 
             CambiarDespuesDelRespaldo();
             Restaurar(archivo, "btnRestaurarCompleto");
@@ -91,6 +93,8 @@ namespace MeltaTor.Tests
             Assert.Equal(1L, Util.Escalar("SELECT COUNT(*) FROM historial_alertas WHERE id_almacen = 1"));
             Assert.Equal(2L, Util.Escalar("SELECT COUNT(*) FROM productos WHERE id_almacen = 2"));
             Assert.Equal(1L, Util.Escalar("SELECT COUNT(*) FROM historial_alertas WHERE id_almacen = 2"));
+            Assert.Equal("a@matriz.test", Util.Escalar("SELECT correo_smtp FROM configuracion_smtp WHERE id_almacen = 1"));
+            Assert.Equal("a@norte.test", Util.Escalar("SELECT correo_smtp FROM configuracion_smtp WHERE id_almacen = 2"));
         }
 
         [Fact]
