@@ -496,7 +496,7 @@ ORDER BY l.fecha_caducidad ASC";
         {
             try
             {
-                DataTable tabla = ObtenerProductosParaReporte();
+                DataTable tabla = ObtenerProductosParaReporte(ObtenerFiltroPeriodoVentas(out _));
                 // With no rows, the user gets a notice and neither the image question nor the save
                 // dialog appears.
                 if (tabla.Rows.Count == 0)

@@ -21,7 +21,7 @@ namespace MeltaTor
         {
             try
             {
-                DataTable dt = ObtenerProductosParaReporte("");
+                DataTable dt = ObtenerProductosParaReporte(ObtenerFiltroPeriodoVentas(out _));
 
                 if (dt.Rows.Count == 0)
                 {
@@ -246,7 +246,7 @@ namespace MeltaTor
         {
             try
             {
-                DataTable dt = ObtenerProductosParaReporte("");
+                DataTable dt = ObtenerProductosParaReporte(ObtenerFiltroPeriodoVentas(out _));
                 if (dt.Rows.Count == 0)
                 {
                     MessageBox.Show("No hay datos para imprimir.", "Aviso",
@@ -479,7 +479,7 @@ namespace MeltaTor
 
         private void GenerarCSVProductos()
         {
-            var dt = ObtenerProductosParaReporte("");
+            var dt = ObtenerProductosParaReporte(ObtenerFiltroPeriodoVentas(out _));
 
             if (dt.Rows.Count == 0)
             {

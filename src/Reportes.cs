@@ -498,7 +498,7 @@ namespace MeltaTor
         {
             try
             {
-                var datos = ObtenerProductosParaReporte("");
+                var datos = ObtenerProductosParaReporte(ObtenerFiltroPeriodoVentas(out _));
                 // With a null table, the lifted comparison null > 0 is false, so null falls into
                 // the "no data" branch.
                 if (datos?.Rows.Count > 0)
@@ -848,7 +848,7 @@ namespace MeltaTor
             switch (tipoReporte)
             {
                 case "Productos":
-                    return ObtenerProductosParaReporte("");
+                    return ObtenerProductosParaReporte(ObtenerFiltroPeriodoVentas(out _));
 
                 case "Entradas":
                     return ObtenerEntradasParaReporte("Entradas del mes", null);

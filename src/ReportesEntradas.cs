@@ -24,6 +24,49 @@ namespace MeltaTor
     public partial class Reportes
     {
         // ----------------------------------------------------------------------
+        // PERIODO de más/menos vendidos → cláusula WHERE sobre s.fecha y su título
+        // ----------------------------------------------------------------------
+        private string ObtenerFiltroPeriodoVentas(out string tituloFecha)
+        {
+            string seleccionProducto = guna2ComboBoxProductos.SelectedItem?.ToString() ?? "";
+
+            // The period is read from the combo that belongs to the chosen list. With nothing
+            // selected it falls back to "Siempre".
+            string seleccionFecha = seleccionProducto == "Productos más vendidos"
+                ? guna2ComboBoxMasVendidos.SelectedItem?.ToString() ?? "Siempre"
+                : guna2ComboBoxMenosVendidos.SelectedItem?.ToString() ?? "Siempre";
+
+            string whereClause = "";
+            tituloFecha = "";
+
+            // Any value other than the three below, including "Siempre", leaves whereClause
+            // empty, so all dates are included.
+            if (seleccionFecha == "Últimos 30 días")
+            {
+                whereClause = "WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 30 DAY)";
+                tituloFecha = "(Últimos 30 días)";
+            }
+            else if (seleccionFecha == "Últimos 365 días")
+            {
+                whereClause = "WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 365 DAY)";
+                tituloFecha = "(Últimos 365 días)";
+            }
+            else if (seleccionFecha == "Por Fecha")
+            {
+                string fechaSeleccionada = guna2DateTimePickerFiltro.Value.ToString("yyyy-MM-dd");
+                // Covers the whole picked day, from 00:00:00 to 23:59:59.
+                whereClause = $"WHERE s.fecha >= '{fechaSeleccionada} 00:00:00' AND s.fecha <= '{fechaSeleccionada} 23:59:59'";
+                tituloFecha = $"(Fecha: {fechaSeleccionada})";
+            }
+            else
+            {
+                tituloFecha = "(Siempre)";
+            }
+
+            return whereClause;
+        }
+
+        // ----------------------------------------------------------------------
         // GRÁFICOS PRODUCTOS → Usa el panel Gráficos
         // ----------------------------------------------------------------------
         private void GenerarGraficoProductos()
@@ -43,38 +86,7 @@ namespace MeltaTor
 
                 bool esAdminGeneral = Sesion.UsuarioActual.EsAdminGeneral;
 
-                // The period is read from the combo that belongs to the chosen list. With nothing
-                // selected it falls back to "Siempre".
-                string seleccionFecha = seleccionProducto == "Productos más vendidos"
-                    ? guna2ComboBoxMasVendidos.SelectedItem?.ToString() ?? "Siempre"
-                    : guna2ComboBoxMenosVendidos.SelectedItem?.ToString() ?? "Siempre";
-
-                string whereClause = "";
-                string tituloFecha = "";
-
-                // Any value other than the three below, including "Siempre", leaves whereClause
-                // empty, so all dates are included.
-                if (seleccionFecha == "Últimos 30 días")
-                {
-                    whereClause = "WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 30 DAY)";
-                    tituloFecha = "(Últimos 30 días)";
-                }
-                else if (seleccionFecha == "Últimos 365 días")
-                {
-                    whereClause = "WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 365 DAY)";
-                    tituloFecha = "(Últimos 365 días)";
-                }
-                else if (seleccionFecha == "Por Fecha")
-                {
-                    string fechaSeleccionada = guna2DateTimePickerFiltro.Value.ToString("yyyy-MM-dd");
-                    // Covers the whole picked day, from 00:00:00 to 23:59:59.
-                    whereClause = $"WHERE s.fecha >= '{fechaSeleccionada} 00:00:00' AND s.fecha <= '{fechaSeleccionada} 23:59:59'";
-                    tituloFecha = $"(Fecha: {fechaSeleccionada})";
-                }
-                else
-                {
-                    tituloFecha = "(Siempre)";
-                }
+                string whereClause = ObtenerFiltroPeriodoVentas(out string tituloFecha);
 
                 DataTable dt = ObtenerProductosParaReporte(whereClause);
 

@@ -69,8 +69,11 @@ namespace MeltaTor.Tests
             switch (pestana)
             {
                 case "Productos":
+                    // Con "Últimos 30 días" la salida de hace 100 días queda fuera, como en el gráfico.
+                    Movimiento("salidas", lb, DateTime.Now.AddDays(-100), 50);
                     Util.Campo<Guna2ComboBox>(form, "guna2ComboBoxProductos").SelectedItem = "Productos más vendidos";
-                    Util.Llamar(form, "GenerarExcelProductosPersonalizado", Consulta("ObtenerProductosParaReporte", ""), ruta);
+                    Util.Campo<Guna2ComboBox>(form, "guna2ComboBoxMasVendidos").SelectedItem = "Últimos 30 días";
+                    Util.Llamar(form, "GenerarExcelProductosPersonalizado", Consulta("ObtenerDatosParaCorreo", "Productos"), ruta);
                     Assert.Equal(new[] { "Paracetamol", "Ibuprofeno" }, Columna(ruta, "PRODUCTO"));
                     Assert.Equal(new[] { 12m, 3m }, Columna(ruta, "SALIDAS").Select(decimal.Parse));
                     break;
