@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
@@ -184,10 +185,10 @@ namespace MeltaTor
                                     {
                                         case "fecha":
                                         case "fecha_caducidad":
-                                            // Parses the cell's text with the current culture. If
-                                            // parsing fails, the raw text is kept instead of a
-                                            // dd/MM/yyyy date.
-                                            if (DateTime.TryParse(valor, out DateTime fecha))
+                                            // The driver's dates print in the invariant culture
+                                            // (MM/dd/yyyy), so they are read back with it. If
+                                            // parsing fails, the raw text is kept.
+                                            if (DateTime.TryParse(valor, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime fecha))
                                             {
                                                 valor = fecha.ToString("dd/MM/yyyy");
                                             }
@@ -502,7 +503,7 @@ namespace MeltaTor
                                 {
                                     valor = row[mapeo.nombreColumna].ToString();
 
-                                    if (mapeo.nombreColumna.StartsWith("fecha_") && DateTime.TryParse(valor, out DateTime fecha))
+                                    if (mapeo.nombreColumna.StartsWith("fecha_") && DateTime.TryParse(valor, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime fecha))
                                         valor = fecha.ToString("dd/MM/yyyy");
                                     else if (mapeo.nombreColumna == "nombre" && valor.Length > 30)
                                         valor = valor.Substring(0, 30) + "...";

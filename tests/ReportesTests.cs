@@ -78,9 +78,12 @@ namespace MeltaTor.Tests
                     Assert.Equal(new[] { 12m, 3m }, Columna(ruta, "SALIDAS").Select(decimal.Parse));
                     break;
                 case "Entradas":
+                    // Las fechas quedan como fechas de Excel, leídas con la cultura del programa (es-MX).
+                    Util.Ejecutar("UPDATE lotes SET fecha_caducidad = '2027-02-12' WHERE id_lote = @p0", la);
                     Util.Llamar(form, "GenerarExcelEntradasPersonalizado", Consulta("ObtenerEntradasParaReporte", "Entradas hoy", null), ruta);
                     Assert.Equal(new[] { "LA-1", "LB-1" }, Columna(ruta, "LOTE").OrderBy(x => x));
-                    Assert.All(Columna(ruta, "FECHA ENTRADA"), f => Assert.Equal(DateTime.Today.ToString("dd/MM/yyyy"), f));
+                    Assert.All(Columna(ruta, "FECHA ENTRADA"), f => Assert.Equal(DateTime.Today, DateTime.Parse(f)));
+                    Assert.Contains(new DateTime(2027, 2, 12), Columna(ruta, "CADUCIDAD").Select(DateTime.Parse));
                     break;
                 case "Salidas":
                     Util.Llamar(form, "GenerarExcelSalidasPersonalizado", Consulta("ObtenerSalidasParaReporte", "Salidas del mes", null), ruta);
