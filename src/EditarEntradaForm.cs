@@ -115,12 +115,9 @@ namespace MeltaTor
                             }
                         }
 
-                        // Un lote renombrado pierde su código (guarda el número anterior), así
-                        // la próxima generación imprime su etiqueta.
                         using (MySqlCommand cmd = new MySqlCommand(
                             @"UPDATE lotes
-                              SET codigo_barras = IF(numero_lote = @numero, codigo_barras, NULL),
-                                  numero_lote = @numero,
+                              SET numero_lote = @numero,
                                   fecha_caducidad = @cad,
                                   stock_actual = stock_actual + @diferencia
                               WHERE id_lote = @id", conn, tran))

@@ -1232,7 +1232,7 @@ namespace MeltaTor
             RedondearBordesDataGridView(dgvEntradas, 12); // radio de redondeo que queramos
         }
 
-        private void GenerarPDFCodigos(List<string> lotes)
+        internal static void GenerarPDFCodigos(List<string> lotes)
         {
             string carpeta = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CodigosBarras");
             Directory.CreateDirectory(carpeta);

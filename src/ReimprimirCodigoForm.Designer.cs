@@ -34,7 +34,6 @@ namespace MeltaTor
             lblTitulo = new Label();
             lblLotes = new Label();
             clbLotes = new CheckedListBox();
-            chkTodos = new Guna.UI2.WinForms.Guna2CheckBox();
             btnReimprimir = new Guna.UI2.WinForms.Guna2Button();
             btnCancelar = new Guna.UI2.WinForms.Guna2Button();
             btnClose = new PictureBox();
@@ -75,24 +74,6 @@ namespace MeltaTor
             clbLotes.Name = "clbLotes";
             clbLotes.Size = new Size(460, 250);
             clbLotes.TabIndex = 2;
-            // 
-            // chkTodos
-            // 
-            chkTodos.CheckedState.BorderColor = Color.FromArgb(0, 150, 136);
-            chkTodos.CheckedState.BorderRadius = 2;
-            chkTodos.CheckedState.BorderThickness = 0;
-            chkTodos.CheckedState.FillColor = Color.FromArgb(0, 150, 136);
-            chkTodos.Font = new Font("Segoe UI", 10F, FontStyle.Bold);
-            chkTodos.ForeColor = Color.White;
-            chkTodos.Location = new Point(30, 340);
-            chkTodos.Name = "chkTodos";
-            chkTodos.Size = new Size(200, 25);
-            chkTodos.TabIndex = 3;
-            chkTodos.Text = "Seleccionar todos";
-            chkTodos.UncheckedState.BorderColor = Color.FromArgb(125, 137, 149);
-            chkTodos.UncheckedState.BorderRadius = 2;
-            chkTodos.UncheckedState.BorderThickness = 0;
-            chkTodos.UncheckedState.FillColor = Color.FromArgb(125, 137, 149);
             // 
             // btnReimprimir
             // 
@@ -141,7 +122,6 @@ namespace MeltaTor
             Controls.Add(btnClose);
             Controls.Add(btnCancelar);
             Controls.Add(btnReimprimir);
-            Controls.Add(chkTodos);
             Controls.Add(clbLotes);
             Controls.Add(lblLotes);
             Controls.Add(lblTitulo);
@@ -157,7 +137,6 @@ namespace MeltaTor
         private Label lblTitulo;
         private Label lblLotes;
         private CheckedListBox clbLotes;
-        private Guna.UI2.WinForms.Guna2CheckBox chkTodos;
         private Guna.UI2.WinForms.Guna2Button btnReimprimir;
         private Guna.UI2.WinForms.Guna2Button btnCancelar;
         private PictureBox btnClose;

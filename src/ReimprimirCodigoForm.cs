@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
 using MeltaTor.Properties;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
-using Rectangle = System.Drawing.Rectangle;
 
 namespace MeltaTor
 {
@@ -30,11 +25,6 @@ namespace MeltaTor
             EstilosUI.AplicarEstiloButtonConImagen(btnCancelar, Resources.cancelar);
             this.btnReimprimir.Click += btnReimprimir_Click;
             this.btnCancelar.Click += (s, e) => this.Close();
-            this.chkTodos.CheckedChanged += (s, e) =>
-            {
-                for (int i = 0; i < clbLotes.Items.Count; i++)
-                    clbLotes.SetItemChecked(i, chkTodos.Checked);
-            };
             CargarLotes();
         }
 
@@ -104,42 +94,8 @@ namespace MeltaTor
 
             try
             {
-                string carpeta = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CodigosBarras");
-                Directory.CreateDirectory(carpeta);
-                string rutaPDF = Path.Combine(carpeta, "CodigosBarras_Todos.pdf");
-
-                // Las mismas etiquetas que la primera generación (RegistrarEntradas.GenerarPDFCodigos).
-                using (var fs = new FileStream(rutaPDF, FileMode.Create))
-                using (var doc = new Document(PageSize.A4))
-                {
-                    PdfWriter.GetInstance(doc, fs);
-                    doc.Open();
-
-                    foreach (var lote in lotes)
-                    {
-                        // Solo se rehace la imagen que falta.
-                        string imgPath = Path.Combine(carpeta, lote + ".png");
-                        if (!File.Exists(imgPath))
-                            imgPath = CodigoBarrasHelper.GenerarCodigoBarras(lote);
-
-                        doc.Add(new Paragraph("Lote: " + lote, FontFactory.GetFont("Helvetica-Bold", 14)));
-                        doc.Add(new Paragraph("\n"));
-
-                        if (File.Exists(imgPath))
-                        {
-                            var img = iTextSharp.text.Image.GetInstance(imgPath);
-                            img.Alignment = Element.ALIGN_CENTER;
-                            img.ScaleToFit(200f, 100f);
-                            doc.Add(img);
-                        }
-
-                        doc.Add(new Paragraph("\n--------------------------------------\n"));
-                    }
-
-                    doc.Close();
-                }
-
-                Process.Start(new ProcessStartInfo(rutaPDF) { UseShellExecute = true });
+                // Las mismas etiquetas que la primera generación.
+                RegistrarEntradas.GenerarPDFCodigos(lotes);
                 MessageBox.Show("✅ PDF generado correctamente con los códigos de barras.");
                 this.DialogResult = DialogResult.OK;
                 this.Close();

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J12 y J13: respaldo con mysqldump y restauración de un almacén.</summary>
+    /// <summary>Respaldo con mysqldump y restauración de un almacén.</summary>
     public class BackupTests : IDisposable
     {
         private readonly string carpeta = Path.Combine(Path.GetTempPath(), "respaldos_" + Guid.NewGuid().ToString("N"));

@@ -13,7 +13,7 @@ using Xunit;
 namespace MeltaTor.Tests
 {
     /// <summary>
-    /// J9: envío de un reporte por correo contra un servidor SMTP local (tests/smtp_local.py en 127.0.0.1,
+    /// Envío de un reporte por correo contra un servidor SMTP local (tests/smtp_local.py en 127.0.0.1,
     /// STARTTLS con tests/smtp-cert.pem y tests/smtp-key.pem, certificado que el sistema ya confía).
     /// </summary>
     public class CorreoTests : IDisposable

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J10: cuentas de usuario y sus privilegios.</summary>
+    /// <summary>Cuentas de usuario y sus privilegios.</summary>
     public class CuentasTests
     {
         private readonly int idAdmin;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J3: el dashboard cuenta lo que hay en la base para el almacén del usuario.</summary>
+    /// <summary>El dashboard cuenta lo que hay en la base para el almacén del usuario.</summary>
     public class DashboardTests
     {
         public DashboardTests()

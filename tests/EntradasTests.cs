@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J5 y J6: entradas y códigos de barras desde RegistrarEntradas, como lo carga MainForm.</summary>
+    /// <summary>Entradas y códigos de barras desde RegistrarEntradas, como lo carga MainForm.</summary>
     public class EntradasTests
     {
         private static string Carpeta => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CodigosBarras");

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J11: historial de alertas con sus filtros.</summary>
+    /// <summary>Historial de alertas con sus filtros.</summary>
     public class HistorialTests
     {
         public HistorialTests()

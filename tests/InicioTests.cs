@@ -4,7 +4,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J1 y J2: inicio de sesión, ventana principal y privilegios.</summary>
+    /// <summary>Inicio de sesión, ventana principal y privilegios.</summary>
     public class InicioTests
     {
         public InicioTests()

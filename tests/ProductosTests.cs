@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J4: productos desde GestionarProductos, como lo carga MainForm.</summary>
+    /// <summary>Productos desde GestionarProductos, como lo carga MainForm.</summary>
     public class ProductosTests
     {
         [Fact]

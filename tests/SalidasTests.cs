@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>J7: salidas registradas desde DatosDeSalidas, como MainForm lo abre.</summary>
+    /// <summary>Salidas registradas desde DatosDeSalidas, como MainForm lo abre.</summary>
     public class SalidasTests
     {
         public SalidasTests()

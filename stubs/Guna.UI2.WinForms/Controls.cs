@@ -1,4 +1,4 @@
-// Stand-in for the Guna UI library (Guna.UI2.WinForms), which cannot be had here: simple controls.
+// Stand-in for the Guna UI library (Guna.UI2.WinForms), a control library that no package registry publishes: simple controls.
 // FillColor is the back colour; border, radius, shadow, image offsets and state colours are only stored.
 using System.Drawing;
 using System.Drawing.Drawing2D;

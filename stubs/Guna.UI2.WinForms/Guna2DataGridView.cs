@@ -1,4 +1,4 @@
-// Stand-in for the Guna UI library (Guna.UI2.WinForms), which cannot be had here: data grid view.
+// Stand-in for the Guna UI library (Guna.UI2.WinForms), a control library that no package registry publishes: data grid view.
 // ThemeStyle writes straight through to the grid: header style to ColumnHeadersDefaultCellStyle,
 // rows to DefaultCellStyle and RowTemplate, alternating rows to AlternatingRowsDefaultCellStyle.
 using System;

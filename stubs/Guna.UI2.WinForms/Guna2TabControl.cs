@@ -1,4 +1,4 @@
-// Stand-in for the Guna UI library (Guna.UI2.WinForms), which cannot be had here: tab control.
+// Stand-in for the Guna UI library (Guna.UI2.WinForms), a control library that no package registry publishes: tab control.
 // Owner-drawn tab headers of TabButtonSize in the idle/selected state colours and fonts, the rest of the tab
 // strip in TabMenuBackColor (hover state only stored); DrawItem and the other TabControl events are raised as usual.
 using System.Drawing;

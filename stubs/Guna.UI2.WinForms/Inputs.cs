@@ -1,4 +1,4 @@
-// Stand-in for the Guna UI library (Guna.UI2.WinForms), which cannot be had here: text box, combo box, check box.
+// Stand-in for the Guna UI library (Guna.UI2.WinForms), a control library that no package registry publishes: text box, combo box, check box.
 // FillColor is the back colour; border, radius, shadow and hover/focus/disabled colours are only stored.
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -1,4 +1,4 @@
-// Stand-in for the Guna UI library (Guna.UI2.WinForms), which cannot be had here: state and decoration objects.
+// Stand-in for the Guna UI library (Guna.UI2.WinForms), a control library that no package registry publishes: state and decoration objects.
 // They only hold values; the owner control, if any, is repainted when one changes.
 using System.Drawing;
 using System.Windows.Forms;
