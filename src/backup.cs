@@ -222,6 +222,7 @@ namespace MeltaTor
                 FileName = mysqldumpPath,
                 Arguments = args,
                 RedirectStandardOutput = true,
+                StandardOutputEncoding = System.Text.Encoding.UTF8,
                 RedirectStandardError = true,
                 UseShellExecute = false,
                 CreateNoWindow = true
@@ -467,6 +468,7 @@ namespace MeltaTor
                 FileName = mysqldumpPath,
                 Arguments = args,
                 RedirectStandardOutput = true,
+                StandardOutputEncoding = System.Text.Encoding.UTF8,
                 RedirectStandardError = true,
                 UseShellExecute = false,
                 CreateNoWindow = true

@@ -17,7 +17,7 @@ namespace MeltaTor.Tests
         public BackupTests()
         {
             Util.LimpiarBD();
-            // Un texto con ';' y comillas, como puede traer un nombre real.
+            // Textos con ';', comillas y acentos, como pueden traer los datos reales.
             Util.Ejecutar(@"INSERT INTO productos (id_producto, clave_sai, clase, nombre, unidad_medida, stock_minimo, id_almacen) VALUES
                 (1, 100, '1', 'Paracetamol; 500mg', 'Caja', 5, 1), (2, 200, '1', 'Gasas N''orte', 'Pza', 2, 2);
                 INSERT INTO lotes (id_lote, id_producto, numero_lote, stock_actual, id_almacen) VALUES (1, 1, 'L-1', 40, 1), (2, 2, 'N-1', 9, 2);
@@ -81,6 +81,7 @@ namespace MeltaTor.Tests
             string archivo = Directory.GetFiles(carpeta).Single();
             string sql = File.ReadAllText(archivo);
             Assert.Contains("Paracetamol; 500mg", sql);
+            Assert.Contains("'Éxito'", sql);
             Assert.DoesNotContain("N-1", sql); // solo el almacén 1
             Assert.Contains("a@matriz.test", sql);
             Assert.DoesNotContain("a@norte.test", sql);
@@ -91,6 +92,7 @@ namespace MeltaTor.Tests
             Assert.Equal(40m, Util.Escalar("SELECT stock_actual FROM lotes WHERE id_lote = 1"));
             Assert.Equal("Paracetamol; 500mg", Util.Escalar("SELECT nombre FROM productos WHERE id_producto = 1"));
             Assert.Equal(1L, Util.Escalar("SELECT COUNT(*) FROM historial_alertas WHERE id_almacen = 1"));
+            Assert.Equal("Éxito", Util.Escalar("SELECT estado FROM historial_alertas WHERE id_almacen = 1"));
             Assert.Equal(2L, Util.Escalar("SELECT COUNT(*) FROM productos WHERE id_almacen = 2"));
             Assert.Equal(1L, Util.Escalar("SELECT COUNT(*) FROM historial_alertas WHERE id_almacen = 2"));
             Assert.Equal("a@matriz.test", Util.Escalar("SELECT correo_smtp FROM configuracion_smtp WHERE id_almacen = 1"));
@@ -115,6 +117,7 @@ namespace MeltaTor.Tests
             Assert.Equal(40m, Util.Escalar("SELECT stock_actual FROM lotes WHERE id_lote = 1"));
             Assert.Equal("a@matriz.test", Util.Escalar("SELECT correo_smtp FROM configuracion_smtp WHERE id_almacen = 1"));
             Assert.Equal(1L, Util.Escalar("SELECT COUNT(*) FROM historial_alertas WHERE id_almacen = 1"));
+            Assert.Equal("Éxito", Util.Escalar("SELECT estado FROM historial_alertas WHERE id_almacen = 1"));
             // Las filas del almacén 2 quedan como estaban, la nueva incluida.
             Assert.Equal(1m, Util.Escalar("SELECT stock_actual FROM lotes WHERE id_lote = 2"));
             Assert.Equal(2L, Util.Escalar("SELECT COUNT(*) FROM productos WHERE id_almacen = 2"));
