@@ -6,4 +6,4 @@ dotnet build tests/MeltaTor.Tests.csproj -nologo -v q
 PAQUETES=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 export MONO_IOMAP=all LANG=es_MX.UTF-8
 xvfb-run -a mono "$PAQUETES/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-    tests/bin/Debug/net48/MeltaTor.Tests.dll -parallel none -noshadow "$@"
+    tests/bin/Debug/net48/MeltaTor.Tests.dll -parallel none -noshadow -verbose "$@"
