@@ -74,19 +74,39 @@ namespace MeltaTor.Tests
         {
             var textos = new List<string>();
             var abiertas = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            var contestadas = new Dictionary<Form, DateTime>();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
+                    // Una ventana que sigue abierta mucho después de contestarla se cierra: la
+                    // prueba falla con sus textos en lugar de esperar para siempre.
+                    if (contestadas.TryGetValue(f, out var desde) && DateTime.Now - desde > TimeSpan.FromSeconds(30))
+                    {
+                        contestadas.Remove(f);
+                        textos.Add("Sin cerrar: " + f.Text);
+                        f.BeginInvoke(new Action(f.Close));
+                    }
                     if (abiertas.Contains(f) || !f.Modal) continue;
                     abiertas.Add(f);
+                    contestadas[f] = DateTime.Now;
                     textos.Add(f.Text + "|" + TextoDe(f));
                     // Fuera del Tick, para que el timer siga cerrando los diálogos anidados.
                     f.BeginInvoke(new Action(() =>
                     {
-                        if (responder == null || !responder(f))
-                            f.Close();
+                        try
+                        {
+                            if (responder == null || !responder(f))
+                                f.Close();
+                        }
+                        catch (Exception ex)
+                        {
+                            // El bucle modal de Mono se traga la excepción y la ventana quedaría abierta.
+                            Console.WriteLine("Excepción en " + f.Text + ": " + ex);
+                            textos.Add("Excepción: " + ex.Message);
+                            if (!f.IsDisposed) f.Close();
+                        }
                     }));
                 }
             };
