@@ -124,12 +124,13 @@ namespace MeltaTor
                 WHERE 
                     (@isAdminGeneral = 1)
                     OR
-                    (rol <> 'ADMINISTRADOR_GENERAL')
+                    (rol <> 'ADMINISTRADOR_GENERAL' AND id_almacen = @idAlmacen)
                 ORDER BY nombre";
 
                     using (MySqlCommand comando = new MySqlCommand(consulta, conexion))
                     {
                         comando.Parameters.AddWithValue("@isAdminGeneral", Sesion.UsuarioActual.EsAdminGeneral ? 1 : 0);
+                        comando.Parameters.AddWithValue("@idAlmacen", Sesion.UsuarioActual.IdAlmacen);
 
                         using (MySqlDataAdapter adaptador = new MySqlDataAdapter(comando))
                         {
@@ -144,6 +145,11 @@ namespace MeltaTor
                                 if (row["rol"] == DBNull.Value) row["rol"] = "";
                                 if (row["almacen"] == DBNull.Value) row["almacen"] = "GLOBAL";
                             }
+
+                            // Guardar passwords reales en un diccionario
+                            passwordsReales.Clear();
+                            foreach (DataRow row in datosOriginales.Rows)
+                                passwordsReales[Convert.ToInt32(row["id_usuario"])] = row["password"].ToString();
 
                             if (!datosOriginales.Columns.Contains("ultima_conexion"))
                                 datosOriginales.Columns.Add("ultima_conexion", typeof(string));
@@ -605,10 +611,10 @@ namespace MeltaTor
         {
             if (guna2TabControl1.SelectedTab == tabPage1)
             {
+                mostrarPasswords = false;
                 CargarDatosUsuarios();
                 txtBuscarUsuarios.Clear();
                 LimpiarSiEsNecesario();
-                mostrarPasswords = false;
                 btnMostrarPassword.Text = "👁️ Mostrar";
                 btnMostrarPassword.FillColor = Color.FromArgb(0, 150, 136);
             }
@@ -626,9 +632,9 @@ namespace MeltaTor
 
         public void RecargarUsuarios()
         {
+            mostrarPasswords = false;
             CargarDatosUsuarios();
             txtBuscarUsuarios.Clear();
-            mostrarPasswords = false;
             btnMostrarPassword.Text = "👁️ Mostrar";
             btnMostrarPassword.FillColor = Color.FromArgb(0, 150, 136);
         }

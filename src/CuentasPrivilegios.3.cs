@@ -249,6 +249,10 @@ namespace MeltaTor
                 cargandoUsuariosEdicion = false;
                 cmbUsuariosEditar.SelectedIndexChanged += cmbUsuariosEditar_SelectedIndexChanged;
             }
+
+            // Con el evento ya conectado, cargar los datos del usuario seleccionado
+            if (cmbUsuariosEditar.SelectedIndex >= 0)
+                cmbUsuariosEditar_SelectedIndexChanged(cmbUsuariosEditar, EventArgs.Empty);
         }
 
         private void CargarDatosUsuarioParaEdicion(int idUsuario)
@@ -321,7 +325,8 @@ WHERE id_usuario = @idUsuario";
             }
             catch
             {
-                // silencioso
+                // El llamador muestra el error
+                throw;
             }
         }
 

@@ -482,15 +482,12 @@ namespace MeltaTor
 
                 // ================================
                 // 🔥 ASIGNAR PRIVILEGIOS SEGÚN ROL 🔥
+                // (un USUARIO conserva los privilegios marcados)
                 // ================================
 
                 if (rol == "ADMINISTRADOR")
                 {
                     MarcarTodosPrivilegios(true);
-                }
-                else
-                {
-                    ConfigurarPrivilegiosPorRol(rol);
                 }
 
                 privilegiosJson = ObtenerPrivilegiosComoJson();
@@ -744,7 +741,7 @@ namespace MeltaTor
                 txtPasswordEditar.PasswordChar = '\0';
 
                 // Si el campo está lleno con **********, mostrar la contraseña real
-                if (txtPasswordEditar.Tag != null)
+                if (txtPasswordEditar.Tag != null && txtPasswordEditar.Text == "**********")
                 {
                     txtPasswordEditar.Text = txtPasswordEditar.Tag.ToString();
                 }
@@ -759,8 +756,9 @@ namespace MeltaTor
                 txtPasswordEditar.UseSystemPasswordChar = true;
                 txtPasswordEditar.PasswordChar = '•';
 
-                // Mostrar ********** en lugar de la contraseña real
-                txtPasswordEditar.Text = "**********";
+                // Mostrar ********** en lugar de la contraseña real (una contraseña nueva escrita se conserva)
+                if (txtPasswordEditar.Tag != null && txtPasswordEditar.Text == txtPasswordEditar.Tag.ToString())
+                    txtPasswordEditar.Text = "**********";
 
                 btnMostrarPasswordEditar.Text = "👁";
                 btnMostrarPasswordEditar.ForeColor = System.Drawing.Color.FromArgb(0, 150, 136);

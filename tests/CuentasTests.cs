@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -38,14 +39,19 @@ namespace MeltaTor.Tests
 
         private static List<string> Clic(Form c, string boton) => Util.ConDialogos(() => Util.Campo<Button>(c, boton).PerformClick());
 
-        /// <summary>Pestaña Crear: llena los campos y pulsa el botón (que admite un clic cada 3 s).</summary>
-        private static List<string> Crear(CuentasPrivilegios c, string nombre, string usuario, string rol, string almacen)
+        /// <summary>
+        /// Pestaña Crear: llena los campos, invierte las casillas de privilegios nombradas y pulsa el
+        /// botón (que admite un clic cada 3 s).
+        /// </summary>
+        private static List<string> Crear(CuentasPrivilegios c, string nombre, string usuario, string rol, string almacen, params string[] alternar)
         {
             Util.Campo<TabControl>(c, "guna2TabControl1").SelectedIndex = 1;
             Util.Campo<TextBox>(c, "txtNombre").Text = nombre;
             Util.Campo<TextBox>(c, "txtUsuario").Text = usuario;
             Util.Campo<TextBox>(c, "txtPassword").Text = "clave" + usuario;
             Util.Campo<ComboBox>(c, "cmbRol").SelectedItem = rol;
+            foreach (var nombreCasilla in alternar)
+                Util.Campo<CheckBox>(c, nombreCasilla).Checked = !Util.Campo<CheckBox>(c, nombreCasilla).Checked;
             var cmbAlmacen = Util.Campo<ComboBox>(c, "cmbAlmacen");
             cmbAlmacen.SelectedIndex = cmbAlmacen.FindStringExact(almacen);
             var textos = Clic(c, "btnCrearUsuario");
@@ -79,7 +85,8 @@ namespace MeltaTor.Tests
         {
             var c = Abrir();
             Assert.Contains(Crear(c, "", "jperez", "USUARIO", "MATRIZ"), t => t.Contains("El nombre debe tener mínimo 3 caracteres."));
-            Assert.Contains(Crear(c, "Juan Pérez", "jperez", "USUARIO", "MATRIZ"), t => t.Contains("Usuario creado correctamente"));
+            // Los privilegios de un USUARIO son los marcados, no los de su rol.
+            Assert.Contains(Crear(c, "Juan Pérez", "jperez", "USUARIO", "MATRIZ", "chkVerHistorial", "chkGenerarCodigo"), t => t.Contains("Usuario creado correctamente"));
             Assert.Contains(Crear(c, "Ana Norte", "anorte", "ADMINISTRADOR", "SUCURSAL NORTE"), t => t.Contains("Usuario creado correctamente"));
             Assert.Equal("Lista de Usuarios (3 registros)", Util.Campo<Label>(c, "lblTituloUsuarios").Text);
             Assert.Equal(2, Util.Escalar("SELECT id_almacen FROM usuarios WHERE usuario = 'anorte' AND rol = 'ADMINISTRADOR'"));
@@ -88,7 +95,7 @@ namespace MeltaTor.Tests
             var u = IniciarSesion("jperez", "clavejperez");
             Assert.Equal(1, u.IdAlmacen);
             Assert.Equal(new[] { "ConfigurarCorreo", "CrearEntradas", "CrearSalidas", "EditarEntradas", "EditarSalidas", "AccesoReportes",
-                                 "VerEntradas", "VerHistorial", "VerProductos", "VerSalidas" }.OrderBy(p => p), u.Privilegios.OrderBy(p => p));
+                                 "GenerarCodigo", "VerEntradas", "VerProductos", "VerSalidas" }.OrderBy(p => p), u.Privilegios.OrderBy(p => p));
         }
 
         [Fact]
@@ -98,6 +105,9 @@ namespace MeltaTor.Tests
             Util.Ejecutar(@"INSERT INTO usuarios (nombre, usuario, password, rol, almacen, id_almacen, privilegios) VALUES ('Ana', 'anorte', 'clave2', 'ADMINISTRADOR', 'SUCURSAL NORTE', 2,
                 '{""VerProductos"":true,""AgregarProductos"":true,""EditarProductos"":true,""EliminarProductos"":true,""VerEntradas"":true,""CrearEntradas"":true,""EditarEntradas"":true,""EliminarEntradas"":true,""VerSalidas"":true,""CrearSalidas"":true,""EditarSalidas"":true,""EliminarSalidas"":true,""GenerarCodigo"":true,""ConfigurarCorreo"":true,""VerHistorial"":true,""AccesoReportes"":true,""GestionUsuarios"":true,""AccesoBackup"":true}')");
             var c = Abrir();
+            // La pestaña abre con el primer usuario de la lista ya cargado.
+            Util.Campo<TabControl>(c, "guna2TabControl1").SelectedIndex = 2;
+            Assert.Equal("Admin", Util.Campo<TextBox>(c, "txtNombreEditar").Text);
             Editar(c, "anorte");
             Assert.Equal(18, Marcadas(c).Count);
 
@@ -111,8 +121,22 @@ namespace MeltaTor.Tests
 
             Editar(c, "anorte");
             Assert.Equal(mostradas, Marcadas(c).Select(x => x.Text));
+            // Una contraseña nueva escrita sobrevive a mostrarla y ocultarla.
+            Util.Campo<TextBox>(c, "txtPasswordEditar").Text = "nueva2";
+            Clic(c, "btnMostrarPasswordEditar");
+            Clic(c, "btnMostrarPasswordEditar");
+            Assert.Contains("Usuario actualizado", Assert.Single(Clic(c, "btnActualizarUsuario")));
+            Assert.Equal("nueva2", Util.Escalar("SELECT password FROM usuarios WHERE usuario = 'anorte'"));
+
+            // Un error de la base al cargar otro usuario se muestra.
+            Editar(c, "anorte");
+            typeof(CuentasPrivilegios).GetField("cadenaConexion", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(c, new MySql.Data.MySqlClient.MySqlConnectionStringBuilder(Util.Cadena) { Database = "no_existe" }.ConnectionString);
+            var combo = Util.Campo<ComboBox>(c, "cmbUsuariosEditar");
+            textos = Util.ConDialogos(() => combo.SelectedIndex = 0);
+            Assert.Contains(textos, t => t.Contains("Error al cargar usuario"));
             c.Close();
-            var u = IniciarSesion("anorte", "clave2");
+            var u = IniciarSesion("anorte", "nueva2");
             Assert.Equal("USUARIO", u.Rol);
             Assert.Equal(mostradas.Count, u.Privilegios.Count);
             Assert.False(MainForm.HasPrivilege("VerHistorial"));
@@ -146,6 +170,35 @@ namespace MeltaTor.Tests
             Assert.Contains(textos, t => t.Contains("Usuario eliminado correctamente"));
             Assert.Equal(3L, Util.Escalar("SELECT COUNT(*) FROM usuarios"));
             Assert.Equal(0L, Util.Escalar("SELECT COUNT(*) FROM usuarios WHERE usuario = 'lnorte'"));
+            c.Close();
+
+            // Sin la columna ultima_conexion la lista sigue limitada a su almacén y con las contraseñas ocultas.
+            Util.Ejecutar("ALTER TABLE usuarios DROP COLUMN ultima_conexion");
+            try
+            {
+                c = Abrir();
+                grid = Util.Campo<DataGridView>(c, "dgvUsuarios");
+                Assert.Equal(new[] { "anorte" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["usuario"].Value));
+                Assert.Equal("No registrada", grid.Rows[0].Cells["ultima_conexion"].Value);
+                Assert.Equal(new string('•', 8), grid.Rows[0].Cells["password"].Value);
+                c.Close();
+            }
+            finally { Util.Ejecutar("ALTER TABLE usuarios ADD COLUMN ultima_conexion DATETIME NULL AFTER privilegios"); }
+        }
+
+        [Fact]
+        public void LasContrasenasMostradasSeOcultanAlVolverALaLista()
+        {
+            var c = Abrir();
+            var grid = Util.Campo<DataGridView>(c, "dgvUsuarios");
+            var boton = Util.Campo<Button>(c, "btnMostrarPassword");
+            boton.PerformClick();
+            Assert.Equal("clave1", grid.Rows[0].Cells["password"].Value);
+            var tabs = Util.Campo<TabControl>(c, "guna2TabControl1");
+            tabs.SelectedIndex = 1;
+            tabs.SelectedIndex = 0;
+            Assert.Contains("Mostrar", boton.Text);
+            Assert.Equal(new string('•', 8), grid.Rows[0].Cells["password"].Value);
             c.Close();
         }
     }
