@@ -534,6 +534,7 @@ WHERE id_usuario = @idUsuario";
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine("❌ Error al leer privilegios JSON: " + ex.Message);
+                throw;
             }
         }
 
@@ -686,7 +687,8 @@ WHERE id_usuario = @idUsuario";
             }
             catch
             {
-                return null;
+                // Sin leer el almacén no se actualiza: el llamador muestra el error
+                throw;
             }
         }
 
@@ -708,7 +710,8 @@ WHERE id_usuario = @idUsuario";
             }
             catch
             {
-                return "SIN ASIGNAR";
+                // Sin leer el almacén no se actualiza: el llamador muestra el error
+                throw;
             }
         }
     }

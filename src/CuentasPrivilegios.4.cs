@@ -75,7 +75,8 @@ namespace MeltaTor
             }
             catch
             {
-                return "";
+                // Sin leer la contraseña actual no se actualiza: el llamador muestra el error
+                throw;
             }
         }
         #endregion
@@ -103,7 +104,7 @@ namespace MeltaTor
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine("Error verificando usuario: " + ex.Message);
-                return false;
+                throw;
             }
         }
         #endregion

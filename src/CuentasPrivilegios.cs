@@ -146,7 +146,6 @@ namespace MeltaTor
         public CuentasPrivilegios(string almacen) : this()
         {
             CrearColumnaPrivilegiosSiNoExiste();
-            ConfigurarEventos();
             ProbarSerializacion();
         }
 
@@ -552,7 +551,7 @@ namespace MeltaTor
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine($"Error verificando usuario: {ex.Message}");
-                return false;
+                throw;
             }
         }
 
@@ -714,18 +713,18 @@ namespace MeltaTor
                 // Mostrar texto normal
                 txtPassword.UseSystemPasswordChar = false;
                 txtPassword.PasswordChar = '\0';
-                btnMostrarPassword.Text = "🔒";
-                btnMostrarPassword.ForeColor = System.Drawing.Color.FromArgb(220, 53, 69); // Rojo cuando está visible
-                btnMostrarPassword.BorderColor = System.Drawing.Color.FromArgb(220, 53, 69);
+                btnMostrarPasswordCrear.Text = "🔒";
+                btnMostrarPasswordCrear.ForeColor = System.Drawing.Color.FromArgb(220, 53, 69); // Rojo cuando está visible
+                btnMostrarPasswordCrear.BorderColor = System.Drawing.Color.FromArgb(220, 53, 69);
             }
             else
             {
                 // Ocultar texto
                 txtPassword.UseSystemPasswordChar = true;
                 txtPassword.PasswordChar = '•';
-                btnMostrarPassword.Text = "👁";
-                btnMostrarPassword.ForeColor = System.Drawing.Color.FromArgb(0, 150, 136); // Verde menta cuando está oculto
-                btnMostrarPassword.BorderColor = System.Drawing.Color.FromArgb(0, 150, 136);
+                btnMostrarPasswordCrear.Text = "👁";
+                btnMostrarPasswordCrear.ForeColor = System.Drawing.Color.FromArgb(0, 150, 136); // Verde menta cuando está oculto
+                btnMostrarPasswordCrear.BorderColor = System.Drawing.Color.FromArgb(0, 150, 136);
             }
 
             // Mantener el foco
