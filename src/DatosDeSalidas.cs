@@ -162,10 +162,11 @@ namespace MeltaTor
             {
                 conn.Open();
                 // Only lots with remaining stock can be chosen.
-                string sql = "SELECT id_lote, numero_lote FROM lotes WHERE id_producto=@id AND stock_actual > 0";
+                string sql = "SELECT id_lote, numero_lote FROM lotes WHERE id_producto=@id AND id_almacen=@alm AND stock_actual > 0";
                 using (var cmd = new MySqlCommand(sql, conn))
                 {
                     cmd.Parameters.AddWithValue("@id", producto.Id);
+                    cmd.Parameters.AddWithValue("@alm", producto.IdAlmacen);
                     using (var reader = cmd.ExecuteReader())
                     {
                         var dt = new DataTable();
@@ -180,12 +181,17 @@ namespace MeltaTor
             }
         }
 
+        // Número de la última carga pedida: una descarga más lenta de un producto anterior no
+        // pisa la imagen del producto elegido después.
+        private int cargaImagenActual;
+
         /// <summary>
         /// Any failure (download, missing file, unreadable image) falls back to the sin_imagen
         /// resource, and so does a null or empty path.
         /// </summary>
         public async void CargarImagenProducto(string rutaImagen)
         {
+            int carga = ++cargaImagenActual;
             try
             {
                 if (string.IsNullOrEmpty(rutaImagen))
@@ -200,11 +206,14 @@ namespace MeltaTor
                     using (HttpClient client = new HttpClient())
                     {
                         byte[] datos = await client.GetByteArrayAsync(rutaImagen);
+                        if (carga != cargaImagenActual) return;
                         using (MemoryStream ms = new MemoryStream(datos))
+                        using (var tmp = Image.FromStream(ms))
                         {
-                            // Frees the previous image before replacing it.
+                            // Frees the previous image before replacing it. The copy, as for a local
+                            // file, does not need the stream that closes here.
                             PicImagenProducto.Image?.Dispose();
-                            PicImagenProducto.Image = Image.FromStream(ms);
+                            PicImagenProducto.Image = new Bitmap(tmp);
                         }
                     }
                 }
@@ -232,7 +241,8 @@ namespace MeltaTor
             }
             catch
             {
-                PicImagenProducto.Image = Resources.sin_imagen;
+                if (carga == cargaImagenActual)
+                    PicImagenProducto.Image = Resources.sin_imagen;
             }
         }
 

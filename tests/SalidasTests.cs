@@ -71,5 +71,27 @@ namespace MeltaTor.Tests
             Assert.Equal(8m, Util.Escalar("SELECT stock_actual FROM lotes WHERE id_lote = 20"));
             Assert.Equal(0L, Util.Escalar("SELECT COUNT(*) FROM salidas"));
         }
+
+        /// <summary>Lotes que el combo ofrece al elegir el producto con ese texto.</summary>
+        private static string[] LotesDe(DatosDeSalidas d, string producto)
+        {
+            d.ProductoCombo.SelectedItem = d.ProductoCombo.Items.Cast<object>().First(p => p.ToString() == producto);
+            return d.LoteCombo.Items.Cast<System.Data.DataRowView>().Select(r => r["numero_lote"].ToString()).ToArray();
+        }
+
+        [Fact]
+        public void ElProductoConLotesEnDosAlmacenesSoloOfreceLosDeSuAlmacen()
+        {
+            Util.Ejecutar(@"INSERT INTO lotes (id_lote, id_producto, numero_lote, fecha_caducidad, stock_actual, id_almacen) VALUES (30, 1, 'L-ASP-M', '2030-01-01', 50, 1);
+                INSERT INTO entradas (id_lote, id_almacen, fecha, cantidad) VALUES (30, 1, NOW(), 50);");
+            string[] sucursal = null, matriz = null, norte = null;
+            EnSalidas(d => sucursal = LotesDe(d, "Aspirina"));
+            Util.Sesion("ADMINISTRADOR_GENERAL", 0, "GLOBAL", "CrearSalidas");
+            EnSalidas(d => { matriz = LotesDe(d, "Aspirina - MATRIZ"); norte = LotesDe(d, "Aspirina - SUCURSAL NORTE"); });
+
+            Assert.Equal(new[] { "L-ASP" }, sucursal);
+            Assert.Equal(new[] { "L-ASP-M" }, matriz);
+            Assert.Equal(new[] { "L-ASP" }, norte);
+        }
     }
 }
