@@ -84,8 +84,8 @@ namespace MeltaTor
                 using (MySqlConnection conn = new MySqlConnection(cadenaConexion))
                 {
                     conn.Open();
-                    // Only this load path creates the table. Running the load against an empty
-                    // database then gives an empty grid instead of a missing-table error.
+                    // This load and the filtered one create the table. Running either against an
+                    // empty database then gives an empty grid instead of a missing-table error.
                     CrearTablaHistorialSiNoExiste(conn);
 
                     string query;
@@ -162,6 +162,8 @@ namespace MeltaTor
                 using (MySqlConnection conn = new MySqlConnection(cadenaConexion))
                 {
                     conn.Open();
+                    // Las fechas por defecto del constructor la ejecutan antes que Load: también crea la tabla
+                    CrearTablaHistorialSiNoExiste(conn);
 
                     string query = @"
                 SELECT 

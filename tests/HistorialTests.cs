@@ -71,7 +71,7 @@ namespace MeltaTor.Tests
         }
 
         [Fact]
-        public void CadaFiltroAcotaLaListaYSinFilasAbreSinError()
+        public void CadaFiltroAcotaLaListaYSinFilasNiTablaAbreSinError()
         {
             Util.Sesion("USUARIO", 2, "SUCURSAL NORTE", "VerHistorial");
             var h = Abrir();
@@ -90,6 +90,12 @@ namespace MeltaTor.Tests
 
             Util.Ejecutar("DELETE FROM historial_alertas");
             var dialogos = new List<string>();
+            h = Abrir(dialogos);
+            Assert.Empty(dialogos);
+            Assert.Empty(Filas(h));
+
+            // Base nueva, sin la tabla todavía: el historial la crea y abre sin avisos.
+            Util.Ejecutar("DROP TABLE historial_alertas");
             h = Abrir(dialogos);
             Assert.Empty(dialogos);
             Assert.Empty(Filas(h));
