@@ -267,18 +267,18 @@ namespace MeltaTor
                 string filtroAlmacen = esAdminGeneral ? "" : "WHERE a.almacen = @almacen";
 
                 // <= means a product exactly at its minimum also counts as low. The lowest totals
-                // come first.
+                // come first. A product without lots sums to 0, not NULL, and is listed too.
                 string query = @"
             SELECT 
                 p.nombre AS nombre_producto,
-                SUM(l.stock_actual) AS stock_total,
+                COALESCE(SUM(l.stock_actual), 0) AS stock_total,
                 p.stock_minimo
             FROM productos p
             LEFT JOIN lotes l ON l.id_producto = p.id_producto
             INNER JOIN almacenes a ON p.id_almacen = a.id_almacen
             " + filtroAlmacen + @"
             GROUP BY p.id_producto
-            HAVING SUM(l.stock_actual) <= p.stock_minimo
+            HAVING COALESCE(SUM(l.stock_actual), 0) <= p.stock_minimo
             ORDER BY stock_total ASC;
         ";
 

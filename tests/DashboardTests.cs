@@ -73,13 +73,16 @@ namespace MeltaTor.Tests
         }
 
         [Fact]
-        public void SinLotesElPastelNoMuestraNaN()
+        public void SinLotesElPastelNoMuestraNaNYCadaProductoQuedaEnStockBajo()
         {
             Util.Ejecutar("DELETE FROM lotes");
             var d = Abrir("ADMINISTRADOR_GENERAL", 0, "GLOBAL");
             try
             {
                 Assert.All(Etiquetas(d), e => Assert.Equal("0 (0.0%)", e));
+                var bajo = Util.Campo<DataGridView>(d, "dgvStockBajo").Rows.Cast<DataGridViewRow>();
+                Assert.Equal(new[] { "Aspirina", "Gasas", "Jeringas" }, bajo.Select(r => r.Cells[0].Value.ToString()).OrderBy(n => n));
+                Assert.All(bajo, r => Assert.Equal(0m, System.Convert.ToDecimal(r.Cells[1].Value)));
             }
             finally { d.FindForm().Close(); }
         }
