@@ -112,6 +112,7 @@ namespace MeltaTor
                 // new Bitmap.
                 Bitmap resizedImage = new Bitmap(imagen, new Size(tamañoImagen, tamañoImagen));
                 button.Image = resizedImage;
+                button.ImageSize = new Size(tamañoImagen, tamañoImagen);
                 button.ImageAlign = HorizontalAlignment.Left;
                 button.TextAlign = HorizontalAlignment.Center;
                 button.TextOffset = new Point(5, 0);

@@ -221,7 +221,11 @@ namespace MeltaTor
         private void CargarUserControlEnPanel(UserControl userControl)
         {
             // Each switch builds a new view, so nothing from a previous visit is kept.
+            // La vista anterior se libera: quitarla del panel no suelta sus controles.
+            var anteriores = new Control[pnlContenedor.Controls.Count];
+            pnlContenedor.Controls.CopyTo(anteriores, 0);
             pnlContenedor.Controls.Clear();
+            foreach (var anterior in anteriores) anterior.Dispose();
             userControl.Dock = DockStyle.Fill;
             pnlContenedor.Controls.Add(userControl);
         }
