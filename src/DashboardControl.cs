@@ -473,8 +473,10 @@ namespace MeltaTor
             // The region is cut from the panel's size at this moment, so the rounded shape follows
             // the size laid out at Load and is not recomputed on resize. 20, 20 are the corner
             // ellipse width and height.
-            pnlDgvStockbajo.Region = Region.FromHrgn(
-               CreateRoundRectRgn(0, 0, pnlDgvStockbajo.Width, pnlDgvStockbajo.Height, 20, 20));
+            IntPtr hRgn = CreateRoundRectRgn(0, 0, pnlDgvStockbajo.Width, pnlDgvStockbajo.Height, 20, 20);
+            pnlDgvStockbajo.Region = Region.FromHrgn(hRgn);
+            // FromHrgn copia la región: el handle de GDI se libera aquí.
+            pnlDgvStockbajo.Region.ReleaseHrgn(hRgn);
 
             // Fondo del panel
             pnlDgvStockbajo.BackColor = Color.FromArgb(0, 150, 136);

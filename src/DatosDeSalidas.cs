@@ -36,7 +36,10 @@ namespace MeltaTor
                 const int r = 20;
                 // Rounded corners with a radius of 20. The region uses the size at load and does
                 // not follow later resizes.
-                this.Region = Region.FromHrgn(NativeHelperSalida.CreateRoundRectRgn(0, 0, this.Width, this.Height, r, r));
+                IntPtr hRgn = NativeHelperSalida.CreateRoundRectRgn(0, 0, this.Width, this.Height, r, r);
+                this.Region = Region.FromHrgn(hRgn);
+                // FromHrgn copia la región: el handle de GDI se libera aquí.
+                this.Region.ReleaseHrgn(hRgn);
             };
             this.txtCodigoBarras.KeyDown += txtCodigoBarras_KeyDown;
             EstilosUI.AplicarEstiloComboBox(cbProductoSalidas);
