@@ -103,7 +103,10 @@ namespace MeltaTor
                             if (esAdmin)
                                 valores.Add(dt.Columns.Contains("almacen") ? row["almacen"].ToString() : "N/A");
 
-                            writer.WriteLine(string.Join(",", valores));
+                            // A field holding a comma, quote or line break is wrapped in quotes and its
+                            // quotes are doubled, so the row keeps its columns under the header.
+                            writer.WriteLine(string.Join(",", valores.Select(v => v.IndexOfAny(new[] { ',', '"', '\n', '\r' }) >= 0
+                                ? "\"" + v.Replace("\"", "\"\"") + "\"" : v)));
                         }
 
                         writer.WriteLine();

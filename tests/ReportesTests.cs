@@ -142,5 +142,37 @@ namespace MeltaTor.Tests
             Assert.Equal("Azul", porLote["L-C"]);
             Assert.Equal(new[] { "D180", "L-B" }, lotes(Consulta("ObtenerAlmacenParaReporte", "Alertas", new List<string> { "Amarilla" })).OrderBy(x => x));
         }
+
+        // --- CSV de salidas ---
+
+        /// <summary>El SaveFileDialog de Mono es un formulario: se escribe la ruta y se pulsa Save.</summary>
+        private static bool Guardar(Form f, string ruta)
+        {
+            var guardar = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
+            var etiqueta = f.Controls.OfType<Label>().FirstOrDefault(l => l.Text == "File name:");
+            if (guardar == null || etiqueta == null) return false;
+            f.Controls.OfType<ComboBox>().First(c => c.Top == etiqueta.Top).Text = ruta;
+            guardar.PerformClick();
+            return true;
+        }
+
+        [Fact]
+        public void ElCsvDeSalidasEntrecomillaLosCamposConComaOComilla()
+        {
+            Util.Ejecutar("UPDATE almacenes SET almacen = 'MATRIZ, CENTRO' WHERE id_almacen = 1");
+            int p = Producto(1001, "Gasa 10x10, estéril", 10);
+            Util.Ejecutar("UPDATE productos SET clase = 'Tubo 6\" grande' WHERE id_producto = @p0", p);
+            Movimiento("salidas", Lote(p, "LG-01", 60, 80), DateTime.Now, 12);
+            string ruta = Path.Combine(Path.GetTempPath(), $"salidas_{Guid.NewGuid():N}.csv");
+
+            // El botón solo responde con su pestaña a la vista, como al pulsarlo.
+            Util.Campo<Guna2TabControl>(form, "tabControl1").SelectedTab = Util.Campo<TabPage>(form, "tabPageSalidas");
+            Util.ConDialogos(() => Util.Campo<Button>(form, "btnRSCSV").PerformClick(), f => Guardar(f, ruta));
+
+            string[] lineas = File.ReadAllLines(ruta);
+            File.Delete(ruta);
+            Assert.Equal("LOTE,CLAVE SAI,CLASE,PRODUCTO,CANTIDAD,F. SALIDA,F. CADUCIDAD,ALMACÉN", lineas[3]);
+            Assert.Equal($"LG-01,1001,\"Tubo 6\"\" grande\",\"Gasa 10x10, estéril\",12,{DateTime.Today:yyyy-MM-dd},{DateTime.Today.AddDays(60):yyyy-MM-dd},\"MATRIZ, CENTRO\"", lineas[4]);
+        }
     }
 }
