@@ -517,19 +517,21 @@ namespace MeltaTor
                             List<string> csvRow = new List<string>();
 
                             // DATOS
-                            if (esAdminGeneral) csvRow.Add($"\"{row["almacen"]?.ToString()}\"");
+                            // Quoted fields have their inner quotes doubled, so a name holding a
+                            // quote or a comma stays in its column.
+                            if (esAdminGeneral) csvRow.Add($"\"{row["almacen"]?.ToString().Replace("\"", "\"\"")}\"");
                             csvRow.Add(row["clave_sai"].ToString());
 
                             string clase = row["clase"].ToString();
                             // Long class names are cut to 15 characters and "..." is added. A
                             // 20-character name becomes 18 characters.
                             if (clase.Length > 15) clase = clase.Substring(0, 15) + "...";
-                            csvRow.Add($"\"{clase}\"");
+                            csvRow.Add($"\"{clase.Replace("\"", "\"\"")}\"");
 
                             string nombre = row["nombre"].ToString();
                             // Product names are cut to 25 characters plus "...".
                             if (nombre.Length > 25) nombre = nombre.Substring(0, 25) + "...";
-                            csvRow.Add($"\"{nombre}\"");
+                            csvRow.Add($"\"{nombre.Replace("\"", "\"\"")}\"");
 
                             if (tipoReporte == "Stock Bajo")
                             {
@@ -558,7 +560,7 @@ namespace MeltaTor
                                 string lote = row["numero_lote"].ToString();
                                 // Lot numbers longer than 8 characters are cut, with no ellipsis.
                                 if (lote.Length > 8) lote = lote.Substring(0, 8);
-                                csvRow.Add(lote);
+                                csvRow.Add($"\"{lote.Replace("\"", "\"\"")}\"");
 
                                 csvRow.Add(row["stock_actual"].ToString());
                                 csvRow.Add(row["stock_minimo"].ToString());
