@@ -249,9 +249,11 @@ namespace MeltaTor
                     saveFileDialog.FileName = $"ReporteAlmacen_{modo.Replace(" ", "_")}_{DateTime.Now:yyyyMMdd_HHmmss}.pdf";
                     if (saveFileDialog.ShowDialog() != DialogResult.OK) return;
 
+                    // The writer leaves its stream open, so the file has its own using.
+                    using (FileStream archivoPdf = new FileStream(saveFileDialog.FileName, FileMode.Create))
                     using (Document doc = new Document(PageSize.A4.Rotate(), 10f, 10f, 15f, 15f))
                     {
-                        PdfWriter.GetInstance(doc, new FileStream(saveFileDialog.FileName, FileMode.Create));
+                        PdfWriter.GetInstance(doc, archivoPdf);
                         doc.Open();
 
                         // Título del documento

@@ -266,8 +266,11 @@ namespace MeltaTor
 
                     // A4 landscape with 10 pt left and right margins and 15 pt top and bottom
                     // margins.
-                    iTextSharp.text.Document pdfDoc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4.Rotate(), 10f, 10f, 15f, 15f);
-                    PdfWriter.GetInstance(pdfDoc, new FileStream(sfd.FileName, FileMode.Create));
+                    // The writer leaves its stream open, so the file has its own using. The document
+                    // is closed first and then the file, also when a row fails.
+                    using FileStream archivoPdf = new FileStream(sfd.FileName, FileMode.Create);
+                    using iTextSharp.text.Document pdfDoc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4.Rotate(), 10f, 10f, 15f, 15f);
+                    PdfWriter.GetInstance(pdfDoc, archivoPdf);
                     pdfDoc.Open();
 
                     Paragraph titulo = new Paragraph("REPORTE COMPLETO DE ENTRADAS", FontFactory.GetFont("Arial", 14, iTextSharp.text.Font.BOLD, BaseColor.DarkGray))
