@@ -184,6 +184,9 @@ namespace MeltaTor
                 }
 
                 // ===== INSERTAR EN PANEL =====
+                // The previous picture and its image are disposed; the shared e-mail control is
+                // only removed, since it is reused.
+                foreach (PictureBox anterior in guna2PanelImagenRA.Controls.OfType<PictureBox>().ToList()) { anterior.Image?.Dispose(); anterior.Dispose(); }
                 guna2PanelImagenRA.Controls.Clear();
 
                 PictureBox pictureBox = new PictureBox
@@ -198,10 +201,15 @@ namespace MeltaTor
                 {
                     chart.SaveImage(ms, ChartImageFormat.Png);
                     // Rewind after writing, otherwise Image.FromStream would start reading at the
-                    // end of the stream.
+                    // end of the stream. The picture box gets a copy, because an image read from a
+                    // stream needs that stream open for as long as it lives.
                     ms.Position = 0;
-                    pictureBox.Image = Image.FromStream(ms);
+                    using (Image imagen = Image.FromStream(ms))
+                        pictureBox.Image = new Bitmap(imagen);
                 }
+                // The off-screen chart and its fonts are no longer needed.
+                chart.Titles[0].Font.Dispose(); legend.Font.Dispose(); serie.Font.Dispose();
+                chart.Dispose();
 
                 guna2PanelImagenRA.Controls.Add(pictureBox);
                 guna2PanelImagenRA.Refresh();

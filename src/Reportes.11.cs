@@ -27,18 +27,22 @@ namespace MeltaTor
             // return x has moved right by that width and col is one higher, e.g. x 50 with width
             // 80 gives 130.
             RectangleF rect = new RectangleF(x, y, anchosReales[col], altoFila);
-            e.Graphics.FillRectangle(new SolidBrush(bg), rect);
+            using (SolidBrush fondo = new SolidBrush(bg))
+                e.Graphics.FillRectangle(fondo, rect);
             e.Graphics.DrawRectangle(Pens.Black, x, y, anchosReales[col], altoFila);
-            e.Graphics.DrawString(t, fData, Brushes.Black, rect, new StringFormat { Alignment = a, LineAlignment = StringAlignment.Center });
+            using (StringFormat formato = new StringFormat { Alignment = a, LineAlignment = StringAlignment.Center })
+                e.Graphics.DrawString(t, fData, Brushes.Black, rect, formato);
             x += anchosReales[col++];
         }
 
         private static void fo(string text, ref float x, float y, float anchoCol, float altoFila, PrintPageEventArgs e, ref int col, Color fondo, Font fDat, bool center = true)
         {
             RectangleF rect = new RectangleF(x, y, anchoCol, altoFila);
-            e.Graphics.FillRectangle(new SolidBrush(fondo), rect);
+            using (SolidBrush pincel = new SolidBrush(fondo))
+                e.Graphics.FillRectangle(pincel, rect);
             e.Graphics.DrawRectangle(Pens.Black, x, y, anchoCol, altoFila);
-            e.Graphics.DrawString(text, fDat, Brushes.Black, rect, new StringFormat { Alignment = center ? StringAlignment.Center : StringAlignment.Near, LineAlignment = StringAlignment.Center });
+            using (StringFormat formato = new StringFormat { Alignment = center ? StringAlignment.Center : StringAlignment.Near, LineAlignment = StringAlignment.Center })
+                e.Graphics.DrawString(text, fDat, Brushes.Black, rect, formato);
             x += anchoCol;
             // col is advanced even though the width is passed in, so the counter stays in step
             // with cells drawn by fn.

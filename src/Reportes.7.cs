@@ -471,8 +471,9 @@ namespace MeltaTor
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Question) == DialogResult.Yes;
 
+                // The document and the preview below are released when this method ends.
                 // Landscape orientation gives room for the wide column set.
-                PrintDocument pd = new PrintDocument();
+                using PrintDocument pd = new PrintDocument();
                 pd.DefaultPageSettings.Landscape = true;
                 pd.DocumentName = "Reporte de Salidas";
 
@@ -506,11 +507,12 @@ namespace MeltaTor
                     int anchoPagina = e.MarginBounds.Width;
                     int altoPagina = e.MarginBounds.Height;
 
-                    Font fTitulo = new Font("Arial", 14, FontStyle.Bold);
-                    Font fSubtitulo = new Font("Arial", 10, FontStyle.Regular);
-                    Font fHeader = new Font("Arial", 7, FontStyle.Bold);
-                    Font fData = new Font("Arial", 7, FontStyle.Regular);
-                    Font fResumen = new Font("Arial", 8, FontStyle.Bold);
+                    // The page's fonts are released when the page has been drawn.
+                    using Font fTitulo = new Font("Arial", 14, FontStyle.Bold);
+                    using Font fSubtitulo = new Font("Arial", 10, FontStyle.Regular);
+                    using Font fHeader = new Font("Arial", 7, FontStyle.Bold);
+                    using Font fData = new Font("Arial", 7, FontStyle.Regular);
+                    using Font fResumen = new Font("Arial", 8, FontStyle.Bold);
 
                     float y = top;
 
@@ -602,7 +604,8 @@ namespace MeltaTor
                     {
                         RectangleF header = new RectangleF(x, y, anchos[i], alturaFila);
 
-                        e.Graphics.FillRectangle(new SolidBrush(headerColor), header);
+                        using (SolidBrush fondoHeader = new SolidBrush(headerColor))
+                            e.Graphics.FillRectangle(fondoHeader, header);
                         e.Graphics.DrawRectangle(Pens.Black, x, y, anchos[i], alturaFila);
                         e.Graphics.DrawString(headers[i], fHeader, Brushes.White,
                             header,
@@ -636,7 +639,8 @@ namespace MeltaTor
                         Action<string, StringAlignment> dibujarCelda = (txt, align) =>
                         {
                             RectangleF celda = new RectangleF(x, y, anchos[colIndex], alturaFila);
-                            e.Graphics.FillRectangle(new SolidBrush(rowColor), celda);
+                            using (SolidBrush fondoCelda = new SolidBrush(rowColor))
+                                e.Graphics.FillRectangle(fondoCelda, celda);
                             e.Graphics.DrawRectangle(Pens.Black, x, y, anchos[colIndex], alturaFila);
                             e.Graphics.DrawString(txt, fData, Brushes.Black, celda,
                                 new StringFormat
@@ -719,7 +723,7 @@ namespace MeltaTor
 
                 // The dialog drives the PrintPage callbacks. Printing happens only if the user
                 // prints from the preview.
-                PrintPreviewDialog preview = new PrintPreviewDialog
+                using PrintPreviewDialog preview = new PrintPreviewDialog
                 {
                     Document = pd,
                     Width = 1000,

@@ -195,7 +195,9 @@ namespace MeltaTor
                     chart.Series[0].Points[i].Color = paleta[c++ % paleta.Length];
                 }
 
-                // Clearing first leaves only the new chart in the panel.
+                // Clearing first leaves only the new chart in the panel. The previous chart is
+                // disposed; the shared e-mail control is only removed, since it is reused.
+                foreach (Chart anterior in guna2PanelImagenRS.Controls.OfType<Chart>().ToList()) anterior.Dispose();
                 guna2PanelImagenRS.Controls.Clear();
                 guna2PanelImagenRS.Controls.Add(chart);
             }

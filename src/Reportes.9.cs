@@ -293,7 +293,8 @@ namespace MeltaTor
                 bool conImagenes = (result == System.Windows.Forms.DialogResult.Yes);
 
                 // The page count depends on the capacity computed on the first page of each run.
-                PrintDocument pd = new PrintDocument();
+                // The document and the preview below are released when this method ends.
+                using PrintDocument pd = new PrintDocument();
                 pd.DocumentName = "Reporte de Almacén";
                 pd.DefaultPageSettings.Landscape = true;
 
@@ -319,10 +320,11 @@ namespace MeltaTor
                     int pageWidth = e.MarginBounds.Width;
                     int pageHeight = e.MarginBounds.Height;
 
-                    Font fTitle = new Font("Arial", 14, FontStyle.Bold);
-                    Font fSub = new Font("Arial", 10, FontStyle.Regular);
-                    Font fHeader = new Font("Arial", 7, FontStyle.Bold);
-                    Font fDat = new Font("Arial", 7, FontStyle.Regular);
+                    // The page's fonts are released when the page has been drawn.
+                    using Font fTitle = new Font("Arial", 14, FontStyle.Bold);
+                    using Font fSub = new Font("Arial", 10, FontStyle.Regular);
+                    using Font fHeader = new Font("Arial", 7, FontStyle.Bold);
+                    using Font fDat = new Font("Arial", 7, FontStyle.Regular);
 
                     float y = top;
 
@@ -361,7 +363,8 @@ namespace MeltaTor
                     foreach (var header in headers)
                     {
                         RectangleF rect = new RectangleF(x, y, anchoCol, altoFila);
-                        e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(0, 150, 136)), rect);
+                        using (SolidBrush fondoHeader = new SolidBrush(Color.FromArgb(0, 150, 136)))
+                            e.Graphics.FillRectangle(fondoHeader, rect);
                         e.Graphics.DrawRectangle(Pens.Black, x, y, anchoCol, altoFila);
                         e.Graphics.DrawString(header, fHeader, Brushes.White, rect, new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
                         x += anchoCol;
@@ -423,7 +426,7 @@ namespace MeltaTor
                 // the end.
                 pd.BeginPrint += (s, e) => { currentRow = 0; maxFilasPorHoja = 0; };
 
-                PrintPreviewDialog preview = new PrintPreviewDialog
+                using PrintPreviewDialog preview = new PrintPreviewDialog
                 {
                     Document = pd,
                     Width = 1000,

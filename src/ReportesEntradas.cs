@@ -204,7 +204,10 @@ namespace MeltaTor
                     colorIndex++;
                 }
 
-                // Clearing first keeps only the newest chart in the panel.
+                // Clearing first keeps only the newest chart in the panel. The previous picture and
+                // its image are disposed; the shared e-mail control is only removed, since it is
+                // reused.
+                foreach (PictureBox anterior in guna2PanelImagenRP.Controls.OfType<PictureBox>().ToList()) { anterior.Image?.Dispose(); anterior.Dispose(); }
                 guna2PanelImagenRP.Controls.Clear();
 
                 var pictureBoxGrafico = new PictureBox
@@ -217,10 +220,16 @@ namespace MeltaTor
                 {
                     grafico.SaveImage(ms, System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Png);
                     // SaveImage leaves the stream position at the end, and FromStream reads from
-                    // the current position, so it must be rewound first.
+                    // the current position, so it must be rewound first. The picture box gets a
+                    // copy, because an image read from a stream needs that stream open for as long
+                    // as it lives.
                     ms.Seek(0, SeekOrigin.Begin);
-                    pictureBoxGrafico.Image = System.Drawing.Image.FromStream(ms);
+                    using (System.Drawing.Image imagen = System.Drawing.Image.FromStream(ms))
+                        pictureBoxGrafico.Image = new Bitmap(imagen);
                 }
+                // The off-screen chart and its fonts are no longer needed.
+                grafico.Titles[0].Font.Dispose(); grafico.Legends[0].Font.Dispose(); series.Font.Dispose();
+                grafico.Dispose();
 
                 guna2PanelImagenRP.Controls.Add(pictureBoxGrafico);
 
