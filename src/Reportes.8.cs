@@ -103,7 +103,10 @@ namespace MeltaTor
                             if (esAdmin)
                                 valores.Add(dt.Columns.Contains("almacen") ? row["almacen"].ToString() : "N/A");
 
-                            writer.WriteLine(string.Join(",", valores));
+                            // A field holding a comma, quote or line break is wrapped in quotes and its
+                            // quotes are doubled, so the row keeps its columns under the header.
+                            writer.WriteLine(string.Join(",", valores.Select(v => v.IndexOfAny(new[] { ',', '"', '\n', '\r' }) >= 0
+                                ? "\"" + v.Replace("\"", "\"\"") + "\"" : v)));
                         }
 
                         writer.WriteLine();
@@ -192,7 +195,9 @@ namespace MeltaTor
                     chart.Series[0].Points[i].Color = paleta[c++ % paleta.Length];
                 }
 
-                // Clearing first leaves only the new chart in the panel.
+                // Clearing first leaves only the new chart in the panel. The previous chart is
+                // disposed; the shared e-mail control is only removed, since it is reused.
+                foreach (Chart anterior in guna2PanelImagenRS.Controls.OfType<Chart>().ToList()) anterior.Dispose();
                 guna2PanelImagenRS.Controls.Clear();
                 guna2PanelImagenRS.Controls.Add(chart);
             }
@@ -246,9 +251,11 @@ namespace MeltaTor
                     saveFileDialog.FileName = $"ReporteAlmacen_{modo.Replace(" ", "_")}_{DateTime.Now:yyyyMMdd_HHmmss}.pdf";
                     if (saveFileDialog.ShowDialog() != DialogResult.OK) return;
 
+                    // The writer leaves its stream open, so the file has its own using.
+                    using (FileStream archivoPdf = new FileStream(saveFileDialog.FileName, FileMode.Create))
                     using (Document doc = new Document(PageSize.A4.Rotate(), 10f, 10f, 15f, 15f))
                     {
-                        PdfWriter.GetInstance(doc, new FileStream(saveFileDialog.FileName, FileMode.Create));
+                        PdfWriter.GetInstance(doc, archivoPdf);
                         doc.Open();
 
                         // Título del documento
