@@ -9,8 +9,8 @@ namespace MeltaTor
 {
     /// <summary>
     /// El administrador general elige el almacén sobre el que actúa una acción (importaciones de
-    /// Excel, códigos de barras, productos, respaldos). Se muestra con o sin dueño, también desde
-    /// un hilo de trabajo, así que solo lee la base de datos y no toca otros formularios.
+    /// Excel, códigos de barras, productos, respaldos). Se muestra con o sin dueño; solo lee la
+    /// base de datos y no toca otros formularios.
     /// </summary>
     public partial class SeleccionarAlmacenForm : BaseForm
     {

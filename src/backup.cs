@@ -404,14 +404,19 @@ namespace MeltaTor
 
                 int? idAlmacenFiltro = null;
 
-                // Determinar almacén para filtrar
+                // Determinar almacén para filtrar (el diálogo se muestra en el hilo de la interfaz)
                 if (Sesion.UsuarioActual.EsAdminGeneral)
                 {
-                    using (var frm = new SeleccionarAlmacenForm())
+                    bool aceptado = (bool)Invoke(new Func<bool>(() =>
                     {
-                        if (frm.ShowDialog() != DialogResult.OK) return false;
-                        idAlmacenFiltro = frm.IdAlmacenSeleccionado;
-                    }
+                        using (var frm = new SeleccionarAlmacenForm())
+                        {
+                            if (frm.ShowDialog() != DialogResult.OK) return false;
+                            idAlmacenFiltro = frm.IdAlmacenSeleccionado;
+                            return true;
+                        }
+                    }));
+                    if (!aceptado) return false;
                 }
                 else
                 {

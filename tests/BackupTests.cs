@@ -37,14 +37,18 @@ namespace MeltaTor.Tests
         }
 
         /// <summary>Pulsa un botón asíncrono y espera a que termine, contestando los diálogos.</summary>
-        private static List<string> Pulsar(Button boton, bool aceptarAlmacen = true) =>
-            Util.ConDialogos(() =>
+        private static List<string> Pulsar(Button boton, bool aceptarAlmacen = true)
+        {
+            var hiloInterfaz = Thread.CurrentThread;
+            return Util.ConDialogos(() =>
             {
                 boton.PerformClick();
                 var fin = DateTime.Now.AddSeconds(60);
                 while (!boton.Enabled && DateTime.Now < fin) { Application.DoEvents(); Thread.Sleep(20); }
             }, f =>
             {
+                // Cada diálogo se muestra en el hilo de la interfaz, no en el del respaldo.
+                Assert.Same(hiloInterfaz, Thread.CurrentThread);
                 if (f is SeleccionarAlmacenForm s)
                 {
                     if (!aceptarAlmacen) return false;
@@ -56,6 +60,7 @@ namespace MeltaTor.Tests
                 si?.PerformClick();
                 return si != null;
             });
+        }
 
         private void Restaurar(string archivo, string boton)
         {
