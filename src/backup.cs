@@ -875,6 +875,7 @@ namespace MeltaTor
             // idAlmacen == null indica que se restaurarán todos los almacenes (AdminGeneral restaurando global)
             MySqlConnection conn = null;
             MySqlTransaction transaction = null;
+            string rutaRespaldoPrevio = null;
 
             try
             {
@@ -890,7 +891,7 @@ namespace MeltaTor
                 transaction = conn.BeginTransaction();
 
                 ActualizarProgresoRestaurar(25, "Creando respaldo de seguridad...");
-                string rutaRespaldoPrevio = CrearRespaldoSeguridad();
+                rutaRespaldoPrevio = CrearRespaldoSeguridad();
 
                 ActualizarProgresoRestaurar(40, "Procesando archivo SQL...");
 
@@ -914,6 +915,9 @@ namespace MeltaTor
             catch (Exception ex)
             {
                 try { transaction?.Rollback(); ActualizarProgresoRestaurar(0, "Error - Restauración cancelada"); } catch { }
+                // El DROP/CREATE del archivo se confirma de forma implícita y el rollback no lo deshace: se recarga el respaldo de seguridad
+                if (!idAlmacen.HasValue && !string.IsNullOrEmpty(rutaRespaldoPrevio))
+                    EjecutarArchivoSQLCompleto(conn, null, rutaRespaldoPrevio);
                 throw new Exception($"Error en restauración completa: {ex.Message}");
             }
             finally
@@ -938,7 +942,7 @@ namespace MeltaTor
                 EjecutarComandoIndividual(conn, transaction, "SET FOREIGN_KEY_CHECKS = 0;");
 
                 string contenidoCompleto = File.ReadAllText(rutaArchivo);
-                string[] comandosSQL = contenidoCompleto.Split(';');
+                string[] comandosSQL = DividirComandosSQL(contenidoCompleto);
 
                 int totalComandos = comandosSQL.Length;
                 int comandosEjecutados = 0;
@@ -965,13 +969,14 @@ namespace MeltaTor
                     }
                     catch (MySqlException ex)
                     {
-                        // Ignorar errores específicos que no son críticos
+                        // Ignorar errores específicos que no son críticos; cualquier otro detiene la restauración
                         string errorMsg = ex.Message.ToLower();
                         if (!errorMsg.Contains("already exists") &&
                             !errorMsg.Contains("duplicate") &&
                             !errorMsg.Contains("doesn't exist"))
                         {
                             System.Diagnostics.Debug.WriteLine($"Advertencia: {ex.Message}");
+                            throw;
                         }
                     }
 
@@ -993,6 +998,38 @@ namespace MeltaTor
 
                 throw new Exception($"Error ejecutando archivo SQL: {ex.Message}");
             }
+        }
+
+        // Separar el volcado en comandos: cada uno termina con el delimitador al final de una línea
+        // (el volcado escapa los saltos de línea de los textos, así que un ';' dentro de un texto no
+        // corta el comando); DELIMITER cambia el delimitador (procedimientos) y "--" es comentario
+        private string[] DividirComandosSQL(string contenido)
+        {
+            List<string> comandos = new List<string>();
+            StringBuilder actual = new StringBuilder();
+            string delimitador = ";";
+
+            foreach (string linea in contenido.Replace("\r\n", "\n").Split('\n'))
+            {
+                if (linea.StartsWith("--") || (actual.Length == 0 && string.IsNullOrWhiteSpace(linea))) continue;
+
+                if (actual.Length == 0 && linea.StartsWith("DELIMITER ", StringComparison.OrdinalIgnoreCase))
+                {
+                    delimitador = linea.Substring(10).Trim();
+                    continue;
+                }
+
+                actual.Append(linea).Append('\n');
+                if (linea.TrimEnd().EndsWith(delimitador))
+                {
+                    string comando = actual.ToString().TrimEnd();
+                    comandos.Add(comando.Substring(0, comando.Length - delimitador.Length));
+                    actual.Clear();
+                }
+            }
+
+            comandos.Add(actual.ToString());
+            return comandos.ToArray();
         }
 
         // Ejecutar comando individual
@@ -1092,6 +1129,7 @@ namespace MeltaTor
         {
             MySqlConnection conn = null;
             MySqlTransaction transaction = null;
+            string rutaRespaldoPrevio = null;
 
             try
             {
@@ -1113,7 +1151,7 @@ namespace MeltaTor
                 EjecutarComandoIndividual(conn, transaction, "SET FOREIGN_KEY_CHECKS = 0;");
 
                 ActualizarProgresoRestaurar(30, "Creando respaldo de seguridad...");
-                string rutaRespaldoPrevio = CrearRespaldoSeguridadTablas(tablasParaRestaurar);
+                rutaRespaldoPrevio = CrearRespaldoSeguridadTablas(tablasParaRestaurar);
 
                 ActualizarProgresoRestaurar(45, "Restaurando tablas...");
 
@@ -1143,6 +1181,9 @@ namespace MeltaTor
                 }
                 catch { }
 
+                // DROP/CREATE/TRUNCATE se confirman de forma implícita y el rollback no los deshace: se recarga el respaldo de seguridad
+                if (!idAlmacenFiltro.HasValue && !string.IsNullOrEmpty(rutaRespaldoPrevio))
+                    EjecutarArchivoSQLCompleto(conn, null, rutaRespaldoPrevio);
                 throw new Exception($"Error en restauración por secciones: {ex.Message}");
             }
             finally
@@ -1298,7 +1339,7 @@ namespace MeltaTor
                                 catch (MySqlException ex)
                                 {
                                     System.Diagnostics.Debug.WriteLine($"⚠️ Error en INSERT para {tabla}: {ex.Message}");
-                                    // Continuar con otros inserts
+                                    throw;
                                 }
                             }
                             System.Diagnostics.Debug.WriteLine($"✅ INSERTs completados para {tabla}");
@@ -1311,7 +1352,8 @@ namespace MeltaTor
                     catch (Exception ex)
                     {
                         System.Diagnostics.Debug.WriteLine($"❌ Error procesando tabla {tabla}: {ex.Message}");
-                        // Continuar con la siguiente tabla
+                        // La restauración se detiene: el llamador deshace y avisa del error
+                        throw;
                     }
                 }
 

@@ -104,6 +104,38 @@ namespace MeltaTor.Tests
             Assert.Equal("a@norte.test", Util.Escalar("SELECT correo_smtp FROM configuracion_smtp WHERE id_almacen = 2"));
         }
 
+        /// <summary>
+        /// Restauración de todos los almacenes (sin filtro) del volcado completo: vuelven los textos
+        /// con ';'; si un comando falla se informa el error y las tablas quedan como estaban.
+        /// </summary>
+        [Fact]
+        public void RestauracionSinFiltroDeAlmacen()
+        {
+            Util.Sesion("ADMINISTRADOR_GENERAL", 0, "GLOBAL", "AccesoBackup");
+            Util.Llamar(form, "CrearRespaldoCompleto");
+            string archivo = Directory.GetFiles(carpeta).Single();
+            Util.Ejecutar("UPDATE productos SET nombre = 'otro' WHERE id_producto = 1");
+            CambiarDespuesDelRespaldo();
+            var txtArchivo = Util.Campo<TextBox>(form, "txtArchivoRestaurar");
+            txtArchivo.Text = archivo;
+            Util.Llamar(form, "RestaurarRespaldoCompleto", new object[] { null });
+            Assert.Equal("Paracetamol; 500mg", Util.Escalar("SELECT nombre FROM productos WHERE id_producto = 1"));
+            Assert.Equal(40m, Util.Escalar("SELECT stock_actual FROM lotes WHERE id_lote = 1"));
+            Assert.Equal(1L, Util.Escalar("SELECT COUNT(*) FROM historial_alertas WHERE id_almacen = 1"));
+
+            // El CREATE TABLE de historial_alertas no se puede ejecutar.
+            CambiarDespuesDelRespaldo();
+            txtArchivo.Text = Path.Combine(carpeta, "roto.sql");
+            File.WriteAllText(txtArchivo.Text, File.ReadAllText(archivo).Replace("CREATE TABLE `historial_alertas` (", "CREATE TABLE `historial_alertas` (roto,"));
+            foreach (var chk in Util.Campo<Panel>(form, "pnlCheckboxesRest").Controls.OfType<CheckBox>()) chk.Checked = true;
+            foreach (string metodo in new[] { "RestaurarRespaldoCompleto", "RestaurarRespaldoSecciones" })
+            {
+                Assert.ThrowsAny<Exception>(() => Util.Llamar(form, metodo, new object[] { null }));
+                Assert.Equal(0m, Util.Escalar("SELECT stock_actual FROM lotes WHERE id_lote = 1"));
+                Assert.Equal(1L, Util.Escalar("SELECT COUNT(*) FROM historial_alertas WHERE id_almacen = 2"));
+            }
+        }
+
         [Fact]
         public void PorSeccionesRestauraSoloSuAlmacenYCancelarNoRespalda()
         {
