@@ -245,6 +245,9 @@ ORDER BY p.nombre";
                 // DESC puts the highest total issued quantity first for "más vendidos"; ASC puts
                 // it last.
                 string orden = (productoSeleccionado == "Productos más vendidos") ? "DESC" : "ASC";
+                // Las salidas de lotes que ya se vaciaron también son ventas: aquí no se pide
+                // stock disponible, solo el almacén.
+                string filtroVentas = " WHERE 1=1 " + (filtrarPorAlmacen ? $" AND l.id_almacen = {idAlmacen} " : "");
 
                 sql = @"
 SELECT 
@@ -260,7 +263,7 @@ FROM salidas s
 JOIN lotes l ON s.id_lote = l.id_lote
 JOIN productos p ON l.id_producto = p.id_producto
 JOIN almacenes a ON a.id_almacen = l.id_almacen
-" + filtroBase + filtroFecha.Replace("WHERE", "AND") + @"
+" + filtroVentas + filtroFecha.Replace("WHERE", "AND") + @"
 GROUP BY p.id_producto, a.almacen
 ORDER BY numero_salidas " + orden;
             }
@@ -273,12 +276,13 @@ ORDER BY numero_salidas " + orden;
             int idAlmacen = ObtenerIdAlmacenReporte();
             bool filtrarPorAlmacen = idAlmacen > 0;
 
-            string filtroFecha = "WHERE l.stock_actual > 0 ";
+            // Los movimientos de lotes ya vaciados siguen en el reporte: no se filtra por stock.
+            string filtroFecha = "WHERE 1=1 ";
             if (filtrarPorAlmacen)
                 filtroFecha += $" AND l.id_almacen = {idAlmacen} ";
 
             // An unrecognised filter, or "Por fecha" without a date, adds no date condition, so
-            // all entries matching stock and warehouse are returned.
+            // all entries of the warehouse are returned.
             switch (filtro)
             {
                 case "Entradas hoy":
@@ -325,7 +329,8 @@ ORDER BY e.fecha DESC";
             int idAlmacen = ObtenerIdAlmacenReporte();
             bool filtrarPorAlmacen = idAlmacen > 0;
 
-            string filtroFecha = "WHERE l.stock_actual > 0 ";
+            // Los movimientos de lotes ya vaciados siguen en el reporte: no se filtra por stock.
+            string filtroFecha = "WHERE 1=1 ";
             if (filtrarPorAlmacen)
                 filtroFecha += $" AND l.id_almacen = {idAlmacen} ";
 
@@ -428,7 +433,9 @@ ORDER BY s.fecha DESC";
                 // Low stock gives one consolidated row per product and warehouse. HAVING keeps
                 // totals at or below the minimum, so diferencia_stock is zero or negative and the
                 // most short products come first. Example: 4 units in stock against a minimum of
-                // 10 gives -6. Only lots with stock are summed and counted in total_lotes.
+                // 10 gives -6. Only lots with stock are summed and counted in total_lotes; a
+                // product whose lots in the warehouse are all empty keeps them, so it shows with
+                // stock 0.
                 sql = $@"
 SELECT 
     a.almacen,
@@ -447,7 +454,7 @@ SELECT
 FROM lotes l
 JOIN productos p ON l.id_producto = p.id_producto
 JOIN almacenes a ON l.id_almacen = a.id_almacen
-WHERE l.stock_actual > 0
+WHERE (l.stock_actual > 0 OR NOT EXISTS (SELECT 1 FROM lotes l2 WHERE l2.id_producto = l.id_producto AND l2.id_almacen = l.id_almacen AND l2.stock_actual > 0))
 {filtroAlmacen}
 GROUP BY p.id_producto, a.almacen
 HAVING SUM(l.stock_actual) <= p.stock_minimo

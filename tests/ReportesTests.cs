@@ -142,5 +142,27 @@ namespace MeltaTor.Tests
             Assert.Equal("Azul", porLote["L-C"]);
             Assert.Equal(new[] { "D180", "L-B" }, lotes(Consulta("ObtenerAlmacenParaReporte", "Alertas", new List<string> { "Amarilla" })).OrderBy(x => x));
         }
+
+        [Fact]
+        public void LosLotesVaciadosSiguenEnVentasMovimientosYStockBajo()
+        {
+            // A vació su único lote; B conserva stock, bajo su mínimo.
+            int a = Producto(1, "A", 10), b = Producto(2, "B", 25);
+            int la = Lote(a, "L-A", 60, 0), lb = Lote(b, "L-B", 60, 20);
+            Movimiento("entradas", la, DateTime.Now, 40);
+            Movimiento("salidas", la, DateTime.Now, 40);
+            Movimiento("salidas", lb, DateTime.Now, 5);
+            Func<DataTable, string, string[]> col = (t, c) => t.AsEnumerable().Select(r => r[c].ToString()).ToArray();
+
+            Util.Campo<Guna2ComboBox>(form, "guna2ComboBoxProductos").SelectedItem = "Productos más vendidos";
+            Assert.Equal(new[] { "A", "B" }, col(Consulta("ObtenerProductosParaReporte", "WHERE s.fecha >= DATE_SUB(CURDATE(), INTERVAL 30 DAY)"), "nombre"));
+            Assert.Equal(new[] { "L-A", "L-B" }, col(Consulta("ObtenerSalidasParaReporte", "Salidas hoy", null), "numero_lote").OrderBy(x => x));
+            Assert.Equal(new[] { "L-A" }, col(Consulta("ObtenerEntradasParaReporte", "Entradas hoy", null), "numero_lote"));
+
+            // Stock Bajo: A sale con stock 0 y es el más corto (0 - 10); B, 20 - 25.
+            DataTable bajo = Consulta("ObtenerAlmacenParaReporte", "Stock Bajo", null);
+            Assert.Equal(new[] { "A", "B" }, col(bajo, "nombre"));
+            Assert.Equal(new[] { 0m, 20m }, bajo.AsEnumerable().Select(r => Convert.ToDecimal(r["stock_actual"])));
+        }
     }
 }
