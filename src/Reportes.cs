@@ -841,7 +841,9 @@ namespace MeltaTor
 
         /// <summary>
         /// An unknown report type returns an empty table, which OnCorreoEnviado treats as "no
-        /// data". Almacén always passes all four colours, whatever the checkboxes say.
+        /// data". Each tab reads its filter as its MostrarEnviarCorreo method does: Entradas and
+        /// Salidas their period (and the picker's date for "por Fecha"), Almacén the checked
+        /// colours, where none checked lists every band.
         /// </summary>
         private DataTable ObtenerDatosParaCorreo(string tipoReporte)
         {
@@ -851,15 +853,34 @@ namespace MeltaTor
                     return ObtenerProductosParaReporte(ObtenerFiltroPeriodoVentas(out _));
 
                 case "Entradas":
-                    return ObtenerEntradasParaReporte("Entradas del mes", null);
+                    string filtroEntradas = guna2ComboBoxEntradas.SelectedItem?.ToString() switch
+                    {
+                        "Entradas del Mes" => "Entradas del mes",
+                        "Entradas por Fecha" => "Por fecha",
+                        _ => "Entradas hoy"
+                    };
+                    return ObtenerEntradasParaReporte(filtroEntradas,
+                        filtroEntradas == "Por fecha" ? guna2DateTimePickerEntradas.Value.Date : (DateTime?)null);
 
                 case "Salidas":
-                    return ObtenerSalidasParaReporte("Salidas del mes", null);
+                    string filtroSalidas = guna2ComboBoxSalidas.SelectedItem?.ToString() switch
+                    {
+                        "Salidas del Mes" => "Salidas del mes",
+                        "Salidas por Fecha" => "Por fecha",
+                        _ => "Salidas hoy"
+                    };
+                    return ObtenerSalidasParaReporte(filtroSalidas,
+                        filtroSalidas == "Por fecha" ? guna2DateTimePickerSalidas.Value.Date : (DateTime?)null);
 
                 case "Almacén":
+                    List<string> colores = new List<string>();
+                    if (chkBoxAlertaRoja.Checked) colores.Add("Roja");
+                    if (chkBoxAlertaAmarilla.Checked) colores.Add("Amarilla");
+                    if (chkBoxAlertaVerde.Checked) colores.Add("Verde");
+                    if (chkBoxAlertaAzul.Checked) colores.Add("Azul");
                     return ObtenerAlmacenParaReporte(
                         guna2ComboBoxAlmacen.SelectedItem?.ToString() ?? "Alertas",
-                        new List<string> { "Roja", "Amarilla", "Verde", "Azul" }
+                        colores
                     );
 
                 // These two cases pass null instead of a colour list.

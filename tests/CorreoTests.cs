@@ -60,11 +60,12 @@ namespace MeltaTor.Tests
             return puerto;
         }
 
-        // Abre el panel de correo de Entradas, escribe el destinatario y pulsa Enviar; bombea mensajes
-        // hasta el primer diálogo (el envío termina en un hilo aparte) y devuelve los textos mostrados.
-        private List<string> EnviarEntradas(string destinatario)
+        // Abre el panel de correo de la pestaña (Entradas si no se dice otra), escribe el destinatario y
+        // pulsa Enviar; bombea mensajes hasta el primer diálogo (el envío termina en un hilo aparte) y
+        // devuelve los textos mostrados.
+        private List<string> Enviar(string destinatario, string boton = "btnREEnviarCorreo")
         {
-            Util.Campo<Button>(form, "btnREEnviarCorreo").PerformClick();
+            Util.Campo<Button>(form, boton).PerformClick();
             var control = Util.Campo<EnviarCorreoControl>(form, "controlCorreo");
             Util.Campo<Guna2TextBox>(control, "txtDestinatario").Text = destinatario;
             int vistos = 0;
@@ -79,7 +80,7 @@ namespace MeltaTor.Tests
         [Fact]
         public void EnviaElReporteDeLaPestanaConSuExcelAdjunto()
         {
-            var textos = EnviarEntradas("jefe@matriz.test");
+            var textos = Enviar("jefe@matriz.test");
 
             Assert.Contains(textos, t => t.Contains("Reporte de Entradas enviado correctamente"));
             string[] recibido = File.ReadAllLines(Path.Combine(carpeta, "1.txt"));
@@ -91,12 +92,31 @@ namespace MeltaTor.Tests
         }
 
         [Fact]
+        public void ElAdjuntoSigueElFiltroDeLaPestana()
+        {
+            // Entradas de un día de otro mes: el adjunto trae ese día, no el mes en curso.
+            var producto = ReportesTests.Producto(1002, "Ibuprofeno", 10);
+            ReportesTests.Movimiento("entradas", ReportesTests.Lote(producto, "LB-1", 400, 30), new DateTime(2020, 5, 10, 9, 30, 0), 30);
+            Util.Campo<Guna2ComboBox>(form, "guna2ComboBoxEntradas").SelectedItem = "Entradas por Fecha";
+            Util.Campo<Guna2DateTimePicker>(form, "guna2DateTimePickerEntradas").Value = new DateTime(2020, 5, 10);
+            Assert.Contains(Enviar("jefe@matriz.test"), t => t.Contains("Reporte de Entradas enviado correctamente"));
+            Assert.Equal(new[] { "LB-1" }, ReportesTests.Columna(Directory.GetFiles(carpeta, "1_Reporte_Entradas_*.xlsx").Single(), "LOTE"));
+
+            // Almacén con solo la alerta amarilla marcada: el adjunto trae solo esos lotes.
+            ReportesTests.Lote(producto, "LC-1", 120, 5);
+            Util.Campo<Guna2TabControl>(form, "tabControl1").SelectedIndex = 3;
+            Util.Campo<RoundCheckBox>(form, "chkBoxAlertaAmarilla").Checked = true;
+            Assert.Contains(Enviar("jefe@matriz.test", "btnRAEnviarCorreo"), t => t.Contains("Reporte de Almacén enviado correctamente"));
+            Assert.Equal(new[] { "LC-1" }, ReportesTests.Columna(Directory.GetFiles(carpeta, "2_Reporte_Almacen_*.xlsx").Single(), "LOTE"));
+        }
+
+        [Fact]
         public void SinDestinatarioOSinServidorAvisaYNoEnvia()
         {
-            Assert.Contains(EnviarEntradas(""), t => t.Contains("Escribe el correo del destinatario."));
+            Assert.Contains(Enviar(""), t => t.Contains("Escribe el correo del destinatario."));
 
             Util.Ejecutar("UPDATE configuracion_smtp SET puerto_smtp = @p0", PuertoLibre());
-            Assert.Contains(EnviarEntradas("jefe@matriz.test"), t => t.Contains("Error al enviar el correo. Verifique la configuración SMTP."));
+            Assert.Contains(Enviar("jefe@matriz.test"), t => t.Contains("Error al enviar el correo. Verifique la configuración SMTP."));
             Assert.Empty(Directory.GetFiles(carpeta));
         }
     }
