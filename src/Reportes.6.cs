@@ -406,8 +406,8 @@ namespace MeltaTor
                             if (fechaCaducidad < minCaducidad) minCaducidad = fechaCaducidad;
                             if (fechaCaducidad > maxCaducidad) maxCaducidad = fechaCaducidad;
 
-                            // Escapar comas en textos
-                            var fila2 = fila.Select(v => v.Contains(",") ? $"\"{v.Replace("\"", "\"\"")}\"" : v);
+                            // Escapar comas, comillas y saltos de línea en textos
+                            var fila2 = fila.Select(v => v.Contains(",") || v.Contains("\"") || v.Contains("\n") || v.Contains("\r") ? $"\"{v.Replace("\"", "\"\"")}\"" : v);
                             sw.WriteLine(string.Join(",", fila2));
                         }
 
@@ -415,7 +415,7 @@ namespace MeltaTor
                         sw.WriteLine();
                         sw.WriteLine("RESUMEN GENERAL");
                         sw.WriteLine($"Total Entradas,{dt.Rows.Count}");
-                        sw.WriteLine($"Total Cantidad,{totalCantidad:#,##0}");
+                        sw.WriteLine($"Total Cantidad,{totalCantidad}");
 
                         string caducidadProxima = minCaducidad == DateTime.MaxValue ? "N/A" : minCaducidad.ToString("dd/MM/yy");
                         string caducidadLejana = maxCaducidad == DateTime.MinValue ? "N/A" : maxCaducidad.ToString("dd/MM/yy");
