@@ -313,10 +313,11 @@ namespace MeltaTor
                     int width = e.MarginBounds.Width;
                     int height = e.MarginBounds.Height;
 
-                    Font fTitle = new Font("Arial", 14, FontStyle.Bold);
-                    Font fSub = new Font("Arial", 10);
-                    Font fHeader = new Font("Arial", 7, FontStyle.Bold);
-                    Font fData = new Font("Arial", 7);
+                    using Font fTitle = new Font("Arial", 14, FontStyle.Bold);
+                    using Font fSub = new Font("Arial", 10);
+                    using Font fHeader = new Font("Arial", 7, FontStyle.Bold);
+                    using Font fData = new Font("Arial", 7);
+                    using Font fPie = new Font("Arial", 7, FontStyle.Italic);
 
                     // TÍTULO
                     e.Graphics.DrawString("REPORTE COMPLETO DE PRODUCTOS", fTitle, Brushes.DarkGray,
@@ -339,7 +340,8 @@ namespace MeltaTor
                     // repeats the same title, subtitle and header band above the rows.
                     if (maxFilasPagina == 0)
                     {
-                        float alturaDisponible = height - y - 60;
+                        // y cuenta desde el borde de la hoja: el área imprimible acaba en Top + Height.
+                        float alturaDisponible = e.MarginBounds.Top + height - y - 60;
                         maxFilasPagina = (int)(alturaDisponible / altoFila);
                     }
 
@@ -349,7 +351,7 @@ namespace MeltaTor
                     for (int i = 0; i < headers.Count; i++)
                     {
                         RectangleF cellRect = new RectangleF(x, y, colW[i], altoFila);
-                        e.Graphics.FillRectangle(new SolidBrush(headerColor), cellRect);
+                        using (var brocha = new SolidBrush(headerColor)) e.Graphics.FillRectangle(brocha, cellRect);
                         e.Graphics.DrawRectangle(Pens.Black, x, y, colW[i], altoFila);
                         e.Graphics.DrawString(headers[i], fHeader, Brushes.White, cellRect, new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
                         x += colW[i];
@@ -373,7 +375,7 @@ namespace MeltaTor
                         if (conImagenes)
                         {
                             RectangleF imgRect = new RectangleF(x, y, colW[col], altoFila);
-                            e.Graphics.FillRectangle(new SolidBrush(bgColor), imgRect);
+                            using (var brocha = new SolidBrush(bgColor)) e.Graphics.FillRectangle(brocha, imgRect);
                             e.Graphics.DrawRectangle(Pens.Black, x, y, colW[col], altoFila);
 
                             string imagePath = row["ruta_imagen"]?.ToString();
@@ -383,10 +385,13 @@ namespace MeltaTor
                                 if (!string.IsNullOrWhiteSpace(imagePath) &&
                                     (imagePath.StartsWith("http://") || imagePath.StartsWith("https://")))
                                 {
+                                    // Una imagen leída de un stream lo necesita abierto mientras
+                                    // exista, así que se copia a un Bitmap antes de cerrarlo.
                                     using (var wc = new WebClient())
                                     using (var ms = new MemoryStream(wc.DownloadData(imagePath)))
+                                    using (Image descargada = Image.FromStream(ms))
                                     {
-                                        img = Image.FromStream(ms);
+                                        img = new Bitmap(descargada);
                                     }
                                 }
                                 else if (!string.IsNullOrWhiteSpace(imagePath) && File.Exists(imagePath))
@@ -432,7 +437,7 @@ namespace MeltaTor
                         void DrawCell(string texto)
                         {
 
-                            e.Graphics.FillRectangle(new SolidBrush(bgColor), new Rectangle((int)x, y, (int)colW[col], (int)altoFila));
+                            using (var brocha = new SolidBrush(bgColor)) e.Graphics.FillRectangle(brocha, new Rectangle((int)x, y, (int)colW[col], (int)altoFila));
                             e.Graphics.DrawRectangle(Pens.Black, x, y, colW[col], altoFila);
                             e.Graphics.DrawString(texto, fData, Brushes.DarkGray,
                                 new Rectangle((int)x + 2, y, (int)colW[col] - 4, (int)altoFila),
@@ -457,7 +462,7 @@ namespace MeltaTor
                     }
 
                     // PIE DE PÁGINA
-                    e.Graphics.DrawString($"Generado el {DateTime.Now:dd/MM/yyyy HH:mm} • Total: {dt.Rows.Count}", new Font("Arial", 7, FontStyle.Italic), Brushes.Gray,
+                    e.Graphics.DrawString($"Generado el {DateTime.Now:dd/MM/yyyy HH:mm} • Total: {dt.Rows.Count}", fPie, Brushes.Gray,
                         new RectangleF(margenX, y + 10, width, 15), new StringFormat { Alignment = StringAlignment.Center });
 
                     // Requests another page while unprinted rows remain. For example, 60 rows at
@@ -467,9 +472,12 @@ namespace MeltaTor
 
                 // Nothing reaches the printer until the user chooses to print from the preview;
                 // the preview itself drives the PrintPage calls.
-                PrintPreviewDialog preview = new PrintPreviewDialog { Document = pd, Width = 1000, Height = 700 };
-                ConectarBotonImprimir(preview);
-                preview.ShowDialog();
+                using (pd)
+                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = pd, Width = 1000, Height = 700 })
+                {
+                    ConectarBotonImprimir(preview);
+                    preview.ShowDialog();
+                }
             }
             catch (Exception ex)
             {

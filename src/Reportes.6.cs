@@ -89,11 +89,11 @@ namespace MeltaTor
                     int contentWidth = e.MarginBounds.Width;
                     int contentHeight = e.MarginBounds.Height;
 
-                    Font fontTitulo = new Font("Arial", 14, FontStyle.Bold);
-                    Font fontSubtitulo = new Font("Arial", 10, FontStyle.Regular);
-                    Font fontHeader = new Font("Arial", 7, FontStyle.Bold);
-                    Font fontData = new Font("Arial", 7, FontStyle.Regular);
-                    Font fontTotal = new Font("Arial", 8, FontStyle.Bold);
+                    using Font fontTitulo = new Font("Arial", 14, FontStyle.Bold);
+                    using Font fontSubtitulo = new Font("Arial", 10, FontStyle.Regular);
+                    using Font fontHeader = new Font("Arial", 7, FontStyle.Bold);
+                    using Font fontData = new Font("Arial", 7, FontStyle.Regular);
+                    using Font fontTotal = new Font("Arial", 8, FontStyle.Bold);
 
                     // Título
                     float y = topMargin;
@@ -154,10 +154,12 @@ namespace MeltaTor
                         // Rows per page are measured only on the first page of a job, after the
                         // title and subtitle have advanced y. Every later page redraws the same
                         // title block, so the figure holds for all of them. The 60 leaves room
-                        // below the rows for the header row and the footer. For example, a 1100 x
-                        // 850 landscape page with margins of 100 has MarginBounds.Height = 650 and
-                        // y = 140, which gives 650 - 140 - 60 = 450, or 22 rows of 20.
-                        float espacioDisponible = contentHeight - y - 60; // Espacio disponible en la página
+                        // below the rows for the header row and the footer. y counts from the top of
+                        // the sheet, so the printable area ends at topMargin + contentHeight. For
+                        // example, a 1100 x 850 landscape page with margins of 100 has
+                        // MarginBounds.Top = 100, Height = 650 and y = 140, which gives 100 + 650 -
+                        // 140 - 60 = 550, or 27 rows of 20.
+                        float espacioDisponible = topMargin + contentHeight - y - 60; // Espacio disponible en la página
 
                         maxFilasPorHoja = (int)(espacioDisponible / altoFila);
                     }
@@ -183,7 +185,7 @@ namespace MeltaTor
                     for (int j = 0; j < headers.Count; j++)
                     {
                         RectangleF rect = new RectangleF(xEncabezado, y, anchosReales[j], altoFila);
-                        e.Graphics.FillRectangle(new SolidBrush(colorHeader), rect);
+                        using (var brocha = new SolidBrush(colorHeader)) e.Graphics.FillRectangle(brocha, rect);
                         e.Graphics.DrawRectangle(Pens.Black, xEncabezado, y, anchosReales[j], altoFila);
                         e.Graphics.DrawString(headers[j], fontHeader, Brushes.White, rect, new StringFormat
                         {
@@ -213,7 +215,7 @@ namespace MeltaTor
                         void DrawCell(string text, StringAlignment align)
                         {
                             RectangleF rect = new RectangleF(x, y, anchosReales[col], altoFila);
-                            e.Graphics.FillRectangle(new SolidBrush(bg), rect);
+                            using (var brocha = new SolidBrush(bg)) e.Graphics.FillRectangle(brocha, rect);
                             e.Graphics.DrawRectangle(Pens.Black, x, y, anchosReales[col], altoFila);
                             e.Graphics.DrawString(text, fontData, Brushes.Black, rect, new StringFormat
                             {
@@ -228,7 +230,7 @@ namespace MeltaTor
                         if (conImagenes)
                         {
                             RectangleF rectImg = new RectangleF(x, y, anchosReales[col], altoFila);
-                            e.Graphics.FillRectangle(new SolidBrush(bg), rectImg);
+                            using (var brocha = new SolidBrush(bg)) e.Graphics.FillRectangle(brocha, rectImg);
                             e.Graphics.DrawRectangle(Pens.Black, x, y, anchosReales[col], altoFila);
                             e.Graphics.DrawString("-", fontData, Brushes.Gray, rectImg, new StringFormat
                             {
@@ -257,7 +259,7 @@ namespace MeltaTor
                     }
 
                     // --- Pie de página
-                    Font fontFooter = new Font("Arial", 7, FontStyle.Italic);
+                    using Font fontFooter = new Font("Arial", 7, FontStyle.Italic);
                     // The footer sits 5 units below the last row drawn on this page. Its record
                     // count is the total for the whole report, not for this page.
                     e.Graphics.DrawString($"Generado el {DateTime.Now:dd/MM/yyyy HH:mm} • {dt.Rows.Count} registros",
@@ -282,15 +284,18 @@ namespace MeltaTor
                 };
 
                 // --- Vista previa
-                PrintPreviewDialog ppd = new PrintPreviewDialog
+                using (pd)
+                using (PrintPreviewDialog ppd = new PrintPreviewDialog
                 {
                     Document = pd,
                     Width = 1000,
                     Height = 700,
                     Text = "Vista Previa - Reporte de Entradas"
-                };
-                ConectarBotonImprimir(ppd);
-                ppd.ShowDialog();
+                })
+                {
+                    ConectarBotonImprimir(ppd);
+                    ppd.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
@@ -305,7 +310,7 @@ namespace MeltaTor
         {
             // Celda del título
             RectangleF rectTitulo = new RectangleF(x, y, ancho, alto);
-            e.Graphics.FillRectangle(new SolidBrush(colorFondo), rectTitulo);
+            using (var brocha = new SolidBrush(colorFondo)) e.Graphics.FillRectangle(brocha, rectTitulo);
             e.Graphics.DrawRectangle(Pens.Black, x, y, ancho, alto);
             e.Graphics.DrawString(titulo, fuenteTitulo, Brushes.Black, rectTitulo,
                 new StringFormat { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Center });
@@ -520,7 +525,9 @@ namespace MeltaTor
                     serie.Points[index].LegendText = producto.Etiqueta;
                 }
 
-                // Clearing the panel first makes each call show only the newest chart.
+                // Clearing the panel first makes each call show only the newest chart; the old
+                // charts are disposed (the e-mail panel, also shown here, is only removed).
+                foreach (Chart anterior in guna2PanelImagenRE.Controls.OfType<Chart>().ToList()) anterior.Dispose();
                 guna2PanelImagenRE.Controls.Clear();
                 guna2PanelImagenRE.Controls.Add(chartPastel);
             }
