@@ -36,8 +36,6 @@ namespace MeltaTor
                     }
                 };
 
-                Bitmap barcode = writer.Write(numeroLote);
-
                 // 🔹 Carpeta local (relativa al ejecutable)
                 string carpeta = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CodigosBarras");
                 Directory.CreateDirectory(carpeta);
@@ -46,7 +44,8 @@ namespace MeltaTor
                 string rutaLocal = Path.Combine(carpeta, $"{numeroLote}.png");
                 // Generating the same lot again overwrites the earlier image, since the lot number
                 // is the file name.
-                barcode.Save(rutaLocal, System.Drawing.Imaging.ImageFormat.Png);
+                using (Bitmap barcode = writer.Write(numeroLote))
+                    barcode.Save(rutaLocal, System.Drawing.Imaging.ImageFormat.Png);
 
                 // 🔹 Actualizar campo codigo_barras en MySQL
                 using (MySqlConnection con = new MySqlConnection(conexionString))
