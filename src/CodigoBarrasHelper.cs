@@ -18,9 +18,10 @@ namespace MeltaTor
 
         /// <summary>
         /// Genera un código de barras Code128 con el número de lote y lo guarda en una carpeta local.
-        /// Actualiza el campo codigo_barras en MySQL.
+        /// Actualiza el campo codigo_barras en MySQL del lote de ese número en el almacén idAlmacen;
+        /// con 0 (la reimpresión, cuyos lotes ya lo tienen) no marca ninguno.
         /// </summary>
-        public static string GenerarCodigoBarras(string numeroLote)
+        public static string GenerarCodigoBarras(string numeroLote, int idAlmacen = 0)
         {
             // Any failure below lands in the catch, so callers get null instead of an exception.
             try
@@ -53,11 +54,12 @@ namespace MeltaTor
                     con.Open();
                     // If no lot matches, zero rows are updated without error, and the saved image
                     // path is still returned.
-                    string sql = "UPDATE lotes SET codigo_barras=@codigo WHERE numero_lote=@lote";
+                    string sql = "UPDATE lotes SET codigo_barras=@codigo WHERE numero_lote=@lote AND id_almacen=@alm";
                     using (MySqlCommand cmd = new MySqlCommand(sql, con))
                     {
                         cmd.Parameters.AddWithValue("@codigo", numeroLote);
                         cmd.Parameters.AddWithValue("@lote", numeroLote);
+                        cmd.Parameters.AddWithValue("@alm", idAlmacen);
                         cmd.ExecuteNonQuery();
                     }
                 }

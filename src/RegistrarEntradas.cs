@@ -1358,12 +1358,15 @@ namespace MeltaTor
                     {
                         // The images are created before the PDF is built, so GenerarPDFCodigos
                         // finds them on disk.
-                        CodigoBarrasHelper.GenerarCodigoBarras(lote);
+                        // Only the lot of this number in the chosen warehouse is marked; the same
+                        // number in another warehouse keeps its own generation.
+                        CodigoBarrasHelper.GenerarCodigoBarras(lote, idAlmacen);
 
-                        string updateQuery = "UPDATE lotes SET codigo_generado = 1 WHERE numero_lote=@lote";
+                        string updateQuery = "UPDATE lotes SET codigo_generado = 1 WHERE numero_lote=@lote AND id_almacen=@alm";
                         using (var updateCmd = new MySqlCommand(updateQuery, conn))
                         {
                             updateCmd.Parameters.AddWithValue("@lote", lote);
+                            updateCmd.Parameters.AddWithValue("@alm", idAlmacen);
                             updateCmd.ExecuteNonQuery();
                         }
                     }

@@ -105,7 +105,8 @@ namespace MeltaTor.Tests
             Util.Ejecutar(@"INSERT INTO productos (id_producto, clave_sai, clase, nombre, unidad_medida, stock_minimo, id_almacen)
                             VALUES (1, 1001, '10', 'Paracetamol', 'Pza', 5, 2), (2, 3003, '20', 'Amoxicilina', 'Pza', 5, 1);
                             INSERT INTO lotes (id_producto, numero_lote, fecha_caducidad, stock_actual, id_almacen) VALUES
-                            (1, 'B-1', '2027-01-31', 5, 2), (1, 'B-2', '2027-02-28', 3, 2), (1, 'B-3', '2027-03-31', 0, 2), (2, 'M-1', '2027-03-31', 4, 1);");
+                            (1, 'B-1', '2027-01-31', 5, 2), (1, 'B-2', '2027-02-28', 3, 2), (1, 'B-3', '2027-03-31', 0, 2), (2, 'M-1', '2027-03-31', 4, 1),
+                            (2, 'B-1', '2027-04-30', 6, 1);");
             if (Directory.Exists(Carpeta)) Directory.Delete(Carpeta, true);
             string pdf = Path.Combine(Carpeta, "CodigosBarras_Todos.pdf");
 
@@ -116,10 +117,12 @@ namespace MeltaTor.Tests
                 var boton = Util.Campo<Button>(re, "btnGenerarCodigoBarras");
 
                 // Lotes nuevos con existencia del almacén: PNG, codigo_barras y una etiqueta por lote.
+                // El B-1 de MATRIZ sigue sin código para cuando ese almacén genere los suyos.
                 Util.ConDialogos(() => boton.PerformClick());
                 Assert.True(File.Exists(Path.Combine(Carpeta, "B-1.png")) && File.Exists(Path.Combine(Carpeta, "B-2.png")));
                 Assert.False(File.Exists(Path.Combine(Carpeta, "B-3.png")) || File.Exists(Path.Combine(Carpeta, "M-1.png")));
-                Assert.Equal("B-1,B-2", Util.Escalar("SELECT GROUP_CONCAT(codigo_barras ORDER BY numero_lote) FROM lotes"));
+                Assert.Equal("B-1|2,B-2|2", Util.Escalar("SELECT GROUP_CONCAT(CONCAT(codigo_barras, '|', id_almacen) ORDER BY numero_lote) FROM lotes"));
+                Assert.Equal(0L, Convert.ToInt64(Util.Escalar("SELECT COUNT(*) FROM lotes WHERE id_almacen = 1 AND codigo_generado = 1")));
                 Assert.Equal(new[] { "B-1", "B-2" }, Etiquetas(pdf));
 
                 // Sin lotes nuevos: se ofrece reimprimir; el PNG que falta se rehace y el PDF se escribe otra vez.
