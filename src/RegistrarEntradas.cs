@@ -426,10 +426,12 @@ namespace MeltaTor
                     {
                         conn.Open();
 
-                        string queryLote = "SELECT id_lote, id_producto FROM lotes WHERE numero_lote=@lote";
+                        // The lot is the one this entry points at: the same lot number can exist
+                        // for another product or warehouse.
+                        string queryLote = "SELECT l.id_lote, l.id_producto FROM lotes l JOIN entradas e ON e.id_lote = l.id_lote WHERE e.id_entrada=@id";
                         using (MySqlCommand cmd = new MySqlCommand(queryLote, conn))
                         {
-                            cmd.Parameters.AddWithValue("@lote", lote);
+                            cmd.Parameters.AddWithValue("@id", Convert.ToInt64(row.Cells["id_entrada"].Value));
                             using (MySqlDataReader r = cmd.ExecuteReader())
                             {
                                 if (r.Read())
@@ -466,7 +468,7 @@ namespace MeltaTor
                     if (!UsuarioPuedeEliminarEntradas() && !MainForm.AsegurarPrivilegio(owner, "EliminarEntradas", "realizar esta acción")) return;
 
                     var confirm = MessageBox.Show(owner,
-                        "⚠ Al eliminar esta entrada se eliminarán también el lote y todas las salidas relacionadas.\n\n¿Deseas continuar?",
+                        "⚠ Al eliminar esta entrada se eliminarán también el lote, sus demás entradas y todas las salidas relacionadas.\n\n¿Deseas continuar?",
                         "Confirmar eliminación total",
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Warning);
@@ -504,9 +506,10 @@ namespace MeltaTor
                             }
 
                             // Rows in salidas and entradas point at the lot through id_lote, so
-                            // they are deleted before the lot row. All three deletes run in one
-                            // transaction, so an exception before Commit leaves none of them
-                            // applied.
+                            // they are deleted before the lot row: the lot's other entries too, or
+                            // they would point at a lot that no longer exists. All three deletes
+                            // run in one transaction, so an exception before Commit leaves none of
+                            // them applied.
                             using (MySqlCommand cmdSalidas = new MySqlCommand(
                                 "DELETE FROM salidas WHERE id_lote=@lote", conn, tran))
                             {
@@ -515,9 +518,9 @@ namespace MeltaTor
                             }
 
                             using (MySqlCommand cmdEntrada = new MySqlCommand(
-                                "DELETE FROM entradas WHERE id_entrada=@id", conn, tran))
+                                "DELETE FROM entradas WHERE id_lote=@lote", conn, tran))
                             {
-                                cmdEntrada.Parameters.AddWithValue("@id", idEntrada);
+                                cmdEntrada.Parameters.AddWithValue("@lote", idLote);
                                 cmdEntrada.ExecuteNonQuery();
                             }
 

@@ -71,16 +71,19 @@ namespace MeltaTor.Tests
         {
             Util.LimpiarBD();
             Util.Ejecutar(@"INSERT INTO productos (id_producto, clave_sai, clase, nombre, unidad_medida, stock_minimo, id_almacen)
-                            VALUES (1, 1001, '10', 'Paracetamol', 'Pza', 5, 1);
-                            INSERT INTO lotes (id_lote, id_producto, numero_lote, fecha_caducidad, stock_actual, id_almacen) VALUES (1, 1, 'L-1', '2027-01-31', 8, 1);
-                            INSERT INTO entradas (id_lote, id_almacen, fecha, cantidad) VALUES (1, 1, NOW(), 10);
-                            INSERT INTO salidas (id_lote, id_almacen, fecha, cantidad) VALUES (1, 1, NOW(), 2);");
+                            VALUES (1, 1001, '10', 'Paracetamol', 'Pza', 5, 1), (2, 2002, '15', 'Ibuprofeno', 'Pza', 4, 2);
+                            INSERT INTO lotes (id_lote, id_producto, numero_lote, fecha_caducidad, stock_actual, id_almacen) VALUES
+                            (1, 2, 'L-1', '2027-05-31', 10, 2), (2, 1, 'L-1', '2027-01-31', 12, 1);
+                            INSERT INTO entradas (id_lote, id_almacen, fecha, cantidad) VALUES
+                            (1, 2, NOW() - INTERVAL 2 DAY, 10), (2, 1, NOW(), 10), (2, 1, NOW() - INTERVAL 1 DAY, 4);
+                            INSERT INTO salidas (id_lote, id_almacen, fecha, cantidad) VALUES (2, 1, NOW(), 2);");
             Util.Sesion("ADMINISTRADOR_GENERAL", 0, "GLOBAL", "VerEntradas", "EditarEntradas", "EliminarEntradas");
             using (var main = Pantalla.Abrir())
             {
                 var dgv = Util.Campo<DataGridView>(Pantalla.Cargar<RegistrarEntradas>(main, "btnEntradas"), "dgvEntradas");
 
-                // El lápiz abre la entrada; la nueva cantidad mueve el stock del lote con la diferencia.
+                // El lápiz abre la entrada; la nueva cantidad mueve el stock de su lote con la diferencia,
+                // aunque otro producto de otro almacén tenga un lote con el mismo número.
                 string cargado = null;
                 Util.ConDialogos(() => Pantalla.ClicCelda(dgv, "Editar", 0), Pantalla.UnaVez<EditarEntradaForm>(ed =>
                 {
@@ -89,12 +92,15 @@ namespace MeltaTor.Tests
                     Util.Campo<Guna2Button>(ed, "btnGuardar").PerformClick();
                 }));
                 Assert.Equal("L-1|10", cargado);
-                Assert.Equal("15.00|13.00", Util.Escalar("SELECT CONCAT(e.cantidad, '|', l.stock_actual) FROM entradas e JOIN lotes l ON l.id_lote = e.id_lote"));
+                const string lotes = "SELECT GROUP_CONCAT(CONCAT(l.id_lote, ':', e.cantidad, '|', l.stock_actual) ORDER BY e.id_entrada) FROM entradas e JOIN lotes l ON l.id_lote = e.id_lote";
+                Assert.Equal("1:10.00|10.00,2:15.00|17.00,2:4.00|17.00", Util.Escalar(lotes));
 
-                // La papelera pide confirmación y quita la entrada con su lote y sus salidas.
+                // La papelera pide confirmación y quita el lote con todas sus entradas y sus salidas;
+                // el lote del mismo número en el otro almacén queda.
                 Util.ConDialogos(() => Pantalla.ClicCelda(dgv, "Eliminar", 0), f => f.Text == "Confirmar eliminación total" && Pantalla.Pulsar(f, "Yes"));
-                Assert.Equal(0L, Convert.ToInt64(Util.Escalar("SELECT (SELECT COUNT(*) FROM entradas) + (SELECT COUNT(*) FROM lotes) + (SELECT COUNT(*) FROM salidas)")));
-                Assert.Equal(0, dgv.Rows.Count);
+                Assert.Equal("1:10.00|10.00", Util.Escalar(lotes));
+                Assert.Equal(0L, Convert.ToInt64(Util.Escalar("SELECT (SELECT COUNT(*) FROM entradas WHERE id_lote <> 1) + (SELECT COUNT(*) FROM lotes WHERE id_lote <> 1) + (SELECT COUNT(*) FROM salidas)")));
+                Assert.Equal(1, dgv.Rows.Count);
             }
         }
 
