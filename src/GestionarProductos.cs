@@ -408,24 +408,29 @@ WHERE 1=1";
         // ===========================
         private void RedondearBordesDataGridView(DataGridView dgv, int radio = 12)
         {
-            using (GraphicsPath path = new GraphicsPath())
+            // The clip region is rebuilt with the grid's size each time it changes (the window
+            // enlarged or maximized); built once, it would hide what lies past the first size.
+            EventHandler redondear = (s, e) =>
             {
-                Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
-                // r is the diameter of each corner arc. The four arcs run clockwise from the
-                // top-left corner (180°, 270°, 0°, 90°).
-                int r = radio * 2;
+                using (GraphicsPath path = new GraphicsPath())
+                {
+                    Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
+                    // r is the diameter of each corner arc. The four arcs run clockwise from the
+                    // top-left corner (180°, 270°, 0°, 90°).
+                    int r = radio * 2;
 
-                path.StartFigure();
-                path.AddArc(rect.X, rect.Y, r, r, 180, 90);
-                path.AddArc(rect.Right - r, rect.Y, r, r, 270, 90);
-                path.AddArc(rect.Right - r, rect.Bottom - r, r, r, 0, 90);
-                path.AddArc(rect.X, rect.Bottom - r, r, r, 90, 90);
-                path.CloseFigure();
+                    path.StartFigure();
+                    path.AddArc(rect.X, rect.Y, r, r, 180, 90);
+                    path.AddArc(rect.Right - r, rect.Y, r, r, 270, 90);
+                    path.AddArc(rect.Right - r, rect.Bottom - r, r, r, 0, 90);
+                    path.AddArc(rect.X, rect.Bottom - r, r, r, 90, 90);
+                    path.CloseFigure();
 
-                // The clip region uses the grid's size at this call and is not rebuilt by this
-                // method when the grid is resized.
-                dgv.Region = new Region(path);
-            }
+                    dgv.Region = new Region(path);
+                }
+            };
+            redondear(dgv, EventArgs.Empty);
+            dgv.SizeChanged += redondear;
 
             // Dibujar línea inferior en la última fila
             dgv.CellPainting += (s, e) =>

@@ -1180,22 +1180,29 @@ namespace MeltaTor
         }
         private void RedondearBordesDataGridView(DataGridView dgv, int radio = 12)
         {
-            using (GraphicsPath path = new GraphicsPath())
+            // The region is rebuilt each time the grid's size changes (the window enlarged or
+            // maximized); built once, it would hide what lies past the size at Load.
+            EventHandler redondear = (s, e) =>
             {
-                Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
-                int diameter = radio * 2;
+                using (GraphicsPath path = new GraphicsPath())
+                {
+                    Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
+                    int diameter = radio * 2;
 
-                path.StartFigure();
-                path.AddArc(rect.X, rect.Y, diameter, diameter, 180, 90);                      // Esquina superior izquierda
-                path.AddArc(rect.Right - diameter, rect.Y, diameter, diameter, 270, 90);       // Esquina superior derecha
-                path.AddArc(rect.Right - diameter, rect.Bottom - diameter, diameter, diameter, 0, 90); // Esquina inferior derecha
-                path.AddArc(rect.X, rect.Bottom - diameter, diameter, diameter, 90, 90);       // Esquina inferior izquierda
-                path.CloseFigure();
+                    path.StartFigure();
+                    path.AddArc(rect.X, rect.Y, diameter, diameter, 180, 90);                      // Esquina superior izquierda
+                    path.AddArc(rect.Right - diameter, rect.Y, diameter, diameter, 270, 90);       // Esquina superior derecha
+                    path.AddArc(rect.Right - diameter, rect.Bottom - diameter, diameter, diameter, 0, 90); // Esquina inferior derecha
+                    path.AddArc(rect.X, rect.Bottom - diameter, diameter, diameter, 90, 90);       // Esquina inferior izquierda
+                    path.CloseFigure();
 
-                // The region is built from the grid's size at this moment and clips everything
-                // outside the rounded outline. With radio 12 each corner arc is 24 px across.
-                dgv.Region = new Region(path);
-            }
+                    // The region is built from the grid's current size and clips everything
+                    // outside the rounded outline. With radio 12 each corner arc is 24 px across.
+                    dgv.Region = new Region(path);
+                }
+            };
+            redondear(dgv, EventArgs.Empty);
+            dgv.SizeChanged += redondear;
 
             // Dibujar línea oscura sólo debajo de la última fila
             dgvEntradas.CellPainting += (s, e) =>

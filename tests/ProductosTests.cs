@@ -56,6 +56,24 @@ namespace MeltaTor.Tests
         }
 
         [Fact]
+        public void VentanaAgrandada_LaRegionDeLaTablaLaCubreEntera()
+        {
+            Util.LimpiarBD();
+            Util.Sesion("ADMINISTRADOR_GENERAL", 0, "GLOBAL", "VerProductos");
+            using (var main = Pantalla.Abrir())
+            {
+                var dgv = Util.Campo<DataGridView>(Pantalla.Cargar<GestionarProductos>(main, "btnProductos"), "dgvProductos");
+
+                // La región de esquinas redondeadas recorta la tabla: con la ventana agrandada
+                // tiene el tamaño nuevo de la tabla.
+                main.Size = new System.Drawing.Size(1900, 1000);
+                Application.DoEvents();
+                using (var g = dgv.CreateGraphics())
+                    Assert.Equal(dgv.Size, System.Drawing.Size.Round(dgv.Region.GetBounds(g).Size));
+            }
+        }
+
+        [Fact]
         public void ImportarExcel_ClaveExistenteEnElMismoAlmacenSeActualiza()
         {
             Util.LimpiarBD();
