@@ -579,21 +579,24 @@ WHERE 1=1";
                 }
 
                 // === SELECCIONAR ARCHIVO EXCEL ===
-                OpenFileDialog ofd = new OpenFileDialog()
+                string rutaExcel;
+                using (OpenFileDialog ofd = new OpenFileDialog()
                 {
                     Filter = "Archivos Excel|*.xlsx",
                     Title = "Selecciona el archivo Excel de productos"
-                };
-
-                if (ofd.ShowDialog(mainForm) != DialogResult.OK)
-                    return;
+                })
+                {
+                    if (ofd.ShowDialog(mainForm) != DialogResult.OK)
+                        return;
+                    rutaExcel = ofd.FileName;
+                }
 
                 int nuevos = 0;
                 int actualizados = 0;
                 int errores = 0;
                 List<string> errores_detalle = new List<string>();
 
-                using (XLWorkbook wb = new XLWorkbook(ofd.FileName))
+                using (XLWorkbook wb = new XLWorkbook(rutaExcel))
                 {
                     IXLWorksheet ws = wb.Worksheet(1);
 
@@ -664,8 +667,6 @@ WHERE 1=1";
                                     stock_minimo=@stock
                                 WHERE clave_sai=@clave
                                   AND id_almacen=@alm";
-
-                                        actualizados++;
                                     }
                                     else
                                     {
@@ -674,8 +675,6 @@ WHERE 1=1";
                                 (clave_sai, clase, nombre, unidad_medida, stock_minimo, id_almacen)
                                 VALUES
                                 (@clave, @clase, @nombre, @unidad, @stock, @alm)";
-
-                                        nuevos++;
                                     }
 
                                     using (MySqlCommand cmd = new MySqlCommand(query, conn, trans))
@@ -689,6 +688,10 @@ WHERE 1=1";
 
                                         cmd.ExecuteNonQuery();
                                     }
+
+                                    // Counted once the statement ran: a row that fails counts
+                                    // only as an error.
+                                    if (existe) actualizados++; else nuevos++;
                                 }
                                 catch (Exception exFila)
                                 {
