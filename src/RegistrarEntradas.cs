@@ -303,8 +303,11 @@ namespace MeltaTor
                         using (WebClient client = new WebClient())
                         {
                             byte[] data = client.DownloadData(rutaImagen);
+                            // The picture is copied: one from FromStream needs its stream for
+                            // its whole life.
                             using (MemoryStream ms = new MemoryStream(data))
-                                img = Image.FromStream(ms);
+                            using (Image descargada = Image.FromStream(ms))
+                                img = new Bitmap(descargada);
                         }
                     }
                     else
