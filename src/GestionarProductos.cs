@@ -408,24 +408,29 @@ WHERE 1=1";
         // ===========================
         private void RedondearBordesDataGridView(DataGridView dgv, int radio = 12)
         {
-            using (GraphicsPath path = new GraphicsPath())
+            // The clip region is rebuilt with the grid's size each time it changes (the window
+            // enlarged or maximized); built once, it would hide what lies past the first size.
+            EventHandler redondear = (s, e) =>
             {
-                Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
-                // r is the diameter of each corner arc. The four arcs run clockwise from the
-                // top-left corner (180°, 270°, 0°, 90°).
-                int r = radio * 2;
+                using (GraphicsPath path = new GraphicsPath())
+                {
+                    Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
+                    // r is the diameter of each corner arc. The four arcs run clockwise from the
+                    // top-left corner (180°, 270°, 0°, 90°).
+                    int r = radio * 2;
 
-                path.StartFigure();
-                path.AddArc(rect.X, rect.Y, r, r, 180, 90);
-                path.AddArc(rect.Right - r, rect.Y, r, r, 270, 90);
-                path.AddArc(rect.Right - r, rect.Bottom - r, r, r, 0, 90);
-                path.AddArc(rect.X, rect.Bottom - r, r, r, 90, 90);
-                path.CloseFigure();
+                    path.StartFigure();
+                    path.AddArc(rect.X, rect.Y, r, r, 180, 90);
+                    path.AddArc(rect.Right - r, rect.Y, r, r, 270, 90);
+                    path.AddArc(rect.Right - r, rect.Bottom - r, r, r, 0, 90);
+                    path.AddArc(rect.X, rect.Bottom - r, r, r, 90, 90);
+                    path.CloseFigure();
 
-                // The clip region uses the grid's size at this call and is not rebuilt by this
-                // method when the grid is resized.
-                dgv.Region = new Region(path);
-            }
+                    dgv.Region = new Region(path);
+                }
+            };
+            redondear(dgv, EventArgs.Empty);
+            dgv.SizeChanged += redondear;
 
             // Dibujar línea inferior en la última fila
             dgv.CellPainting += (s, e) =>
@@ -574,21 +579,24 @@ WHERE 1=1";
                 }
 
                 // === SELECCIONAR ARCHIVO EXCEL ===
-                OpenFileDialog ofd = new OpenFileDialog()
+                string rutaExcel;
+                using (OpenFileDialog ofd = new OpenFileDialog()
                 {
                     Filter = "Archivos Excel|*.xlsx",
                     Title = "Selecciona el archivo Excel de productos"
-                };
-
-                if (ofd.ShowDialog(mainForm) != DialogResult.OK)
-                    return;
+                })
+                {
+                    if (ofd.ShowDialog(mainForm) != DialogResult.OK)
+                        return;
+                    rutaExcel = ofd.FileName;
+                }
 
                 int nuevos = 0;
                 int actualizados = 0;
                 int errores = 0;
                 List<string> errores_detalle = new List<string>();
 
-                using (XLWorkbook wb = new XLWorkbook(ofd.FileName))
+                using (XLWorkbook wb = new XLWorkbook(rutaExcel))
                 {
                     IXLWorksheet ws = wb.Worksheet(1);
 
@@ -659,8 +667,6 @@ WHERE 1=1";
                                     stock_minimo=@stock
                                 WHERE clave_sai=@clave
                                   AND id_almacen=@alm";
-
-                                        actualizados++;
                                     }
                                     else
                                     {
@@ -669,8 +675,6 @@ WHERE 1=1";
                                 (clave_sai, clase, nombre, unidad_medida, stock_minimo, id_almacen)
                                 VALUES
                                 (@clave, @clase, @nombre, @unidad, @stock, @alm)";
-
-                                        nuevos++;
                                     }
 
                                     using (MySqlCommand cmd = new MySqlCommand(query, conn, trans))
@@ -684,6 +688,10 @@ WHERE 1=1";
 
                                         cmd.ExecuteNonQuery();
                                     }
+
+                                    // Counted once the statement ran: a row that fails counts
+                                    // only as an error.
+                                    if (existe) actualizados++; else nuevos++;
                                 }
                                 catch (Exception exFila)
                                 {

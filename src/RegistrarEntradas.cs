@@ -303,8 +303,11 @@ namespace MeltaTor
                         using (WebClient client = new WebClient())
                         {
                             byte[] data = client.DownloadData(rutaImagen);
+                            // The picture is copied: one from FromStream needs its stream for
+                            // its whole life.
                             using (MemoryStream ms = new MemoryStream(data))
-                                img = Image.FromStream(ms);
+                            using (Image descargada = Image.FromStream(ms))
+                                img = new Bitmap(descargada);
                         }
                     }
                     else
@@ -426,10 +429,12 @@ namespace MeltaTor
                     {
                         conn.Open();
 
-                        string queryLote = "SELECT id_lote, id_producto FROM lotes WHERE numero_lote=@lote";
+                        // The lot is the one this entry points at: the same lot number can exist
+                        // for another product or warehouse.
+                        string queryLote = "SELECT l.id_lote, l.id_producto FROM lotes l JOIN entradas e ON e.id_lote = l.id_lote WHERE e.id_entrada=@id";
                         using (MySqlCommand cmd = new MySqlCommand(queryLote, conn))
                         {
-                            cmd.Parameters.AddWithValue("@lote", lote);
+                            cmd.Parameters.AddWithValue("@id", Convert.ToInt64(row.Cells["id_entrada"].Value));
                             using (MySqlDataReader r = cmd.ExecuteReader())
                             {
                                 if (r.Read())
@@ -466,7 +471,7 @@ namespace MeltaTor
                     if (!UsuarioPuedeEliminarEntradas() && !MainForm.AsegurarPrivilegio(owner, "EliminarEntradas", "realizar esta acción")) return;
 
                     var confirm = MessageBox.Show(owner,
-                        "⚠ Al eliminar esta entrada se eliminarán también el lote y todas las salidas relacionadas.\n\n¿Deseas continuar?",
+                        "⚠ Al eliminar esta entrada se eliminarán también el lote, sus demás entradas y todas las salidas relacionadas.\n\n¿Deseas continuar?",
                         "Confirmar eliminación total",
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Warning);
@@ -504,9 +509,10 @@ namespace MeltaTor
                             }
 
                             // Rows in salidas and entradas point at the lot through id_lote, so
-                            // they are deleted before the lot row. All three deletes run in one
-                            // transaction, so an exception before Commit leaves none of them
-                            // applied.
+                            // they are deleted before the lot row: the lot's other entries too, or
+                            // they would point at a lot that no longer exists. All three deletes
+                            // run in one transaction, so an exception before Commit leaves none of
+                            // them applied.
                             using (MySqlCommand cmdSalidas = new MySqlCommand(
                                 "DELETE FROM salidas WHERE id_lote=@lote", conn, tran))
                             {
@@ -515,9 +521,9 @@ namespace MeltaTor
                             }
 
                             using (MySqlCommand cmdEntrada = new MySqlCommand(
-                                "DELETE FROM entradas WHERE id_entrada=@id", conn, tran))
+                                "DELETE FROM entradas WHERE id_lote=@lote", conn, tran))
                             {
-                                cmdEntrada.Parameters.AddWithValue("@id", idEntrada);
+                                cmdEntrada.Parameters.AddWithValue("@lote", idLote);
                                 cmdEntrada.ExecuteNonQuery();
                             }
 
@@ -1177,22 +1183,29 @@ namespace MeltaTor
         }
         private void RedondearBordesDataGridView(DataGridView dgv, int radio = 12)
         {
-            using (GraphicsPath path = new GraphicsPath())
+            // The region is rebuilt each time the grid's size changes (the window enlarged or
+            // maximized); built once, it would hide what lies past the size at Load.
+            EventHandler redondear = (s, e) =>
             {
-                Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
-                int diameter = radio * 2;
+                using (GraphicsPath path = new GraphicsPath())
+                {
+                    Rectangle rect = new Rectangle(0, 0, dgv.Width, dgv.Height);
+                    int diameter = radio * 2;
 
-                path.StartFigure();
-                path.AddArc(rect.X, rect.Y, diameter, diameter, 180, 90);                      // Esquina superior izquierda
-                path.AddArc(rect.Right - diameter, rect.Y, diameter, diameter, 270, 90);       // Esquina superior derecha
-                path.AddArc(rect.Right - diameter, rect.Bottom - diameter, diameter, diameter, 0, 90); // Esquina inferior derecha
-                path.AddArc(rect.X, rect.Bottom - diameter, diameter, diameter, 90, 90);       // Esquina inferior izquierda
-                path.CloseFigure();
+                    path.StartFigure();
+                    path.AddArc(rect.X, rect.Y, diameter, diameter, 180, 90);                      // Esquina superior izquierda
+                    path.AddArc(rect.Right - diameter, rect.Y, diameter, diameter, 270, 90);       // Esquina superior derecha
+                    path.AddArc(rect.Right - diameter, rect.Bottom - diameter, diameter, diameter, 0, 90); // Esquina inferior derecha
+                    path.AddArc(rect.X, rect.Bottom - diameter, diameter, diameter, 90, 90);       // Esquina inferior izquierda
+                    path.CloseFigure();
 
-                // The region is built from the grid's size at this moment and clips everything
-                // outside the rounded outline. With radio 12 each corner arc is 24 px across.
-                dgv.Region = new Region(path);
-            }
+                    // The region is built from the grid's current size and clips everything
+                    // outside the rounded outline. With radio 12 each corner arc is 24 px across.
+                    dgv.Region = new Region(path);
+                }
+            };
+            redondear(dgv, EventArgs.Empty);
+            dgv.SizeChanged += redondear;
 
             // Dibujar línea oscura sólo debajo de la última fila
             dgvEntradas.CellPainting += (s, e) =>
@@ -1358,12 +1371,15 @@ namespace MeltaTor
                     {
                         // The images are created before the PDF is built, so GenerarPDFCodigos
                         // finds them on disk.
-                        CodigoBarrasHelper.GenerarCodigoBarras(lote);
+                        // Only the lot of this number in the chosen warehouse is marked; the same
+                        // number in another warehouse keeps its own generation.
+                        CodigoBarrasHelper.GenerarCodigoBarras(lote, idAlmacen);
 
-                        string updateQuery = "UPDATE lotes SET codigo_generado = 1 WHERE numero_lote=@lote";
+                        string updateQuery = "UPDATE lotes SET codigo_generado = 1 WHERE numero_lote=@lote AND id_almacen=@alm";
                         using (var updateCmd = new MySqlCommand(updateQuery, conn))
                         {
                             updateCmd.Parameters.AddWithValue("@lote", lote);
+                            updateCmd.Parameters.AddWithValue("@alm", idAlmacen);
                             updateCmd.ExecuteNonQuery();
                         }
                     }
