@@ -536,10 +536,12 @@ ORDER BY l.fecha_caducidad ASC";
                     if (sfd.ShowDialog() != DialogResult.OK) return;
                     string rutaArchivo = sfd.FileName;
 
+                    // The writer leaves its stream open, so the file has its own using.
+                    using (FileStream archivoPdf = new FileStream(rutaArchivo, FileMode.Create))
                     using (Document doc = new Document(PageSize.A4.Rotate(), 10f, 10f, 15f, 15f))
                     {
                         // FileMode.Create overwrites a file of the same name.
-                        PdfWriter.GetInstance(doc, new FileStream(rutaArchivo, FileMode.Create));
+                        PdfWriter.GetInstance(doc, archivoPdf);
                         doc.Open();
 
                         // Título

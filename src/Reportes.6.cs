@@ -582,13 +582,15 @@ namespace MeltaTor
 
                     // A4 is rotated to landscape, with 10-point side margins and 15-point top and
                     // bottom margins.
+                    // The writer leaves its stream open, so the file has its own using.
+                    using (var archivoPdf = new FileStream(sfd.FileName, FileMode.Create))
                     using (var doc = new iTextSharp.text.Document(
                         iTextSharp.text.PageSize.A4.Rotate(), 10f, 10f, 15f, 15f))
                     {
                         // The writer has to be attached to the document before Open, so that
                         // content added afterwards goes to the chosen file.
                         var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(
-                            doc, new FileStream(sfd.FileName, FileMode.Create));
+                            doc, archivoPdf);
                         doc.Open();
 
                         // --- TÍTULO PRINCIPAL ---

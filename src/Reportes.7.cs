@@ -590,11 +590,12 @@ namespace MeltaTor
                     float alturaFila = 20;
 
                     // The row capacity is computed on the first page only and reused for every
-                    // page. 80 units are kept free for the summary. For example, with top 100 and
-                    // height 650, y is 140 here, so (650 - 140 - 80) / 20 = 21 rows.
+                    // page. 80 units are kept free for the summary. y counts from the top of the
+                    // sheet: with top 100 and height 650, y is 140 here, so (100 + 650 - 140 - 80) / 20
+                    // = 26 rows.
                     if (maxFilasPorHoja == 0)
                     {
-                        maxFilasPorHoja = (int)((altoPagina - y - 80) / alturaFila);
+                        maxFilasPorHoja = (int)((top + altoPagina - y - 80) / alturaFila);
                     }
 
                     Color headerColor = Color.FromArgb(0, 150, 136);

@@ -354,10 +354,10 @@ namespace MeltaTor
 
                     // Capacity is computed on the first page and reused for the rest. y is
                     // absolute here, already past the 44 points of titles, and 120 points are
-                    // reserved. With Top 100 and Height 650: (650 - 144 - 120) / 20 = 19 rows per
-                    // page.
+                    // reserved. With Top 100 and Height 650: (100 + 650 - 144 - 120) / 20 = 24 rows
+                    // per page.
                     if (maxFilasPorHoja == 0)
-                        maxFilasPorHoja = (int)((pageHeight - y - 120) / altoFila);
+                        maxFilasPorHoja = (int)((top + pageHeight - y - 120) / altoFila);
 
                     float x = left;
                     foreach (var header in headers)

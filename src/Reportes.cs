@@ -154,6 +154,8 @@ namespace MeltaTor
                 // the constructor would use the designer size.
                 IntPtr hRegion = NativeMethodsReporte.CreateRoundRectRgn(0, 0, Width, Height, radio, radio);
                 Region = Region.FromHrgn(hRegion);
+                // FromHrgn copia la región: el handle de GDI se libera aquí.
+                Region.ReleaseHrgn(hRegion);
             };
 
             Shown += (s, e) =>
