@@ -145,10 +145,13 @@ namespace MeltaTor.Tests
             return true;
         }
 
-        /// <summary>El OpenFileDialog de Mono es un formulario: se escribe la ruta y se pulsa Open.</summary>
-        public static bool ElegirArchivo(Form f, string ruta)
+        /// <summary>
+        /// El OpenFileDialog de Mono es un formulario: se escribe la ruta y se pulsa Open (Save en
+        /// el SaveFileDialog).
+        /// </summary>
+        public static bool ElegirArchivo(Form f, string ruta, string boton = "Open")
         {
-            var abrir = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+            var abrir = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == boton);
             var etiqueta = f.Controls.OfType<Label>().FirstOrDefault(l => l.Text == "File name:");
             if (abrir == null || etiqueta == null) return false;
             f.Controls.OfType<ComboBox>().First(c => c.Top == etiqueta.Top).Text = ruta;

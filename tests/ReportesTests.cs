@@ -171,20 +171,9 @@ namespace MeltaTor.Tests
             Movimiento("entradas", Lote(Producto(1001, "Paracetamol", 10), "LA-1", 60, 1200), DateTime.Now, 1200);
             string ruta = Path.Combine(Path.GetTempPath(), $"entradas_{Guid.NewGuid():N}.csv");
             Util.Campo<Guna2TabControl>(form, "tabControl1").SelectedIndex = 1;
-            Util.ConDialogos(() => Util.Campo<Button>(form, "btnRECSV").PerformClick(), f => Guardar(f, ruta));
+            Util.ConDialogos(() => Util.Campo<Button>(form, "btnRECSV").PerformClick(), f => Pantalla.ElegirArchivo(f, ruta, "Save"));
             Assert.Contains("Total Cantidad,1200", File.ReadAllLines(ruta));
             File.Delete(ruta);
-        }
-
-        /// <summary>El SaveFileDialog de Mono es un formulario: se escribe la ruta y se pulsa Save.</summary>
-        private static bool Guardar(Form f, string ruta)
-        {
-            var guardar = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
-            var etiqueta = f.Controls.OfType<Label>().FirstOrDefault(l => l.Text == "File name:");
-            if (guardar == null || etiqueta == null) return false;
-            f.Controls.OfType<ComboBox>().First(c => c.Top == etiqueta.Top).Text = ruta;
-            guardar.PerformClick();
-            return true;
         }
 
         [Fact]
@@ -198,7 +187,7 @@ namespace MeltaTor.Tests
 
             // El botón solo responde con su pestaña a la vista, como al pulsarlo.
             Util.Campo<Guna2TabControl>(form, "tabControl1").SelectedTab = Util.Campo<TabPage>(form, "tabPageSalidas");
-            Util.ConDialogos(() => Util.Campo<Button>(form, "btnRSCSV").PerformClick(), f => Guardar(f, ruta));
+            Util.ConDialogos(() => Util.Campo<Button>(form, "btnRSCSV").PerformClick(), f => Pantalla.ElegirArchivo(f, ruta, "Save"));
 
             string[] lineas = File.ReadAllLines(ruta);
             File.Delete(ruta);
