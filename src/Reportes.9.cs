@@ -320,20 +320,22 @@ namespace MeltaTor
                     int pageWidth = e.MarginBounds.Width;
                     int pageHeight = e.MarginBounds.Height;
 
-                    // The page's fonts are released when the page has been drawn.
+                    // The page's fonts and string formats are released when the page has been drawn.
                     using Font fTitle = new Font("Arial", 14, FontStyle.Bold);
                     using Font fSub = new Font("Arial", 10, FontStyle.Regular);
                     using Font fHeader = new Font("Arial", 7, FontStyle.Bold);
                     using Font fDat = new Font("Arial", 7, FontStyle.Regular);
+                    using StringFormat centrado = new StringFormat { Alignment = StringAlignment.Center };
+                    using StringFormat centradoEnCelda = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
 
                     float y = top;
 
                     // === TÍTULO CENTRADO ===
-                    e.Graphics.DrawString("REPORTE COMPLETO DE ALMACÉN", fTitle, Brushes.DarkGray, new RectangleF(left, y, pageWidth, 22), new StringFormat { Alignment = StringAlignment.Center });
+                    e.Graphics.DrawString("REPORTE COMPLETO DE ALMACÉN", fTitle, Brushes.DarkGray, new RectangleF(left, y, pageWidth, 22), centrado);
                     y += 22;
                     // For "Stock Bajo" the alert list stays empty, so the subtitle ends with
                     // "Alertas: ".
-                    e.Graphics.DrawString($"{tipoReporte} - Alertas: {string.Join(", ", alertasSeleccionadas)}", fSub, Brushes.Gray, new RectangleF(left, y, pageWidth, 16), new StringFormat { Alignment = StringAlignment.Center });
+                    e.Graphics.DrawString($"{tipoReporte} - Alertas: {string.Join(", ", alertasSeleccionadas)}", fSub, Brushes.Gray, new RectangleF(left, y, pageWidth, 16), centrado);
                     y += 22;
 
                     List<string> headers = new List<string>();
@@ -366,7 +368,7 @@ namespace MeltaTor
                         using (SolidBrush fondoHeader = new SolidBrush(Color.FromArgb(0, 150, 136)))
                             e.Graphics.FillRectangle(fondoHeader, rect);
                         e.Graphics.DrawRectangle(Pens.Black, x, y, anchoCol, altoFila);
-                        e.Graphics.DrawString(header, fHeader, Brushes.White, rect, new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+                        e.Graphics.DrawString(header, fHeader, Brushes.White, rect, centradoEnCelda);
                         x += anchoCol;
                     }
                     y += altoFila;
