@@ -390,9 +390,9 @@ WHERE id_usuario = @idUsuario";
         private void ConfigurarPrivilegiosPorRolEdicion(string rol)
         {
             System.Diagnostics.Debug.WriteLine($"⚙ Configurando privilegios por rol: {rol}");
-            string r = (rol ?? "USUARIO").ToUpper();
+            string rolUpper = (rol ?? "USUARIO").ToUpper();
 
-            if (r == "ADMINISTRADOR" || r == "ADMINISTRADOR_GENERAL")
+            if (rolUpper == "ADMINISTRADOR" || rolUpper == "ADMINISTRADOR_GENERAL")
             {
                 MarcarTodosPrivilegiosEdicion(true);
                 DeshabilitarPrivilegiosEdicion();
