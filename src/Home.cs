@@ -11,10 +11,10 @@ namespace MeltaTor
     public partial class Home : UserControl
     {
         private readonly string cadenaConexion = ConexionHelper.ObtenerCadenaConexion();
-        private Button botonActivobotones = null;
+        private Button botonActivo = null;
         private readonly List<Button> botones = new List<Button>();
-        private readonly Color colorNormalbotones = Color.White;
-        private readonly Color colorActivobotones = Color.FromArgb(51, 51, 76);
+        private readonly Color colorNormal = Color.White;
+        private readonly Color colorActivo = Color.FromArgb(51, 51, 76);
 
         public Home()
         {
@@ -156,14 +156,14 @@ namespace MeltaTor
             // Restablecer color de todos
             foreach (var b in botones)
             {
-                b.BackColor = colorNormalbotones;
+                b.BackColor = colorNormal;
                 b.ForeColor = Color.Black;
             }
 
             // Activar el botón seleccionado
-            btn.BackColor = colorActivobotones;
+            btn.BackColor = colorActivo;
             btn.ForeColor = Color.White;
-            botonActivobotones = btn;
+            botonActivo = btn;
         }
 
         // Carga inicial
