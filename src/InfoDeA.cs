@@ -40,9 +40,9 @@ namespace MeltaTor
 
             flowFunciones.Controls.Clear();
 
-            foreach (var t in funciones)
+            foreach (var funcion in funciones)
             {
-                flowFunciones.Controls.Add(CrearLinea(t));
+                flowFunciones.Controls.Add(CrearLinea(funcion));
             }
         }
 
