@@ -1041,7 +1041,7 @@ namespace MeltaTor
             {
                 cmd.CommandTimeout = 120; // Más tiempo por si hay comandos largos
 
-                int filasAfectadas = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
 
                 // Log para debugging - solo comandos importantes
                 if (comandoSQL.ToUpper().StartsWith("CREATE") ||
@@ -1301,7 +1301,6 @@ namespace MeltaTor
                     try
                     {
                         // Primero eliminar la tabla existente para evitar duplicados
-                        string dropTable = $"DROP TABLE IF EXISTS `{tabla}`;";
                         if (contenidoCompleto.Contains($"DROP TABLE IF EXISTS `{tabla}`"))
                         {
                             System.Diagnostics.Debug.WriteLine($"🗑️ Ejecutando DROP TABLE para {tabla}");
