@@ -1369,14 +1369,14 @@ namespace MeltaTor
             try
             {
                 // Buscar el comando CREATE TABLE para esta tabla específica
-                string tablaCreateBacktick = $"CREATE TABLE `{tabla}`";
-                int indiceCreateTable = contenidoCompleto.IndexOf(tablaCreateBacktick, StringComparison.OrdinalIgnoreCase);
+                string patronCreate = $"CREATE TABLE `{tabla}`";
+                int indiceCreateTable = contenidoCompleto.IndexOf(patronCreate, StringComparison.OrdinalIgnoreCase);
 
                 if (indiceCreateTable == -1)
                 {
                     // Intentar sin backticks
-                    tablaCreateBacktick = $"CREATE TABLE {tabla}";
-                    indiceCreateTable = contenidoCompleto.IndexOf(tablaCreateBacktick, StringComparison.OrdinalIgnoreCase);
+                    patronCreate = $"CREATE TABLE {tabla}";
+                    indiceCreateTable = contenidoCompleto.IndexOf(patronCreate, StringComparison.OrdinalIgnoreCase);
                 }
 
                 if (indiceCreateTable == -1)
