@@ -1041,7 +1041,7 @@ namespace MeltaTor
             {
                 cmd.CommandTimeout = 120; // Más tiempo por si hay comandos largos
 
-                int filasAfectadas = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
 
                 // Log para debugging - solo comandos importantes
                 if (comandoSQL.ToUpper().StartsWith("CREATE") ||
@@ -1301,7 +1301,6 @@ namespace MeltaTor
                     try
                     {
                         // Primero eliminar la tabla existente para evitar duplicados
-                        string dropTable = $"DROP TABLE IF EXISTS `{tabla}`;";
                         if (contenidoCompleto.Contains($"DROP TABLE IF EXISTS `{tabla}`"))
                         {
                             System.Diagnostics.Debug.WriteLine($"🗑️ Ejecutando DROP TABLE para {tabla}");
@@ -1370,14 +1369,14 @@ namespace MeltaTor
             try
             {
                 // Buscar el comando CREATE TABLE para esta tabla específica
-                string tablaCreateBacktick = $"CREATE TABLE `{tabla}`";
-                int indiceCreateTable = contenidoCompleto.IndexOf(tablaCreateBacktick, StringComparison.OrdinalIgnoreCase);
+                string patronCreate = $"CREATE TABLE `{tabla}`";
+                int indiceCreateTable = contenidoCompleto.IndexOf(patronCreate, StringComparison.OrdinalIgnoreCase);
 
                 if (indiceCreateTable == -1)
                 {
                     // Intentar sin backticks
-                    tablaCreateBacktick = $"CREATE TABLE {tabla}";
-                    indiceCreateTable = contenidoCompleto.IndexOf(tablaCreateBacktick, StringComparison.OrdinalIgnoreCase);
+                    patronCreate = $"CREATE TABLE {tabla}";
+                    indiceCreateTable = contenidoCompleto.IndexOf(patronCreate, StringComparison.OrdinalIgnoreCase);
                 }
 
                 if (indiceCreateTable == -1)
