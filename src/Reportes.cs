@@ -208,7 +208,7 @@ namespace MeltaTor
 
         /// <summary>
         /// Carga las opciones de los filtros; los textos deben ser los mismos que comparan los
-        /// manejadores SelectedIndexChanged de Reportes.4.cs. Los subfiltros se llenan antes que
+        /// manejadores SelectedIndexChanged de Reportes.FiltrosConsultas.cs. Los subfiltros se llenan antes que
         /// el combo de productos porque su manejador los lee.
         /// </summary>
         private void ReportesForm_Load(object sender, EventArgs e)

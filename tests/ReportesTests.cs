@@ -10,7 +10,7 @@ using Xunit;
 
 namespace MeltaTor.Tests
 {
-    /// <summary>Consultas de Reportes.4.cs y los libros que escriben los métodos que reciben datos y ruta.</summary>
+    /// <summary>Consultas de Reportes.FiltrosConsultas.cs y los libros que escriben los métodos que reciben datos y ruta.</summary>
     public class ReportesTests : IDisposable
     {
         private readonly Reportes form;
