@@ -56,23 +56,23 @@ namespace MeltaTor
                         worksheet.Range("A1:" + Convert.ToChar(64 + numColumnas) + "1").Merge();
                         worksheet.Range("A2:" + Convert.ToChar(64 + numColumnas) + "2").Merge();
 
-                        List<float> porcentajesAltura = new List<float>();
+                        List<float> porcentajesAncho = new List<float>();
                         if (tieneSalidas)
                         {
-                            porcentajesAltura.Add(14f); // Clave SAI
-                            porcentajesAltura.Add(16f); // Clase
-                            porcentajesAltura.Add(42f); // Nombre
-                            porcentajesAltura.Add(10f); // Unidad
-                            porcentajesAltura.Add(10f); // Stock
-                            porcentajesAltura.Add(8f);  // Salidas
+                            porcentajesAncho.Add(14f); // Clave SAI
+                            porcentajesAncho.Add(16f); // Clase
+                            porcentajesAncho.Add(42f); // Nombre
+                            porcentajesAncho.Add(10f); // Unidad
+                            porcentajesAncho.Add(10f); // Stock
+                            porcentajesAncho.Add(8f);  // Salidas
                         }
                         else
                         {
-                            porcentajesAltura.Add(16f); // Clave SAI
-                            porcentajesAltura.Add(18f); // Clase
-                            porcentajesAltura.Add(46f); // Nombre
-                            porcentajesAltura.Add(12f); // Unidad
-                            porcentajesAltura.Add(8f);  // Stock
+                            porcentajesAncho.Add(16f); // Clave SAI
+                            porcentajesAncho.Add(18f); // Clase
+                            porcentajesAncho.Add(46f); // Nombre
+                            porcentajesAncho.Add(12f); // Unidad
+                            porcentajesAncho.Add(8f);  // Stock
                         }
 
                         float anchoTotal = 80;
@@ -82,7 +82,7 @@ namespace MeltaTor
                             // width of 80. Nombre gets 42 / 100 * 80 = 33.6 with salidas and 46 /
                             // 100 * 80 = 36.8 without. The list needs at least numColumnas entries
                             // or the index throws.
-                            worksheet.Column(i + 1).Width = porcentajesAltura[i] / 100 * anchoTotal;
+                            worksheet.Column(i + 1).Width = porcentajesAncho[i] / 100 * anchoTotal;
                         }
 
                         // Encabezados de tabla PFD

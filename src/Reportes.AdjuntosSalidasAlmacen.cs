@@ -113,7 +113,7 @@ namespace MeltaTor
                         }
 
                         // === PORCENTAJES DE ANCHO === (Mismo orden que los encabezados)
-                        Dictionary<string, float> porcentajesPDF = new Dictionary<string, float>
+                        Dictionary<string, float> porcentajesAncho = new Dictionary<string, float>
                         {
                             {"CLAVE SAI", 15f},
                             {"CLASE", 20f},
@@ -132,8 +132,8 @@ namespace MeltaTor
                         {
                             string encabezado = encabezados[i];
                             // A header missing from the table falls back to 15 characters.
-                            float porcentaje = porcentajesPDF.ContainsKey(encabezado) ?
-                                porcentajesPDF[encabezado] : 15f;
+                            float porcentaje = porcentajesAncho.ContainsKey(encabezado) ?
+                                porcentajesAncho[encabezado] : 15f;
 
                             // Convertir porcentaje directamente a caracteres Excel
                             // 1% = 1 carácter en Excel (aproximadamente)
