@@ -234,7 +234,7 @@ namespace MeltaTor
                         // Clases únicas (sin categorías)
                         HashSet<string> clasesUnicas = new HashSet<string>();
                         int totalSalidas = 0;
-                        int stockMinProm = 0;
+                        int sumaStockMinimo = 0;
 
                         foreach (DataRow row in datos.Rows)
                         {
@@ -248,7 +248,7 @@ namespace MeltaTor
                             // stock_minimo, and numero_salidas when present, must convert to Int32
                             // for every row. A DBNull or non-numeric value throws and nothing gets
                             // saved.
-                            stockMinProm += Convert.ToInt32(row["stock_minimo"]);
+                            sumaStockMinimo += Convert.ToInt32(row["stock_minimo"]);
                         }
 
                         // Llenar resumen con cuadros de colores PFD
@@ -265,7 +265,7 @@ namespace MeltaTor
                         else
                         {
                             // Cuadro 2: Stock mínimo promedio
-                            AddCellResumenExcelProductos(worksheet, filaResumen, 3, "📦 Stock Mín Prom", (stockMinProm / totalProductos).ToString(), XLColor.FromArgb(255, 218, 185));
+                            AddCellResumenExcelProductos(worksheet, filaResumen, 3, "📦 Stock Mín Prom", (sumaStockMinimo / totalProductos).ToString(), XLColor.FromArgb(255, 218, 185));
                         }
 
                         // Fecha de generación

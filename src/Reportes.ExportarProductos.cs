@@ -571,12 +571,12 @@ namespace MeltaTor
 
                         int totalProductos = dt.Rows.Count;
                         var totalSalidas = 0;
-                        var totalStock=0;
+                        var sumaStockMinimo=0;
                         foreach (DataRow row in dt.Rows)
                         {
                             // Both columns must hold non-null numbers here. Otherwise
                             // Convert.ToInt32 throws, and the catch below reports the error.
-                            totalStock += Convert.ToInt32(row["stock_minimo"]);
+                            sumaStockMinimo += Convert.ToInt32(row["stock_minimo"]);
                             if (incluirNumeroSalidas)
                                 totalSalidas += Convert.ToInt32(row["numero_salidas"]);
                         }
@@ -584,7 +584,7 @@ namespace MeltaTor
                         sw.WriteLine($"Total Productos,{totalProductos}");
 
                         if (incluirNumeroSalidas) sw.WriteLine($"Total Salidas,{totalSalidas}");
-                        else sw.WriteLine($"Stock Mín Prom,{totalStock/totalProductos}");
+                        else sw.WriteLine($"Stock Mín Prom,{sumaStockMinimo/totalProductos}");
 
                         sw.WriteLine();
                         sw.WriteLine($"Generado el {DateTime.Now:dd/MM/yyyy HH:mm} • {totalProductos} productos");
