@@ -608,14 +608,14 @@ ORDER BY l.fecha_caducidad ASC";
                             tablaPDF.AddCell(cell);
                         }
 
-                        BaseColor rowBg1 = new BaseColor(245, 245, 245);
-                        BaseColor rowBg2 = BaseColor.White;
+                        BaseColor colorFilaAlterna = new BaseColor(245, 245, 245);
+                        BaseColor colorBlanco = BaseColor.White;
                         int contador = 0;
 
                         foreach (DataRow row in tabla.Rows)
                         {
                             // Rows alternate starting with white, then light grey.
-                            BaseColor bg = (contador % 2 == 0) ? rowBg2 : rowBg1;
+                            BaseColor bg = (contador % 2 == 0) ? colorBlanco : colorFilaAlterna;
 
                             // Imagen opcional
                             if (incluirImagenes)
