@@ -412,8 +412,8 @@ namespace MeltaTor
                             if (fechaCaducidad > maxCaducidad) maxCaducidad = fechaCaducidad;
 
                             // Escapar comas, comillas y saltos de línea en textos
-                            var fila2 = fila.Select(v => v.Contains(",") || v.Contains("\"") || v.Contains("\n") || v.Contains("\r") ? $"\"{v.Replace("\"", "\"\"")}\"" : v);
-                            sw.WriteLine(string.Join(",", fila2));
+                            var filaEscapada = fila.Select(v => v.Contains(",") || v.Contains("\"") || v.Contains("\n") || v.Contains("\r") ? $"\"{v.Replace("\"", "\"\"")}\"" : v);
+                            sw.WriteLine(string.Join(",", filaEscapada));
                         }
 
                         // --- RESUMEN FINAL ---
