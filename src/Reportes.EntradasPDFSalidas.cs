@@ -698,7 +698,7 @@ namespace MeltaTor
         {
             // Every cell is centred. The flag only switches bold on or off, so false for CLASE and
             // PRODUCTO does not left-align them the way the printed report does.
-            var cell = new iTextSharp.text.pdf.PdfPCell(
+            return new iTextSharp.text.pdf.PdfPCell(
                 new iTextSharp.text.Phrase(texto,
                     iTextSharp.text.FontFactory.GetFont("Arial", 7, negrita ? iTextSharp.text.Font.BOLD : iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black)))
             {
@@ -708,7 +708,6 @@ namespace MeltaTor
                 Padding = 3,
                 BorderWidth = 0.3f
             };
-            return cell;
         }
 
         // Variante usada por el PDF de almacén: centrado elige entre centro e izquierda

@@ -730,7 +730,7 @@ ORDER BY l.fecha_caducidad ASC";
         {
             // All data cells share a 7 pt black font and 0.3 border; only the background and
             // alignment vary.
-            PdfPCell cell = new PdfPCell(new Phrase(texto, FontFactory.GetFont("Arial", 7f, iTextSharp.text.Font.NORMAL, BaseColor.Black)))
+            return new PdfPCell(new Phrase(texto, FontFactory.GetFont("Arial", 7f, iTextSharp.text.Font.NORMAL, BaseColor.Black)))
             {
                 BackgroundColor = fondo,
                 HorizontalAlignment = align,
@@ -738,7 +738,6 @@ ORDER BY l.fecha_caducidad ASC";
                 Padding = 3,
                 BorderWidth = 0.3f
             };
-            return cell;
         }
 
         // Helper para celdas de resumen optimizadas
