@@ -608,14 +608,14 @@ ORDER BY l.fecha_caducidad ASC";
                             tablaPDF.AddCell(cell);
                         }
 
-                        BaseColor rowBg1 = new BaseColor(245, 245, 245);
-                        BaseColor rowBg2 = BaseColor.White;
+                        BaseColor colorFilaAlterna = new BaseColor(245, 245, 245);
+                        BaseColor colorBlanco = BaseColor.White;
                         int contador = 0;
 
                         foreach (DataRow row in tabla.Rows)
                         {
                             // Rows alternate starting with white, then light grey.
-                            BaseColor bg = (contador % 2 == 0) ? rowBg2 : rowBg1;
+                            BaseColor bg = (contador % 2 == 0) ? colorBlanco : colorFilaAlterna;
 
                             // Imagen opcional
                             if (incluirImagenes)
@@ -730,7 +730,7 @@ ORDER BY l.fecha_caducidad ASC";
         {
             // All data cells share a 7 pt black font and 0.3 border; only the background and
             // alignment vary.
-            PdfPCell cell = new PdfPCell(new Phrase(texto, FontFactory.GetFont("Arial", 7f, iTextSharp.text.Font.NORMAL, BaseColor.Black)))
+            return new PdfPCell(new Phrase(texto, FontFactory.GetFont("Arial", 7f, iTextSharp.text.Font.NORMAL, BaseColor.Black)))
             {
                 BackgroundColor = fondo,
                 HorizontalAlignment = align,
@@ -738,7 +738,6 @@ ORDER BY l.fecha_caducidad ASC";
                 Padding = 3,
                 BorderWidth = 0.3f
             };
-            return cell;
         }
 
         // Helper para celdas de resumen optimizadas
