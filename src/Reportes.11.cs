@@ -35,7 +35,7 @@ namespace MeltaTor
             x += anchosReales[col++];
         }
 
-        private static void fo(string text, ref float x, float y, float anchoCol, float altoFila, PrintPageEventArgs e, ref int col, Color fondo, Font fDat, bool center = true)
+        private static void DibujarCeldaAnchoFijo(string text, ref float x, float y, float anchoCol, float altoFila, PrintPageEventArgs e, ref int col, Color fondo, Font fDat, bool center = true)
         {
             RectangleF rect = new RectangleF(x, y, anchoCol, altoFila);
             using (SolidBrush pincel = new SolidBrush(fondo))

@@ -386,7 +386,7 @@ namespace MeltaTor
                         Color fondo = currentRow % 2 == 0 ? Color.White : Color.FromArgb(245, 245, 245);
 
                         // Cada celda avanza x y col, así que se dibujan en el orden de los encabezados.
-                        void DibujarCelda(string texto, bool centrado) => fo(texto, ref x, y, anchoCol, altoFila, e, ref col, fondo, fDat, centrado);
+                        void DibujarCelda(string texto, bool centrado) => DibujarCeldaAnchoFijo(texto, ref x, y, anchoCol, altoFila, e, ref col, fondo, fDat, centrado);
 
                         if (conImagenes) DibujarCelda("-", true);
                         if (esAdminGeneral) DibujarCelda(dtRow["almacen"]?.ToString() ?? "", true);
