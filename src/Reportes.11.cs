@@ -21,7 +21,7 @@ namespace MeltaTor
 {
     public partial class Reportes : BaseForm
     {
-        private static void fn(string t, ref float x, float y, float[] anchosReales, float altoFila, PrintPageEventArgs e, ref int col, Color bg, Font fData, StringAlignment a = StringAlignment.Center)
+        private static void DibujarCeldaAnchoVariable(string texto, ref float x, float y, float[] anchosReales, float altoFila, PrintPageEventArgs e, ref int col, Color bg, Font fData, StringAlignment alineacion = StringAlignment.Center)
         {
             // Width comes from anchosReales[col], so col must stay below the array length. On
             // return x has moved right by that width and col is one higher, e.g. x 50 with width
@@ -30,8 +30,8 @@ namespace MeltaTor
             using (SolidBrush fondo = new SolidBrush(bg))
                 e.Graphics.FillRectangle(fondo, rect);
             e.Graphics.DrawRectangle(Pens.Black, x, y, anchosReales[col], altoFila);
-            using (StringFormat formato = new StringFormat { Alignment = a, LineAlignment = StringAlignment.Center })
-                e.Graphics.DrawString(t, fData, Brushes.Black, rect, formato);
+            using (StringFormat formato = new StringFormat { Alignment = alineacion, LineAlignment = StringAlignment.Center })
+                e.Graphics.DrawString(texto, fData, Brushes.Black, rect, formato);
             x += anchosReales[col++];
         }
 
@@ -45,7 +45,7 @@ namespace MeltaTor
                 e.Graphics.DrawString(text, fDat, Brushes.Black, rect, formato);
             x += anchoCol;
             // col is advanced even though the width is passed in, so the counter stays in step
-            // with cells drawn by fn.
+            // with cells drawn by DibujarCeldaAnchoVariable.
             col++;
         }
 
