@@ -118,7 +118,7 @@ namespace MeltaTor
                 // With fewer than five rows Take keeps them all. CopyToDataTable throws on an
                 // empty sequence, but the row count check above means this list is never empty
                 // here.
-                DataTable dtConGrafico = datosOrdenados.Take(5).CopyToDataTable();
+                DataTable dtGrafico = datosOrdenados.Take(5).CopyToDataTable();
 
                 string tituloAlmacen = "";
                 // Only general admins get a warehouse suffix, and only when the query returned an
@@ -135,8 +135,6 @@ namespace MeltaTor
                 }
 
                 var titulo = $"Top 5 {seleccionProducto.ToLower()} {tituloFecha}{tituloAlmacen}";
-
-                DataTable dtGrafico = dtConGrafico;
 
                 // A panel 100 px or smaller, for example before layout, gives an 800 x 500 chart
                 // instead.
