@@ -396,7 +396,7 @@ namespace MeltaTor
             {
                 bool esAdminGeneral = Sesion.UsuarioActual.EsAdminGeneral;
 
-                // ==================== 1. Determinar filtro ====================
+                // ==================== Determinar filtro ====================
                 string seleccion = guna2ComboBoxEntradas.SelectedItem?.ToString() ?? "Entradas de Hoy";
                 DateTime? fechaFiltro = null;
                 string filtro;
@@ -447,7 +447,7 @@ namespace MeltaTor
                     {
                         var hoja = workbook.Worksheets.Add("Entradas");
 
-                        // ==================== 3. Título y fecha ====================
+                        // ==================== Título y fecha ====================
                         hoja.Cell("A1").Value = "REPORTE COMPLETO DE ENTRADAS";
                         hoja.Cell("A1").Style.Font.Bold = true;
                         hoja.Cell("A1").Style.Font.FontSize = 14;
@@ -456,7 +456,7 @@ namespace MeltaTor
                         hoja.Cell("A2").Value = seleccion;
                         hoja.Cell("A2").Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
 
-                        // ==================== 4. Encabezados ====================
+                        // ==================== Encabezados ====================
                         var encabezados = new System.Collections.Generic.List<string>();
                         if (incluirImagenes) encabezados.Add("IMG");
                         encabezados.Add("LOTE");
@@ -485,7 +485,7 @@ namespace MeltaTor
                             hoja.Cell(4, i + 1).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
                         }
 
-                        // ==================== 5. Datos ====================
+                        // ==================== Datos ====================
                         int fila = 5;
                         int cantidadTotal = 0;
 
@@ -526,7 +526,7 @@ namespace MeltaTor
                         hoja.Columns().AdjustToContents();
 
 
-                        // ==================== 5. Resumen general ====================
+                        // ==================== Resumen general ====================
                         int filaResumen = fila + 2;
                         hoja.Cell(filaResumen, 1).Value = "RESUMEN GENERAL";
                         hoja.Range(filaResumen, 1, filaResumen, encabezados.Count).Merge();
@@ -545,7 +545,7 @@ namespace MeltaTor
                         AddCellResumenExcelEntradas(hoja, filaResumen, 3, "📊 Total Cantidad", cantidadTotal.ToString("#,##0"), XLColor.FromArgb(255, 218, 185));
 
 
-                        // ==================== 6. Guardar y abrir ====================
+                        // ==================== Guardar y abrir ====================
                         workbook.SaveAs(ruta);
                     }
 
