@@ -57,13 +57,4 @@ namespace MeltaTor
                 int nWidthEllipse, int nHeightEllipse);
         }
     }
-
-    public static class Sesion
-    {
-        public static Usuario UsuarioActual { get; set; }
-        /// <summary>
-        /// Returns 0 while no user is set.
-        /// </summary>
-        public static int IdUsuario => UsuarioActual?.IdUsuario ?? 0;
-    }
 }
