@@ -118,7 +118,7 @@ namespace MeltaTor
                 // With fewer than five rows Take keeps them all. CopyToDataTable throws on an
                 // empty sequence, but the row count check above means this list is never empty
                 // here.
-                DataTable dtConGrafico = datosOrdenados.Take(5).CopyToDataTable();
+                DataTable dtGrafico = datosOrdenados.Take(5).CopyToDataTable();
 
                 string tituloAlmacen = "";
                 // Only general admins get a warehouse suffix, and only when the query returned an
@@ -135,8 +135,6 @@ namespace MeltaTor
                 }
 
                 var titulo = $"Top 5 {seleccionProducto.ToLower()} {tituloFecha}{tituloAlmacen}";
-
-                DataTable dtGrafico = dtConGrafico;
 
                 // A panel 100 px or smaller, for example before layout, gives an 800 x 500 chart
                 // instead.
@@ -398,7 +396,7 @@ namespace MeltaTor
             {
                 bool esAdminGeneral = Sesion.UsuarioActual.EsAdminGeneral;
 
-                // ==================== 1. Determinar filtro ====================
+                // ==================== Determinar filtro ====================
                 string seleccion = guna2ComboBoxEntradas.SelectedItem?.ToString() ?? "Entradas de Hoy";
                 DateTime? fechaFiltro = null;
                 string filtro;
@@ -449,7 +447,7 @@ namespace MeltaTor
                     {
                         var hoja = workbook.Worksheets.Add("Entradas");
 
-                        // ==================== 3. Título y fecha ====================
+                        // ==================== Título y fecha ====================
                         hoja.Cell("A1").Value = "REPORTE COMPLETO DE ENTRADAS";
                         hoja.Cell("A1").Style.Font.Bold = true;
                         hoja.Cell("A1").Style.Font.FontSize = 14;
@@ -458,7 +456,7 @@ namespace MeltaTor
                         hoja.Cell("A2").Value = seleccion;
                         hoja.Cell("A2").Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
 
-                        // ==================== 4. Encabezados ====================
+                        // ==================== Encabezados ====================
                         var encabezados = new System.Collections.Generic.List<string>();
                         if (incluirImagenes) encabezados.Add("IMG");
                         encabezados.Add("LOTE");
@@ -487,7 +485,7 @@ namespace MeltaTor
                             hoja.Cell(4, i + 1).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
                         }
 
-                        // ==================== 5. Datos ====================
+                        // ==================== Datos ====================
                         int fila = 5;
                         int cantidadTotal = 0;
 
@@ -528,7 +526,7 @@ namespace MeltaTor
                         hoja.Columns().AdjustToContents();
 
 
-                        // ==================== 5. Resumen general ====================
+                        // ==================== Resumen general ====================
                         int filaResumen = fila + 2;
                         hoja.Cell(filaResumen, 1).Value = "RESUMEN GENERAL";
                         hoja.Range(filaResumen, 1, filaResumen, encabezados.Count).Merge();
@@ -547,7 +545,7 @@ namespace MeltaTor
                         AddCellResumenExcelEntradas(hoja, filaResumen, 3, "📊 Total Cantidad", cantidadTotal.ToString("#,##0"), XLColor.FromArgb(255, 218, 185));
 
 
-                        // ==================== 6. Guardar y abrir ====================
+                        // ==================== Guardar y abrir ====================
                         workbook.SaveAs(ruta);
                     }
 
