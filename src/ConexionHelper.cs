@@ -10,14 +10,14 @@ namespace MeltaTor
     public static class ConexionHelper
     {
         /// <summary>
-        /// The Zero Datetime options make MySQL zero dates read as DateTime.MinValue instead of
-        /// throwing.
+        /// Convert Zero Datetime makes MySQL zero dates read as DateTime.MinValue instead of
+        /// throwing, and every date reads as a DateTime.
         /// </summary>
         private static readonly string cadenaRemota =
-            "Server=db.example;Port=3306;Database=YOUR_DATABASE;User Id=YOUR_USER;Password=YOUR_PASSWORD;SslMode=Required;Allow Zero Datetime=True;Convert Zero Datetime=True;";
+            "Server=db.example;Port=3306;Database=YOUR_DATABASE;User Id=YOUR_USER;Password=YOUR_PASSWORD;SslMode=Required;Convert Zero Datetime=True;";
 
         private static readonly string cadenaDiseno =
-            "Server=localhost;Database=inventario;User Id=root;Password=;Allow Zero Datetime=True;Convert Zero Datetime=True;";
+            "Server=localhost;Database=inventario;User Id=root;Password=;Convert Zero Datetime=True;";
 
         public static string ObtenerCadenaConexion()
         {
@@ -28,7 +28,7 @@ namespace MeltaTor
 
             ConfigDB config = LeerConfigDB();
             if (config != null) // 🔹 configdb.json junto al ejecutable
-                return $"Server={config.Servidor};Database={config.NombreBD};User Id={config.UsuarioBD};Password={config.ContrasenaBD};Allow Zero Datetime=True;Convert Zero Datetime=True;";
+                return $"Server={config.Servidor};Database={config.NombreBD};User Id={config.UsuarioBD};Password={config.ContrasenaBD};Convert Zero Datetime=True;";
 
             return cadenaRemota; // 🔹 Ejecución real → servidor remoto
         }

@@ -543,8 +543,9 @@ namespace MeltaTor
                                         for (int col = 0; col < headers.Length; col++)
                                         {
                                             // Values are read by position, so the SELECT column
-                                            // order must match the headers. Everything is written
-                                            // as text, including dates and counts. A DBNull
+                                            // order must match the headers. Each value goes in as
+                                            // its text in the current culture, which ClosedXML reads
+                                            // back as a date or number where it can. A DBNull
                                             // converts to an empty string.
                                             ws.Cell(row, col + 1).Value = dr[col]?.ToString() ?? "";
                                         }

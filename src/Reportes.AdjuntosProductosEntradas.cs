@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
-using System.Globalization;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -467,10 +466,10 @@ namespace MeltaTor
                                         if (mapeo.nombreColumna == "fecha_entrada" || mapeo.nombreColumna == "fecha_caducidad")
                                         {
                                             DateTime fecha;
-                                            // The driver's dates print in the invariant culture
-                                            // (MM/dd/yyyy), so they are read back with it. A value
-                                            // it cannot read keeps its original text.
-                                            if (DateTime.TryParse(valor, CultureInfo.InvariantCulture, DateTimeStyles.None, out fecha))
+                                            // TryParse uses the current culture. A value it cannot
+                                            // read keeps its original text instead of being
+                                            // reformatted to dd/MM/yyyy.
+                                            if (DateTime.TryParse(valor, out fecha))
                                             {
                                                 valor = fecha.ToString("dd/MM/yyyy");
                                             }

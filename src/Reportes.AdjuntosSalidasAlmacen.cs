@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
@@ -185,10 +184,10 @@ namespace MeltaTor
                                     {
                                         case "fecha":
                                         case "fecha_caducidad":
-                                            // The driver's dates print in the invariant culture
-                                            // (MM/dd/yyyy), so they are read back with it. If
-                                            // parsing fails, the raw text is kept.
-                                            if (DateTime.TryParse(valor, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime fecha))
+                                            // Parses the cell's text with the current culture. If
+                                            // parsing fails, the raw text is kept instead of a
+                                            // dd/MM/yyyy date.
+                                            if (DateTime.TryParse(valor, out DateTime fecha))
                                             {
                                                 valor = fecha.ToString("dd/MM/yyyy");
                                             }
@@ -503,7 +502,7 @@ namespace MeltaTor
                                 {
                                     valor = row[mapeo.nombreColumna].ToString();
 
-                                    if (mapeo.nombreColumna.StartsWith("fecha_") && DateTime.TryParse(valor, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime fecha))
+                                    if (mapeo.nombreColumna.StartsWith("fecha_") && DateTime.TryParse(valor, out DateTime fecha))
                                         valor = fecha.ToString("dd/MM/yyyy");
                                     else if (mapeo.nombreColumna == "nombre" && valor.Length > 30)
                                         valor = valor.Substring(0, 30) + "...";

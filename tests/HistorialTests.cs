@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using ClosedXML.Excel;
+using Guna.UI2.WinForms;
 using Xunit;
 
 namespace MeltaTor.Tests
@@ -99,6 +102,31 @@ namespace MeltaTor.Tests
             h = Abrir(dialogos);
             Assert.Empty(dialogos);
             Assert.Empty(Filas(h));
+        }
+
+        [Fact]
+        public void LasFechasDeEnvioSeVenYSeExportanComoFechas()
+        {
+            // Un día de 12 o menos se confundía con el mes; uno mayor quedaba como texto.
+            Util.Ejecutar(@"INSERT INTO historial_alertas (fecha_envio, correo_destino, asunto, tipo_alerta, productos_incluidos, estado, detalles, usuario, id_almacen) VALUES
+                ('2026-12-11 23:29:16', 'compras@matriz.test', 'Del 11', 'STOCK', 1, '✅ Éxito', 'ok', 'admin', 1),
+                ('2026-12-13 08:05:00', 'compras@matriz.test', 'Del 13', 'STOCK', 1, '✅ Éxito', 'ok', 'admin', 1)");
+            Util.Sesion("ADMINISTRADOR_GENERAL", 0, "GLOBAL", "VerHistorial");
+            var h = Abrir();
+            Util.Campo<DateTimePicker>(h, "dtpDesde").Value = new DateTime(2026, 1, 1);
+            Assert.Equal("11/12/2026 23:29", Filas(h).Single(r => (string)r.Cells["Asunto"].Value == "Del 11").Cells["FechaEnvio"].FormattedValue);
+
+            string ruta = Path.Combine(Path.GetTempPath(), $"historial_{Guid.NewGuid():N}.xlsx");
+            Util.ConDialogos(() => Util.Campo<Guna2Button>(h, "btnExportarExcel").PerformClick(), f => Pantalla.ElegirArchivo(f, ruta, "Save"));
+            using (var wb = new XLWorkbook(ruta))
+            {
+                var fechas = wb.Worksheet(1).Column(1).CellsUsed().Where(c => c.Address.RowNumber >= 6).ToList();
+                Assert.Equal(3, fechas.Count);
+                Assert.All(fechas, c => Assert.Equal(XLDataType.DateTime, c.DataType));
+                Assert.Equal(new DateTime(2026, 12, 11, 23, 29, 16), fechas[2].GetDateTime());
+                Assert.Equal(new DateTime(2026, 12, 13, 8, 5, 0), fechas[1].GetDateTime());
+            }
+            File.Delete(ruta);
         }
     }
 }
