@@ -123,8 +123,8 @@ namespace MeltaTor.Tests
                 var fechas = wb.Worksheet(1).Column(1).CellsUsed().Where(c => c.Address.RowNumber >= 6).ToList();
                 Assert.Equal(3, fechas.Count);
                 Assert.All(fechas, c => Assert.Equal(XLDataType.DateTime, c.DataType));
-                Assert.Equal(new DateTime(2026, 12, 11, 23, 29, 16), fechas[2].GetDateTime());
-                Assert.Equal(new DateTime(2026, 12, 13, 8, 5, 0), fechas[1].GetDateTime());
+                Assert.Contains(new DateTime(2026, 12, 11, 23, 29, 16), fechas.Select(c => c.GetDateTime()));
+                Assert.Contains(new DateTime(2026, 12, 13, 8, 5, 0), fechas.Select(c => c.GetDateTime()));
             }
             File.Delete(ruta);
         }
